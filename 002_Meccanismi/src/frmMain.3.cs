@@ -13,17 +13,6 @@ namespace elraTro
         private ToolStripComboBox tsbTop_cboVer;
         private AxVDPro VD1;
 
-        public double[,] MatrSpettri;
-        public static List<clParete> pareti;
-        public static List<clTirante> tiranti;
-        public static List<clPiano> piani;
-        public static List<clLineaDistacco> LineeDistacco;
-        public static clProgetto Progetto = new clProgetto();
-        public static List<string> report = new List<string>();
-        public static List<double> ListH_notevoli;
-        public static List<clVerifica> verifiche = new List<clVerifica>();
-        public static clStampa Stampa = new clStampa();
-        internal static clSetting Settings;
 
         public Double calcola_distanza_2P(Double[] P1, Double[] P2)
         {

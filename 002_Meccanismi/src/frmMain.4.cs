@@ -6,10 +6,9 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.IO;
 using VDProLib5;
-using VdAcLib;
 using XtremePropertyGrid;
 using AxXtremePropertyGrid;
-using RtfWriter;
+using DW.RtfWriter;
 
 namespace elraTro
 {

@@ -176,7 +176,7 @@ namespace elraTro
 
             if (tsb_aggregati_view2D.Checked) disegna_aggregati_pianta_2D(ref VD1);
 
-            if (tsb_aggregati_view3D_1.Checked || ixraVel.Checked)
+            if (tsb_aggregati_view3D_1.Checked || tsb_aggregati_view3D_all.Checked)
             {
 
                 foreach (clParete par in pareti)
@@ -598,7 +598,7 @@ namespace elraTro
             {
                 disegna_parete(parete);
             }
-            if (ixraVel.Checked) { disegna_parete(parete); }
+            if (tsb_aggregati_view3D_all.Checked) { disegna_parete(parete); }
         }
 
         private void disegna_solaio_aggregati(ref clSolaio solaio)
@@ -626,7 +626,7 @@ namespace elraTro
                 disegna_aggregati_solaio(ref solaio);
             }
 
-            if (ixraVel.Checked)
+            if (tsb_aggregati_view3D_all.Checked)
             {
                 disegna_aggregati_solaio(ref solaio);
             }

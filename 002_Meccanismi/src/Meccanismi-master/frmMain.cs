@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using VDProLib5;
-using RtfWriter;
+using DW.RtfWriter;
 
 
 

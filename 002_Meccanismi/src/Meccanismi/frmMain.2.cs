@@ -7,7 +7,7 @@ using System.Globalization;//Number Format Info
 using System.Xml;
 
 using System.Management;
-using RtfWriter;
+using DW.RtfWriter;
 
 using VDProLib5;
 using AxVDProLib5;

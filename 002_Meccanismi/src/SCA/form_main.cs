@@ -4,7 +4,7 @@ using System.Management;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Microsoft.Win32;
-using RtfWriter;
+using DW.RtfWriter;
 
 
 namespace elraTro
@@ -16,12 +16,6 @@ namespace elraTro
         public static string kNg = "kN";//kN o kg
         static double g = 9.81; // (m/s^2) accelerazione di gravità
 
-        public static List<clParete> pareti = new List<clParete>();
-        public static List<clTirante> tiranti = new List<clTirante>();
-        public static List<clCarico> carichi = new List<clCarico>();
-        public static List<clLineaDistacco> LineeDistacco = new List<clLineaDistacco>();
-        public static clProgetto Progetto = new clProgetto();
-        public static List<string> report = new List<string>();
         #endregion
         #region Verifica
         public void verifica_ribaltamento_2008(clVerifica verifica)

@@ -1,7 +1,6 @@
 using System.Linq;
 using System;
 using System.Collections.Generic;
-using calriLix;
 using VDProLib5;
 
 namespace elraTro

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using AxVDProLib5;
 using VDProLib5;
 using System.Collections.Generic;
-using RtfWriterClass;
 using System.IO;
 using System.Linq;
 using System.Management;
@@ -767,20 +766,12 @@ namespace elraTro
         }
 
 
-        private static double g;
 
 
 
-        private static Predicate<clVerifica> di;
 
-        public static List<clParete> pareti;
-        public static List<clPiano> piani;
 
-        public static clProgetto Progetto;
-        public static clProgettoAggregati ProgettoAggregati;
-        public static List<clVerifica> verifiche;
 
-        private AxVDPro VD1;
 
         private string DirTmp;
 
@@ -800,6 +791,5 @@ namespace elraTro
 
         public int VisRisVerNum;
 
-        public static string kNg;
  }
 }

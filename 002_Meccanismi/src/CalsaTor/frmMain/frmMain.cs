@@ -7,17 +7,7 @@ namespace elraTro
 {
     public partial class frmMain : System.Windows.Forms.Form
     {
-        public double[,] MatrSpettri;
-        private static double g;
 
-        private static Predicate<clVerifica> di;
-        public static List<clParete> pareti;
-        public static List<clSolaio> solai;
-        public static List<clTirante> tiranti;
-        public static List<clCarico> carichi;
-        public static List<clPiano> piani;
-        public static clProgetto Progetto;
-        public static List<string> report;
         public void verifica_ribaltamento_old2(clVerifica verifica)
         {
             if (frmMain.Progetto.Norma == 1)

@@ -2,11 +2,8 @@ using System;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using System.Collections.Generic;
-using XTREMEPROPERTYGRIDLib;
-using vdPrinter;
-using Canvas;
-using EParameters;
-using RtfWriter;
+using XtremePropertyGrid;
+using DW.RtfWriter;
 using System.Management;
 using System.Linq;
 

@@ -1,12 +1,8 @@
 namespace elraTro {
 	using System;
 	using System.Collections.Generic;
-	using lorveLin;
-	using kipCAD_lib;
 	
 	using System.Windows.Forms;
-	
-	using VirtualDesign;
 	
 	using System.Xml; // per usar xNode;
     

@@ -2,12 +2,11 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Resources;
 using System.Xml.Serialization;
-using VDrummer;
 using System.Security.Cryptography;
 using System.Management;
 namespace elraTro
 {
-    public partial class frmMain2 : Form
+    public partial class frmMain : Form
     {
 
         #region variabili GLOBALI

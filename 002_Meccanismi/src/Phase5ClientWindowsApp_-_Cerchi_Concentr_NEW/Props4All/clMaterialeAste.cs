@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 using System.Xml;
-using dalneTix;
-using VisualDOC;
 
 
 namespace elraTro

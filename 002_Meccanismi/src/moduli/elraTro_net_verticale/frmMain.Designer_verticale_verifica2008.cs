@@ -6,16 +6,11 @@ using System.Linq;
 using Microsoft.Win32;
 using System.Xml;
 
-using xpl = Interop.XtremePropertyGrid;
-using db = Interop.VDProLib5;
-using AxVDPROLib = AxInterop.VDProLib5;
-
 namespace elraTro
 {
     using System.Resources;
     using System.Security;
     using System.Security.Permissions;
-    using ODExpress;
 
     public partial class frmMain : Form
     {        

@@ -3,11 +3,6 @@ using System.Management;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 
-using MiracleXmlConvert;
-
-using dalneTix;
-using dalneTix.ClassiElementiStrutturali;
-
 using System.Linq;
 
 

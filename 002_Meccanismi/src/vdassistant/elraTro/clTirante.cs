@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using AxXtremePropertyGridLib;
-using XtremePropertyGridLib;
+using AxXtremePropertyGrid;
+using XtremePropertyGrid;
 
 using VDProLib5;
 

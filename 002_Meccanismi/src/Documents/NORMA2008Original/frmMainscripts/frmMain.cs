@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Timers;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
-using XtremePropertyGridLib;
-using AxVDproLib5;
+using XtremePropertyGrid;
+using AxVDProLib5;
 using System.Security.Cryptography;
-using VDproLib5;
+using VDProLib5;
 using stdole;
 
 namespace elraTro
@@ -14,22 +14,11 @@ namespace elraTro
     public partial class frmMain : System.Windows.Forms.Form
     {
         /* NEW */
-        public double[,] MatrSpettri;
         /* FINE NEW */
 
-        public static string kNg;
         public string VisRisMode;
         private static double PI;
-        private static double g;
         
-        private static Predicate<clVerifica> di;
-        public static List<clParete> pareti;
-        public static List<clTirante> tiranti;
-        public static List<clCarico> carichi;
-        public static clProgetto Progetto;
-        public static List<string> report;
-        public static List<clReport> reports;
-        public static int Auth;
 
         public void verifica_flessione_verticale(clVerifica verifica)
         {

@@ -1131,7 +1131,7 @@ namespace elraTro
             if (tsb_aggregati_view2D.Checked == true)
             {
                 tsb_aggregati_view2D.Checked = false;
-                ixraVel.Checked = true;
+                tsb_aggregati_view3D_all.Checked = true;
             }
 
             visualizza_risultati_aggregato(VisRisMode, 0, 0);

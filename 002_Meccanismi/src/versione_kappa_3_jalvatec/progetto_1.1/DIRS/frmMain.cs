@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using System.Xml.XPath;
 using VDProLib5;
 using System.Management;
-using RTR;
-using Report;
 
 namespace elraTro
 {

@@ -18,8 +18,6 @@ using
 using System.Management;
 #endregion
 #region namespaces
-using static 
-elraTro.F_OperPoligoni;
 using static
     elraTro.clFunctionsGen;
 #endregion
