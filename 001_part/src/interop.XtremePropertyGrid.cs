@@ -145,6 +145,8 @@ namespace XtremePropertyGrid {
     [System.Runtime.InteropServices.GuidAttribute("FBA49F02-30A2-44EC-80AB-2ED11DD3D998")]
 
     public interface IPropertyGridItem {
+
+        object Tag { get; set; }
         
         [System.Runtime.InteropServices.DispIdAttribute(100)]
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]

@@ -144,7 +144,7 @@ namespace elraTro
             xml = xml + "<carico_var>" + carico_var.ToString() + "</carico_var>";
             xml = xml + "<carico_psi>" + carico_psi.ToString() + "</carico_psi>";
             xml = xml + "<NcatCarichi>" + NcatCarichi.ToString() + "</NcatCarichi>";
-            xml = xml + "<layername>" + layer.LayerName + "</layername>";
+            if (layer != null) xml = xml + "<layername>" + layer.LayerName + "</layername>";
             xml = xml + "<colore_muratura>" + colore_muratura + "</colore_muratura>";
             xml = xml + "<colore_riempimento>" + colore_riempimento + "</colore_riempimento>";
             xml = xml + "<colore_solaio>" + colore_solaio + "</colore_solaio>";

@@ -337,7 +337,7 @@ namespace elraTro
             verifica_collasso("", options);
             verifiche_calcola_classe_sismica();
         }
-        public void verifica_collasso(string mode, string options)
+        public void verifica_collasso(string mode, string options = "")
         {
             if (Progetto.Agmin == 0)
                 Progetto.Agmin = Progetto.MatrixParSis[0, 0];

@@ -26,8 +26,8 @@ namespace elraTro
             {
                 VerbStr = "catcarichi";
             }
-            VerbStr = "";
             frm.Show();
+            VerbStr = "";
         }
 
      

@@ -32,6 +32,7 @@ namespace elraTro
             //il modulo aggregati crea il progetto in frmMain_Load
             if (SwStartMode != "aggregati") { nuovo_progetto(SwStartMode); }
             carica_Tabelle_11D_3274(Progetto.Norma);
+            if (SwStartMode != "aggregati") { crea_archivio_materiali_da_TabD11(Progetto.Norma); }
         }
 
         private void frmMain_FormClosing(object sender, FormClosingEventArgs e)

@@ -285,7 +285,7 @@ namespace elraTro
         {
             compila_TV("");
         }
-        private void compila_TV(string mode)
+        private void compila_TV(string mode = "")
         {
             TreeNode tn, tnx = new TreeNode(), tn1, tn2, tn3;
             TreeNode tnp = new TreeNode();

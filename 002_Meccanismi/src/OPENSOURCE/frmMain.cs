@@ -283,7 +283,11 @@ namespace elraTro
             {
                 PG1_compila("progetto_parsismici");
             }
-
+            if (action == "input_automatico")
+            {
+                generaStrutturaDaInputAutomaticoToolStripMenuItem.Tag = tag;
+                generaStrutturaDaInputAutomaticoToolStripMenuItem.Visible = true;
+            }
 
         }
 

@@ -189,7 +189,7 @@ namespace elraTro{
                         VISW.Checked = true; tsbL_rend_SHADEON.Checked = true;
                         piano_attivo = 1;
                         if(!tsbTop_VisRis1.Checked && !tsbTop_VisRis2.Checked){tsbTop_VisRis1.Checked=true;}
-                        if (tsb_aggregati_view2D.Checked) { tsb_aggregati_view2D.Checked = false; ixraVel.Checked = true; }
+                        if (tsb_aggregati_view2D.Checked) { tsb_aggregati_view2D.Checked = false; tsb_aggregati_view3D_all.Checked = true; }
                         if (ProgettoAggregati.Verifiche.Count > 0) { visualizza_risultati_aggregato("liv1", ProgettoAggregati.Verifiche[0].direzione, ProgettoAggregati.Verifiche[0].SL); }
         }
         private void calcola_paramsismici_progetto_to_paramcalcolo(ref clParCalcolo ParCal){

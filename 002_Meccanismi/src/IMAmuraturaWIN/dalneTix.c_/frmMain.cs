@@ -410,7 +410,7 @@ namespace elraTro
             }
         }
 
-        public void nuova_copertura_legno(int pareteIn, int pareteFin)
+        public void nuova_copertura_legno(int pareteIn, int pareteFin = 0)
         {
             clCoperturaLegno temp = new clCoperturaLegno();
             bool aggiungi = false;
@@ -684,7 +684,7 @@ namespace elraTro
             templocale.numero = ProgettoAggregati.Archivio_Materiale_Muratura.Count;
             return templocale;
         }
-        public int numera_nuovo_elemento(string tipo, int nparete)
+        public int numera_nuovo_elemento(string tipo, int nparete = 0)
         {
             int kk = 0;
             int nn = -1;

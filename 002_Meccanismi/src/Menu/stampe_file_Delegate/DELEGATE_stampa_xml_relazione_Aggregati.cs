@@ -93,7 +93,7 @@ namespace elraTro
 
             tsb_aggregati_view2D.Checked = false;
             tsb_aggregati_view3D_1.Checked = false;
-            ixraVel.Checked = true;
+            tsb_aggregati_view3D_all.Checked = true;
             disegna_aggregato();
 
             #region salvataggio bitmap 3D per documento
@@ -2413,7 +2413,7 @@ namespace elraTro
                         breakPage = 0;
                         tsb_aggregati_view2D.Checked = false;
                         tsb_aggregati_view3D_1.Checked = true;
-                        ixraVel.Checked = false;
+                        tsb_aggregati_view3D_all.Checked = false;
                         VisRisMode = "vis_ris_piani";
                         try
                         {

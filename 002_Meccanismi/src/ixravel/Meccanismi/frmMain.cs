@@ -15,9 +15,9 @@ namespace elraTro
 		//STAMPA_REPORT_RTF
 		//////////////////////////////////
 
-		XmlNode stampa_xml_addText(string testo,ref XmlNode XParent,string newpage,string classe,int size , string style,string align,string extra)  //semplifica la creazione di nodi di testo
+		XmlNode stampa_xml_addText(string testo,ref XmlNode XParent,string newpage,string classe,int size , string style,string align,string extra = null)  //semplifica la creazione di nodi di testo
 		{
-		bool flag_border = StampaSetting_Gen.tabella_borders;
+		string flag_border = StampaSetting_Gen.tabella_borders;
 
 			if (XParent == null)	{ return null;}
 			System.Xml.XmlNode tmpXmlNodeTesto = XParent.OwnerDocument.CreateElement("testo");
@@ -46,19 +46,19 @@ namespace elraTro
 		//IMPOSTO PARAMETRI DOCUMENTO E VARIABILI
 		StampaSetting_Gen.imposta_doc(ref rtfDoc);
 
-		string tmptitolo_voce = StampaSetting_Gen.font.times;
-		string tmptitolo_voce1 = StampaSetting_Gen.font.arial;
-		string tmptitolo_voce2 = StampaSetting_Gen.font.courier;
-		string tmptitolo_voce3 = StampaSetting_Gen.font.calibri;
-		string tmptitolo_voce4 = StampaSetting_Gen.font.verdana;
+		DW.RtfWriter.FontDescriptor tmptitolo_voce = StampaSetting_Gen.font.times;
+		DW.RtfWriter.FontDescriptor tmptitolo_voce1 = StampaSetting_Gen.font.arial;
+		DW.RtfWriter.FontDescriptor tmptitolo_voce2 = StampaSetting_Gen.font.courier;
+		DW.RtfWriter.FontDescriptor tmptitolo_voce3 = StampaSetting_Gen.font.calibri;
+		DW.RtfWriter.FontDescriptor tmptitolo_voce4 = StampaSetting_Gen.font.verdana;
 
 
 		DW.RtfWriter.FontDescriptor font_default= StampaSetting_Gen.font.font;
 
-		string color_red  = StampaSetting_Gen.color.red;
-		string color_blue = StampaSetting_Gen.color.blue;
-		string color_nero= StampaSetting_Gen.color.nero;
-		string color_grey = StampaSetting_Gen.color.grey;
+		DW.RtfWriter.ColorDescriptor color_red  = StampaSetting_Gen.color.red;
+		DW.RtfWriter.ColorDescriptor color_blue = StampaSetting_Gen.color.blue;
+		DW.RtfWriter.ColorDescriptor color_nero= StampaSetting_Gen.color.nero;
+		DW.RtfWriter.ColorDescriptor color_grey = StampaSetting_Gen.color.grey;
 
 		List<string> subdirs = new List<string>();
 		string filename = "";

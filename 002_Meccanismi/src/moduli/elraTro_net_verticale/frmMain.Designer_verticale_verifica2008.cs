@@ -528,7 +528,7 @@ namespace elraTro
 
 
 
-                List<clVolta> volte = this.volte;
+                List<clVolta> volte = frmMain.volte;
                 if (volte.Find(delegate (clVolta v) { return v.pareteIn == parete.numero || v.pareteFin == parete.numero; }) == null)
                 {
                     clTirante t = tiranti.Find(delegate (clTirante v) { return v.numero_parete_in == parete.numero || v.numero_parete_fin == parete.numero; });

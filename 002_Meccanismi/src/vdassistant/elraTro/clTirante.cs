@@ -19,6 +19,8 @@ namespace elraTro
 
         public int numero_parete_in;
         public int numero_parete_fin;
+        public int partenza { get { return numero_parete_in; } set { numero_parete_in = value; } } //parete di partenza
+        public int corda { get { return numero_parete_fin; } set { numero_parete_fin = value; } } //parete di arrivo
 
         public string nome;
         public int num_tiranti = 1;
@@ -192,7 +194,7 @@ namespace elraTro
 
             xml += "<Fmaximp>" + Fmaximp.ToString() + "</Fmaximp>";
             xml += "<Fmaxcalc>" + Fmaxcalc.ToString() + "</Fmaxcalc>";
-            xml += "<layername>" + this.layer.LayerName + "</layername>";
+            if (this.layer != null) xml += "<layername>" + this.layer.LayerName + "</layername>";
 
             xml += "<colorstring>" + colorstring + "</colorstring>";
             xml += "<colorbylayer>" + colorbylayer + "</colorbylayer>";

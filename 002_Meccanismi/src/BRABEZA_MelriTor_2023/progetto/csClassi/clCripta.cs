@@ -304,6 +304,8 @@ namespace NorvaVio
 
             string macinfo = cpunum + "-" + snumber;
 
+            if (macinfo == "-") return 0; // senza codice macchina nessuna licenza è valida
+
             // lettura da file criptato
 
             if (File.Exists(filelic))

@@ -17,7 +17,7 @@ namespace elraTro
         /* FINE NEW */
 
         public string VisRisMode;
-        private static double PI;
+        private static double PI = Math.PI;
         
 
         public void verifica_flessione_verticale(clVerifica verifica)
