@@ -39,7 +39,7 @@ namespace elraTro
                     file_leggi_config(fileConfig);
                     break;
                 case "stampa report":
-                    show_report(0);
+                    stampa_dettagli_verifica(tsbTop_cboVer.SelectedIndex);
                     break;
                 case "stampa relazione":
                 case "stampa anteoperam":

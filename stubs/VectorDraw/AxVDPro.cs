@@ -25,8 +25,8 @@ namespace AxVDProLib5
     public class AxVDPro : Control, ISupportInitialize
     {
         public vdDocument ActiveDocument { get; } = new vdDocument();
-        public vdUtility Utility { get; }
-        public vdCommand CommandAction { get; }
+        public vdUtility Utility { get; } = new vdUtility();
+        public vdCommand CommandAction { get; } = new vdCommand();
         public vdPalette Palette { get; } = new vdPalette();
         /// <summary>The designer's saved ActiveX state: accepted and ignored.</summary>
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -39,8 +39,6 @@ namespace AxVDProLib5
 
         public AxVDPro()
         {
-            Utility = new vdUtility { Doc = ActiveDocument };
-            CommandAction = new vdCommand { Doc = ActiveDocument };
             DoubleBuffered = true;
             BackColor = Color.White;
             ResizeRedraw = true;

@@ -154,7 +154,6 @@ namespace VDProLib5
     /// <summary>Commands: view, render mode and zoom are only recorded; interactive ones find no user input.</summary>
     public class vdCommand
     {
-        internal vdDocument Doc;
         public string ViewMode = "VTOP", RenderMode = "WIRE", ZoomMode = "E";
         public void View3D(object mode)
         {
@@ -170,7 +169,6 @@ namespace VDProLib5
 
     public class vdUtility
     {
-        internal vdDocument Doc;
         public double geomDistance(object p1, object p2) { return G.Dist(G.P(p1), G.P(p2)); }
         public double geomAngle(object p1, object p2) { double[] a = G.P(p1), b = G.P(p2); return Math.Atan2(b[1] - a[1], b[0] - a[0]); }
         public double[] geomPolar(object p, double angle, double dist)

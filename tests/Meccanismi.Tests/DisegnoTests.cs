@@ -147,8 +147,9 @@ public class DisegnoTests
         vdDocument doc = campo<AxVDPro>(f, "VD1").ActiveDocument;
         double[] a = (double[])doc.Entities.FindName("parete-1").GetBoundingBox();
         double[] c = (double[])doc.Entities.FindName("parete-2").GetBoundingBox();
+        // pareti lungo i loro assi (numero e baricentro scritti sull'asse)
         Assert.Equal(new double[] { 0, 500 }, new[] { a[0], a[2] }.Select(v => Math.Round(v, 6)));
-        Assert.Equal(new double[] { 0, 30, 0, 400 }, new[] { c[0], c[2], c[1], c[3] }.Select(v => Math.Round(v, 6)));
+        Assert.Equal(new double[] { 0, 400 }, new[] { c[1], c[3] }.Select(v => Math.Round(v, 6)));
         Assert.NotNull(doc.Entities.FindName("filofisso-1"));
         f.Dispose();
     }

@@ -798,7 +798,7 @@ namespace elraTro
             verifica_collasso("old");
         }
 
-        private void PG1_PropertySortChanged_1(object sender, EventArgs e)
+        private void PG1_PropertySortChanged(object sender, EventArgs e)
         {
 
 

@@ -605,7 +605,7 @@ namespace elraTro
             switch (Progetto.input)
             {
                 case 3:
-                    calcola_h_interpianoiano(parete.piano);
+                    calcola_h_interpiano();
                     parete.h=piano.h_interpiano;
                     parete.y=piano.h-piano.h_interpiano;
                     break;
@@ -613,7 +613,7 @@ namespace elraTro
 				break;
                 case 0:
                 case 1:
-                    calcola_h_interpianoiano(parete.piano);
+                    calcola_h_interpiano();
                     parete.h=piano.h_interpiano;
                     parete.y=(piano.h-piano.h_interpiano);
                     break;

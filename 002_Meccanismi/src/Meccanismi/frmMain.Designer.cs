@@ -336,7 +336,6 @@ namespace elraTro
             this.menuStrip1.Size = new System.Drawing.Size(1362, 24);
             this.menuStrip1.TabIndex = 0;
             this.menuStrip1.Text = "menuStrip1";
-            this.menuStrip1.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuStrip1_ItemClicked);
             // 
             // progettoToolStripMenuItem
             // 
@@ -1456,7 +1455,7 @@ namespace elraTro
             this.toolStripButton4.Name = "toolStripButton4";
             this.toolStripButton4.Size = new System.Drawing.Size(60, 20);
             this.toolStripButton4.Text = "VROT";
-            this.toolStripButton4.Click += new System.EventHandler(this.toolStripButton4_Click);
+            this.toolStripButton4.Click += new System.EventHandler(this.vROTToolStripMenuItem_Click);
             // 
             // toolStripSeparator6
             // 
@@ -1473,7 +1472,7 @@ namespace elraTro
             this.tsbL_rend_WIRE.Size = new System.Drawing.Size(60, 20);
             this.tsbL_rend_WIRE.Tag = "VisRender-WIRE";
             this.tsbL_rend_WIRE.Text = "WIRE";
-            this.tsbL_rend_WIRE.Click += new System.EventHandler(this.toolStripButton5_Click);
+            this.tsbL_rend_WIRE.Click += new System.EventHandler(this.wIREToolStripMenuItem_Click);
             // 
             // tsbL_rend_HIDE
             // 
@@ -1498,7 +1497,7 @@ namespace elraTro
             this.tsbL_rend_SHADEON.Name = "tsbL_rend_SHADEON";
             this.tsbL_rend_SHADEON.Size = new System.Drawing.Size(60, 20);
             this.tsbL_rend_SHADEON.Text = "SHADEON";
-            this.tsbL_rend_SHADEON.Click += new System.EventHandler(this.toolStripButton3_Click);
+            this.tsbL_rend_SHADEON.Click += new System.EventHandler(this.sHADEONToolStripMenuItem_Click);
             // 
             // tsbL_rend_SHADE
             // 
@@ -1542,7 +1541,7 @@ namespace elraTro
             this.tsbLRENDER.Name = "tsbLRENDER";
             this.tsbLRENDER.Size = new System.Drawing.Size(60, 4);
             this.tsbLRENDER.Text = "RENDER";
-            this.tsbLRENDER.Click += new System.EventHandler(this.toolStripButton10_Click);
+            this.tsbLRENDER.Click += new System.EventHandler(this.toolStripButton1_Click_1);
             // 
             // tsbVD2_showAxis
             // 
@@ -1860,6 +1859,7 @@ namespace elraTro
             this.PG1.ValueChanged += new AxXtremePropertyGrid._DPropertyGridEvents_ValueChangedEventHandler(this.PG1_ValueChanged);
             this.PG1.InplaceButtonDown += new AxXtremePropertyGrid._DPropertyGridEvents_InplaceButtonDownEventHandler(this.PG1_InplaceButtonDown);
             this.PG1.PropertySortChanged += new System.EventHandler(this.PG1_PropertySortChanged);
+            this.PG1.VerbClick += new AxXtremePropertyGrid._DPropertyGridEvents_VerbClickEventHandler(this.PG1_Verb_click);
             // 
             // butPG1
             // 
@@ -2105,7 +2105,6 @@ namespace elraTro
             this.menustrip2_item2.Tag = "progetto";
             this.menustrip2_item2.Text = "torna al progetto";
             this.menustrip2_item2.Visible = false;
-            this.menustrip2_item2.Click += new System.EventHandler(this.archivioMaterialiToolStripMenuItem_Click);
             // 
             // toolStripTop
             // 
@@ -2209,7 +2208,6 @@ namespace elraTro
             this.tsbTop_cboVer.Tag = "0";
             this.tsbTop_cboVer.Text = "risultati verifiche";
             this.tsbTop_cboVer.SelectedIndexChanged += new System.EventHandler(this.tsbTop_cboVer_SelectedIndexChanged);
-            this.tsbTop_cboVer.Click += new System.EventHandler(this.tsbTop_cboVer_Click);
             // 
             // tsbTop_fwdVer
             // 
@@ -2246,7 +2244,6 @@ namespace elraTro
             this.tsbTop_spettri.Size = new System.Drawing.Size(75, 39);
             this.tsbTop_spettri.Text = "visualizza spettri";
             this.tsbTop_spettri.SelectedIndexChanged += new System.EventHandler(this.tsbTop_spettri_SelectedIndexChanged);
-            this.tsbTop_spettri.Click += new System.EventHandler(this.toolStripButton25_Click);
             // 
             // butGenera
             // 
@@ -2531,7 +2528,7 @@ namespace elraTro
             this.eToolStripMenuItem.Name = "eToolStripMenuItem";
             this.eToolStripMenuItem.Size = new System.Drawing.Size(81, 22);
             this.eToolStripMenuItem.Text = "E";
-            this.eToolStripMenuItem.Click += new System.EventHandler(this.eToolStripMenuItem_Click);
+            this.eToolStripMenuItem.Click += new System.EventHandler(this.zoome_Click);
             // 
             // pToolStripMenuItem
             // 

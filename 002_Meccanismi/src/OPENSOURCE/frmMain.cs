@@ -560,6 +560,10 @@ namespace elraTro
 
         private void eliminaTutteToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (MessageBox.Show("sei sicuro di eliminare tutte le linee di frattura", "message", MessageBoxButtons.YesNoCancel) != DialogResult.Yes) return;
+            LineeDistacco.Clear();
+            disegna_struttura();
+            compila_TV();
         }
 
         private void spettriToolStripMenuItem_Click(object sender, EventArgs e)
@@ -718,7 +722,7 @@ namespace elraTro
 
         private void caricaDatiVerificheMuraturaToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.carica_RTF_CDS("verifiche_muratura");
+            this.carica_RTF_CDS("verifiche_murature");
         }
 
         private void toolStripButton8_Click(object sender, EventArgs e)

@@ -60,7 +60,7 @@ namespace elraTro
         public static clStampa Stampa = new clStampa();
         internal static clSetting Settings = new clSetting(); //classe delle variabili paramentro
 
-        public static string Voci_stampa = "";
+        public static string Voci_stampa = "all";
         public static string SwTitle = "Meccanismi 1.14.09.15 - Studio Esempio engineering / http://www.studio-esempio.example";
 
         public static int Auth = 0;  //codice di attivazione presente o meno.

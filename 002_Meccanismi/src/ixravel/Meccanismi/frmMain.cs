@@ -38,7 +38,8 @@ namespace elraTro
 
         
         //STAMPA RTF
-        bool stampa_report_RTF_XML(string voci, XmlNode xStampa)
+		//CREA IL DOCUMENTO RTF DAI NODI XML DELLA STAMPA
+		DW.RtfWriter.RtfDocument stampa_rtf_crea_doc(XmlNode xStampa)
 		{
 		//Define the document
 		DW.RtfWriter.RtfDocument rtfDoc= new DW.RtfWriter.RtfDocument(DW.RtfWriter.PaperSize.A4, DW.RtfWriter.PaperOrientation.Portrait, DW.RtfWriter.Lcid.ItalianStandard);
@@ -60,14 +61,11 @@ namespace elraTro
 		DW.RtfWriter.ColorDescriptor color_nero= StampaSetting_Gen.color.nero;
 		DW.RtfWriter.ColorDescriptor color_grey = StampaSetting_Gen.color.grey;
 
-		List<string> subdirs = new List<string>();
-		string filename = "";
 
 		DW.RtfWriter.RtfParagraph rtfParagraph;
 		
 		string imgpath;
 
-		double W = 0; //somma larghezza colonne
 		//SETTING PER ELEMENTI DEL DOCUMENTO________________
 
 			
@@ -194,9 +192,17 @@ namespace elraTro
 
 
 			}
+			return rtfDoc;
+		}
+
+        bool stampa_report_RTF_XML(string voci, XmlNode xStampa)
+		{
+		DW.RtfWriter.RtfDocument rtfDoc = stampa_rtf_crea_doc(xStampa);
+		string filename = "";
+		double W = 0; //somma larghezza colonne
 			
 			
-			filename = "Relazione_Aggregati.rtf";
+			filename = tipo_progetto == "aggregati" ? "Relazione_Aggregati.rtf" : "Relazione_Meccanismi.rtf";
 			
 			if(ProgettoAggregati.DirPrj == null) {ProgettoAggregati.DirPrj = "";}
 			string tmp = ProgettoAggregati.DirPrj;

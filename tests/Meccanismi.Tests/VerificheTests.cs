@@ -1,0 +1,128 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using elraTro;
+using Xunit;
+
+// verifiche, archivi e carico neve (issue 11), import delle stampe CDS (issue 12); sotto Xvfb
+public class VerificheTests
+{
+    const BindingFlags Tutti = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+    static T campo<T>(frmMain f, string nome) => (T)typeof(frmMain).GetField(nome, Tutti).GetValue(f);
+    static void imposta(frmMain f, string nome, object v) => typeof(frmMain).GetField(nome, Tutti).SetValue(f, v);
+    static void esegui(frmMain f, string metodo, params object[] a) => typeof(frmMain).GetMethod(metodo, Tutti).Invoke(f, a);
+
+    // parete singola 500 x 320, s = 40, peso 121.6 kN (19 kN/m3) con baricentro a 160 cm; cerniera sul filo esterno (Xci = s/2)
+    static frmMain parete_singola()
+    {
+        frmMain f = new frmMain(new string[0]);
+        frmMain.pareti.Clear(); frmMain.tiranti.Clear(); frmMain.solai.Clear(); frmMain.LineeDistacco.Clear();
+        clParete p = new clParete { numero = 1, b = 500, h = 320, s = 40, z = 0 };
+        p.materiale = frmMain.Archivio_materiali_muratura[0];
+        p.carichi.Add(new clCarico { nome = "peso", descrizione = "peso", Pai = 121.6, Hc = 160, eccV = 0 });
+        frmMain.pareti.Add(p);
+        return f;
+    }
+
+    [Fact]
+    public void Ribaltamento_semplice()
+    {
+        frmMain f = parete_singola();
+        clVerifica v = new clVerifica { numero = 1, meccanismo = "ribaltamento", paretiN = new[] { 1 } };
+        f.verifica_ribaltamento(v);
+        // alfa0 = P (s/2) / (P h/2) = 40 / 320; M* = (P h/2)^2 / (g P (h/2)^2) = P / g
+        Assert.Equal(0.125, v.alfa0, 6);
+        Assert.Equal(121.6 / 9.81, v.Mstar, 4);
+        Assert.True(File.Exists(Path.Combine(campo<string>(f, "DirTmp"), "dati_verifica_1.txt")));
+        f.Dispose();
+    }
+
+    [Fact]
+    public void Ribaltamento_composto_con_il_cantonale_della_linea_di_frattura()
+    {
+        frmMain f = parete_singola();
+        clLineaDistacco l = new clLineaDistacco { numero = 1 };
+        l.masse.Add(new Massa { peso = 20, Pg = new double[] { -10, 200, 0 } });
+        frmMain.LineeDistacco.Add(l);
+        clVerifica v = new clVerifica { numero = 2, meccanismo = "ribaltamento composto", paretiN = new[] { 1 } };
+        v.LineeDistaccoList.Add(1);
+        f.verifica_ribaltamento(v);
+        // cantonale: braccio s/2 + 10 = 30, quota 200: alfa0 = (121.6 x 20 + 20 x 30) / (121.6 x 160 + 20 x 200) = 3032 / 23456
+        Assert.Equal(3032.0 / 23456.0, v.alfa0, 6);
+        f.Dispose();
+    }
+
+    [Fact]
+    public void Archivio_murature_dalla_tabella_e_livello_di_conoscenza()
+    {
+        frmMain f = new frmMain(new string[0]);
+        // NTC 2018, Tab. C8.5.I riga 1 (pietrame disordinata): fm 100-200, tau0 1.8-3.2 N/cm2, E 690-1050, G 230-350 N/mm2, w 19
+        clMateriale m = frmMain.Archivio_materiali_muratura[0];
+        Assert.Equal("in pietrame disordinata", m.descrizione);
+        Assert.Equal(new[] { 150, 2.5, 870, 290, 19 }, new[] { m.fk, m.fvk0, m.E, m.G, m.gamma });
+        m.LC = 1; // LC1: resistenze minime, moduli medi
+        f.materiale_da_Tab11D(m);
+        Assert.Equal(new[] { 100, 1.8, 870 }, new[] { m.fk, m.fvk0, m.E });
+        m.LC = 2;
+        f.materiale_da_Tab11D(m);
+        f.Dispose();
+    }
+
+    [Fact]
+    public void Carico_neve_del_sito()
+    {
+        frmMain f = new frmMain(new string[0]);
+        frmMain.Progetto.neve_hslm = 400; // zona II, Ce = Ct = 1, falde a 15°
+        campo<ToolStripMenuItem>(f, "caricoNeveToolStripMenuItem").PerformClick();
+        // qsk = 0.85 (1 + (400/481)^2) = 1.43783 kN/m2, qs = 0.8 qsk
+        Assert.Equal("dati_calcolo_neve-0", campo<Control>(f, "PG1").Tag);
+        Assert.Equal(1.15026, frmMain.Progetto.neve_qs, 4);
+        f.Dispose();
+    }
+
+    static string rtf(params string[] righe) => @"{\rtf1\ansi\deff0{\fonttbl{\f0 Arial;}}\f0 " + string.Join(@"\par ", righe.Select(r => r.Replace("\t", @"\tab "))) + @"\par}";
+
+    [Fact]
+    public void Import_CDS_di_due_piani_e_quattro_pareti()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "prova_CDS");
+        Directory.CreateDirectory(dir);
+        File.WriteAllText(Path.Combine(dir, "Stampa1.rtf"), rtf("QUOTE PIANI SISMICI ED INTERPIANI", "", "", "1\t3.00\tP\t\t2\t6.00\tP", ""));
+        File.WriteAllText(Path.Combine(dir, "Stampa6.rtf"), rtf(
+            "GEOMETRIA MASCHI MURARI ALLA QUOTA 1", "Muro\tAsta\tXin\tYin\tXfin\tYfin\tHinf\tHmur\tSpess\tMat",
+            "1\t11\t0.00\t0.00\t6.00\t0.00\t0.00\t300\t40\t1", "2\t12\t6.00\t0.00\t6.00\t4.00\t0.00\t300\t40\t1",
+            "GEOMETRIA MASCHI MURARI ALLA QUOTA 2", "Muro\tAsta\tXin\tYin\tXfin\tYfin\tHinf\tHmur\tSpess\tMat",
+            "1\t21\t0.00\t0.00\t6.00\t0.00\t3.00\t300\t30\t1", "2\t22\t6.00\t0.00\t6.00\t4.00\t3.00\t300\t30\t1",
+            "VERIFICHE STATICHE ALLA QUOTA 1", "Muro\tN (t)", "1\t12.50", "2\t10.00",
+            "VERIFICHE STATICHE ALLA QUOTA 2", "Muro\tN (t)", "1\t6.00", "2\t5.00"));
+        frmMain f = new frmMain(new string[0]);
+        imposta(f, "DirPrjCDS", dir);
+        imposta(f, "fileRTFInput", Path.Combine(dir, "Stampa1.rtf"));
+        imposta(f, "fileRTFVerMurature", Path.Combine(dir, "Stampa6.rtf"));
+        esegui(f, "file_carica_dati_CDS_input");
+        esegui(f, "file_carica_dati_CDS_verificheMurature");
+        esegui(f, "Aggregati_importa_struttura_da_CDS");
+
+        Assert.Equal(new double[] { 300, 600 }, frmMain.piani.Select(p => p.h));
+        Assert.Equal(4, frmMain.pareti.Count);
+        clParete p2 = frmMain.pareti[1];
+        Assert.Equal(new double[] { 1, 400, 40, 600, 0 }, new[] { p2.piano, p2.b, p2.s, p2.x, p2.z });
+        Assert.Equal(300, frmMain.pareti[3].z);
+        Assert.Equal(125, frmMain.pareti[0].CDS_N); // 12.50 t in decine di kN
+        f.Dispose();
+        Directory.Delete(dir, true);
+    }
+
+    [Fact]
+    public void Import_CDS_rifiutato_senza_le_stampe()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "prova_CDS_vuota");
+        Directory.CreateDirectory(dir);
+        frmMain f = new frmMain(new string[0]);
+        imposta(f, "fileRTFInput", Path.Combine(dir, "Stampa1.rtf"));
+        esegui(f, "file_carica_dati_CDS_input");
+        Assert.Equal("impossibile caricare il file di stampe di input", campo<ToolStripStatusLabel>(f, "tsMsgBottom").Text);
+        f.Dispose();
+    }
+}
