@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Meccanismi.Tests
 {
-    public class AvvioTests
+    public class AvvioTests : Dialoghi
     {
         [Fact]
         public void Start_opens_a_new_meccanismi_project_in_the_tree()

@@ -8,10 +8,11 @@ using System.Windows.Forms;
 using AxVDProLib5;
 using elraTro;
 using VDProLib5;
+using Meccanismi.Tests;
 using Xunit;
 
 // disegni di issue 5 (VD1 e' un controllo: da eseguire sotto Xvfb). Estensioni lette come {xmin, ymin, xmax, ymax, zmin, zmax}.
-public class DisegnoTests
+public class DisegnoTests : Dialoghi
 {
     const BindingFlags Priv = BindingFlags.NonPublic | BindingFlags.Instance;
     static T campo<T>(frmMain f, string nome) => (T)typeof(frmMain).GetField(nome, Priv | BindingFlags.Public).GetValue(f);

@@ -4,10 +4,11 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using elraTro;
+using Meccanismi.Tests;
 using Xunit;
 
 // finestre di issue 10 (mostrano finestre: da eseguire sotto Xvfb)
-public class FinestreTests
+public class FinestreTests : Dialoghi
 {
     static void clic(frmMain main, string voce) =>
         ((ToolStripMenuItem)typeof(frmMain).GetField(voce, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main)).PerformClick();

@@ -5,10 +5,11 @@ using System.Reflection;
 using AxXtremePropertyGrid;
 using elraTro;
 using XtremePropertyGrid;
+using Meccanismi.Tests;
 using Xunit;
 
 // griglia dati PG1 (issue 6 e 7): pagine compilate da PG1_compila, modifiche per la via dell'evento ValueChanged
-public class PG1Tests
+public class PG1Tests : Dialoghi
 {
     const BindingFlags Priv = BindingFlags.NonPublic | BindingFlags.Instance;
     static AxPropertyGrid PG(frmMain f) => (AxPropertyGrid)typeof(frmMain).GetField("PG1", Priv).GetValue(f);

@@ -1,9 +1,10 @@
 using System;
 using System.IO;
 using elraTro;
+using Meccanismi.Tests;
 using Xunit;
 
-public class ProgettoTests
+public class ProgettoTests : Dialoghi
 {
     [Fact]
     public void Salva_e_riapri_il_progetto()

@@ -4,11 +4,12 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using elraTro;
+using Meccanismi.Tests;
 using Xunit;
 
 // stampe di issue 8: i nodi xml della relazione (stampa_xml_relazione_Meccanismi, come stampa_dettagli_verifica) diventano
 // il documento RTF di stampa_report_RTF_XML (stampa_rtf_crea_doc) salvato su file; la finestra di salvataggio resta fuori.
-public class StampaTests
+public class StampaTests : Dialoghi
 {
     const BindingFlags Priv = BindingFlags.NonPublic | BindingFlags.Instance;
     static object esegui(frmMain f, string metodo, params object[] args) => typeof(frmMain).GetMethod(metodo, Priv).Invoke(f, args);

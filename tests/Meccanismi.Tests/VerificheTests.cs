@@ -3,10 +3,11 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using elraTro;
+using Meccanismi.Tests;
 using Xunit;
 
 // verifiche, archivi e carico neve (issue 11), import delle stampe CDS (issue 12); sotto Xvfb
-public class VerificheTests
+public class VerificheTests : Dialoghi
 {
     const BindingFlags Tutti = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
     static T campo<T>(frmMain f, string nome) => (T)typeof(frmMain).GetField(nome, Tutti).GetValue(f);
