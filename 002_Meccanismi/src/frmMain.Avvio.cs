@@ -25,6 +25,7 @@ namespace elraTro
             Directory.CreateDirectory(DirTmp);
             fileConfig = Path.Combine(Application.StartupPath, "config.ini");
 
+            ArchivioSezioni.Clear(); ArchivioSolai.Clear(); Archivio_materiali_muratura.Clear();
             crea_archivio_SezioniAste();
             crea_archivio_solai();
             file_leggi_config(fileConfig);
