@@ -17,7 +17,7 @@ namespace elraTro
             xml += "<descrizione>" + System.Security.SecurityElement.Escape(descrizione) + "</descrizione>";
             xml += "<b>" + b.ToString() + "</b>";
             xml += "<h>" + h.ToString() + "</h>";
-            xml += materiale.xml_write();
+            xml += materiale?.xml_write(); //nessun materiale se l'archivio aste non ha il legno
             xml += "</sezione>";
             return xml;
         }
@@ -32,7 +32,8 @@ namespace elraTro
             descrizione = xn.SelectSingleNode("descrizione").InnerText;
             b = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number(xn.SelectSingleNode("b").InnerText));
             h = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number(xn.SelectSingleNode("h").InnerText));
-            materiale.xml_read(xn.SelectSingleNode("MaterialeAste").InnerXml);
+            XmlNode xm = xn.SelectSingleNode("MaterialeAste");
+            if (xm == null) materiale = null; else materiale.xml_read(xm.InnerXml);
         }
     }
 }

@@ -20,7 +20,7 @@ public class ProgettoTests : Dialoghi
             frmMain.volte.Add(new clVolta { numero = 1, pareteIn = 1, pareteFin = 2, h_chiave = 250 });
             frmMain.tiranti.Add(new clTirante { numero = 1, numero_parete_in = 1, numero_parete_fin = 2, d = 20 });
             var cop = new clCoperturaLegno { numero = 1, pareteIn = 1, pareteFin = 2, larghezza = 650 };
-            cop.capriata.H = 180;
+            cop.capriata.corrInf.h = 18;
             cop.arcareccio.b = 14;
             frmMain.coperture.Add(cop);
             string file = Path.Combine(Path.GetTempPath(), "prj_" + Guid.NewGuid().ToString("N") + ".kmec");
@@ -36,7 +36,7 @@ public class ProgettoTests : Dialoghi
             Assert.Equal(2.2, frmMain.solai[0].pp);
             Assert.Equal(250, frmMain.volte[0].h_chiave);
             Assert.Equal(2, frmMain.tiranti[0].corda);
-            Assert.Equal(180, frmMain.coperture[0].capriata.H);
+            Assert.Equal(18, frmMain.coperture[0].capriata.corrInf.h);
             Assert.Equal(14, frmMain.coperture[0].arcareccio.b);
             File.Delete(file);
         }

@@ -323,7 +323,7 @@ namespace elraTro
             results = results + "<w>" + this.w.ToString() + "</w>";
             results = results + "<l>" + this.l.ToString() + "</l>";
             results = results + "<h>" + this.h.ToString() + "</h>";
-            results = results + "<layername>" + this.layer.LayerName.ToString() + "</layername>";
+            results = results + "<layername>" + this.layer?.LayerName + "</layername>";
             results = results + "<colorIndex>" + this.colorIndex.ToString() + "</colorIndex>";
             results = results + "<colorstring>" + this.colorstring + "</colorstring>";
             results = results + "<colorbylayer>" + this.colorbylayer.ToString() + "</colorbylayer>";
