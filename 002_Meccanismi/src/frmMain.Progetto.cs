@@ -132,7 +132,7 @@ namespace elraTro
             leggi_lista(root, "ArchivioMaterialeLegno", ArchivioMaterialeLegno, (x, s) => x.xml_read(s));
             leggi_lista(root, "Archivio_materiali_muratura", Archivio_materiali_muratura, (x, s) => x.xml_read(s));
 
-            compila_TV("dati progetto");
+            compila_TV("");
             PG1_compila("dati progetto", 1, 0);
             disegna_struttura();
         }
