@@ -353,7 +353,7 @@ namespace elraTro
                     if (rep != null)  reports.Remove(rep );
                     else rep = new clReport ();
 
-                    rep.numero = reports.Count + 1;
+                    rep.numero = verifica.numero;
                     rep.tipo = "verifica";
                     rep.titolo = "Verifica n." + rep.numero + ": flesisone verticale";
                

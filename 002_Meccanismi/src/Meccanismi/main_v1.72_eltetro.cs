@@ -469,7 +469,7 @@ namespace elraTro
                 reports.Remove(report);
             else
                 report = new clReport();
-            report.numero = reports.Count + 1;
+            report.numero = verifica.numero;
             report.tipo = "verifica";
             report.titolo = "Verifica n." + report.numero.ToString() + ": flessione verticale singola";
             report.datiInput.Add("DATI DI INPUT");

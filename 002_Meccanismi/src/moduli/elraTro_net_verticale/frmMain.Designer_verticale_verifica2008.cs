@@ -613,7 +613,7 @@ namespace elraTro
                 reports.Remove(verificaReport);
             else
                 verificaReport = new clReport();
-            verificaReport.numero = reports.Count + 1;
+            verificaReport.numero = verifica.numero;
             verificaReport.tipo = "verifica";
             verificaReport.titolo = "Verifica n." + verificaReport.numero.ToString() + ": flessione verticale singola";
             verificaReport.datiInput.Add("DATI DI INPUT");

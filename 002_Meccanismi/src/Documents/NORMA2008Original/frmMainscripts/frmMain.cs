@@ -277,7 +277,7 @@ namespace elraTro
             {
                 rpt = new clReport();
             }
-            rpt.numero = reports.Count + 1;
+            rpt.numero = verifica.numero;
             rpt.tipo = "verifica";
             rpt.titolo = "Verifica n." + rpt.numero.ToString() + ": flesisone verticale";
             rpt.datiInput.Add("DATI DI INPUT");
