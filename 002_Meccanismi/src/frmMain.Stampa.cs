@@ -118,9 +118,14 @@ namespace elraTro
                     { "coeff. di sicurezza SLV", Math.Round(v.Csic[2], 3).ToString() }, { "coeff. di sicurezza SLC", Math.Round(v.Csic[3], 3).ToString() } });
                 List<string> righe = new List<string>(v.report.datiInput);
                 righe.AddRange(v.report.datiVerifica);
-                clReport rep = reports.Find(r => r.numero == v.numero && r != v.report);
+                clReport rep = reports.FindLast(r => r.numero == v.numero && r != v.report);
                 if (rep != null) { righe.AddRange(rep.datiInput); righe.AddRange(rep.datiVerifica); righe.AddRange(rep.dati_calcolo); }
                 righe.AddRange(v.commenti);
+                // righe dei carichi della verifica a ribaltamento (valori separati da '|', nell'ordine di verifica_ribaltamento)
+                string[] cc = "carico|Pai|Pnai|Hc|eccV|Fh|dx|SPai|SPnai|SPaidx|SPnaidx|SPnaidy|SFhdh|eccXci|SPidx2".Split('|');
+                List<string> carichi = righe.FindAll(r => r.Split('|').Length == cc.Length && !r.Contains("="));
+                righe.RemoveAll(carichi.Contains);
+                stampa_xml_lista(ref xd, ref xs, "carichi della verifica " + v.numero, cc, carichi, r => r.Split('|'));
                 if (righe.Count > 0) stampa_xml_addText(string.Join("\n", righe).Replace("\n\n", "\n").Trim(), ref xs, "", "p", 0, "", "l");
             }
             return xs;

@@ -379,7 +379,8 @@ namespace elraTro
 
         private void demoToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            stampa_report_RTF_demo();
+            try { stampa_report_RTF_demo(); }
+            catch (Exception ex) { MessageBox.Show("Impossibile aprire il file Demo.rtf\n" + ex.Message); }
         }
 
         private void bitmapImmagineToolStripMenuItem_Click(object sender, EventArgs e)

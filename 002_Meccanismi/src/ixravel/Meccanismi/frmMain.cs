@@ -205,9 +205,9 @@ namespace elraTro
 			filename = tipo_progetto == "aggregati" ? "Relazione_Aggregati.rtf" : "Relazione_Meccanismi.rtf";
 			
 			if(ProgettoAggregati.DirPrj == null) {ProgettoAggregati.DirPrj = "";}
-			string tmp = ProgettoAggregati.DirPrj;
-			
 			if (ProgettoAggregati.DirPrj == "") {ProgettoAggregati.DirPrj = Progetto.DirWork;}	
+			
+			string tmp = ProgettoAggregati.DirPrj;
 			
 			
 			DirectoryInfo d;
@@ -226,7 +226,7 @@ namespace elraTro
 						fb.ShowDialog();
 						
 						if (Directory.Exists(fb.SelectedPath))
-						{ProgettoAggregati.DirPrj = fb.SelectedPath;}
+						{ProgettoAggregati.DirPrj = tmp = fb.SelectedPath;}
 						else
 						{tmp = Path.Combine(System.Windows.Forms.Application.StartupPath,Temp_dir);}
 						
