@@ -76,8 +76,10 @@ namespace elraTro
             catch (System.Exception e)
             {
                 MessageBox.Show("Impossibile salvare il file delle verifiche murature CDS\n" + e.Message);
+                return;
             }
             tsMsgBottom.Text = "lettura dati delle verifiche murature CDS terminata";
+            Aggregati_importa_struttura_da_CDS(); //dai maschi murari letti: piani, pareti, carichi e murature dell'aggregato
         }
     }
 }

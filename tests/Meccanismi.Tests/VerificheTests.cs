@@ -1,12 +1,11 @@
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using elraTro;
 using Meccanismi.Tests;
 using Xunit;
 
-// verifiche, archivi e carico neve (issue 11), import delle stampe CDS (issue 12); sotto Xvfb
+// verifiche, archivi e carico neve (issue 11); sotto Xvfb
 public class VerificheTests : Dialoghi
 {
     const BindingFlags Tutti = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
@@ -79,51 +78,6 @@ public class VerificheTests : Dialoghi
         // qsk = 0.85 (1 + (400/481)^2) = 1.43783 kN/m2, qs = 0.8 qsk
         Assert.Equal("dati_calcolo_neve-0", campo<Control>(f, "PG1").Tag);
         Assert.Equal(1.15026, frmMain.Progetto.neve_qs, 4);
-        f.Dispose();
-    }
-
-    static string rtf(params string[] righe) => @"{\rtf1\ansi\deff0{\fonttbl{\f0 Arial;}}\f0 " + string.Join(@"\par ", righe.Select(r => r.Replace("\t", @"\tab "))) + @"\par}";
-
-    [Fact]
-    public void Import_CDS_di_due_piani_e_quattro_pareti()
-    {
-        string dir = Path.Combine(Path.GetTempPath(), "prova_CDS");
-        Directory.CreateDirectory(dir);
-        File.WriteAllText(Path.Combine(dir, "Stampa1.rtf"), rtf("QUOTE PIANI SISMICI ED INTERPIANI", "", "", "1\t3.00\tP\t\t2\t6.00\tP", ""));
-        File.WriteAllText(Path.Combine(dir, "Stampa6.rtf"), rtf(
-            "GEOMETRIA MASCHI MURARI ALLA QUOTA 1", "Muro\tAsta\tXin\tYin\tXfin\tYfin\tHinf\tHmur\tSpess\tMat",
-            "1\t11\t0.00\t0.00\t6.00\t0.00\t0.00\t300\t40\t1", "2\t12\t6.00\t0.00\t6.00\t4.00\t0.00\t300\t40\t1",
-            "GEOMETRIA MASCHI MURARI ALLA QUOTA 2", "Muro\tAsta\tXin\tYin\tXfin\tYfin\tHinf\tHmur\tSpess\tMat",
-            "1\t21\t0.00\t0.00\t6.00\t0.00\t3.00\t300\t30\t1", "2\t22\t6.00\t0.00\t6.00\t4.00\t3.00\t300\t30\t1",
-            "VERIFICHE STATICHE ALLA QUOTA 1", "Muro\tN (t)", "1\t12.50", "2\t10.00",
-            "VERIFICHE STATICHE ALLA QUOTA 2", "Muro\tN (t)", "1\t6.00", "2\t5.00"));
-        frmMain f = new frmMain(new string[0]);
-        imposta(f, "DirPrjCDS", dir);
-        imposta(f, "fileRTFInput", Path.Combine(dir, "Stampa1.rtf"));
-        imposta(f, "fileRTFVerMurature", Path.Combine(dir, "Stampa6.rtf"));
-        esegui(f, "file_carica_dati_CDS_input");
-        esegui(f, "file_carica_dati_CDS_verificheMurature");
-        esegui(f, "Aggregati_importa_struttura_da_CDS");
-
-        Assert.Equal(new double[] { 300, 600 }, frmMain.piani.Select(p => p.h));
-        Assert.Equal(4, frmMain.pareti.Count);
-        clParete p2 = frmMain.pareti[1];
-        Assert.Equal(new double[] { 1, 400, 40, 600, 0 }, new[] { p2.piano, p2.b, p2.s, p2.x, p2.z });
-        Assert.Equal(300, frmMain.pareti[3].z);
-        Assert.Equal(125, frmMain.pareti[0].CDS_N); // 12.50 t in decine di kN
-        f.Dispose();
-        Directory.Delete(dir, true);
-    }
-
-    [Fact]
-    public void Import_CDS_rifiutato_senza_le_stampe()
-    {
-        string dir = Path.Combine(Path.GetTempPath(), "prova_CDS_vuota");
-        Directory.CreateDirectory(dir);
-        frmMain f = new frmMain(new string[0]);
-        imposta(f, "fileRTFInput", Path.Combine(dir, "Stampa1.rtf"));
-        esegui(f, "file_carica_dati_CDS_input");
-        Assert.Equal("impossibile caricare il file di stampe di input", campo<ToolStripStatusLabel>(f, "tsMsgBottom").Text);
         f.Dispose();
     }
 }

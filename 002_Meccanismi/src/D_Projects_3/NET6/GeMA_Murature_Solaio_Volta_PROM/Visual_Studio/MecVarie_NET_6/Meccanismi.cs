@@ -141,7 +141,7 @@ namespace elraTro
                         try
                         {
                             npiano = QuotaPiano.Attributes.GetNamedItem("h").Value; // legge la quota
-                            piano.h = 100.0 * func_converti_string_to_db(npiano); //converte in cm
+                            piano.h_fond = piano.h = 100.0 * func_converti_string_to_db(npiano); //converte in cm
                         }
                         catch (System.Exception e)
                         {
@@ -376,7 +376,7 @@ namespace elraTro
                     else
                         ((System.Xml.XmlElement)XmlErr).SetAttribute("Errore_muro_verifica", "1");
                 }
-                disegna_struttura(); // mostra l'aggregato
+                compila_TV("dati progetto"); disegna_aggregato(); // mostra l'aggregato (come l'import da DXF)
             }
 
             #endregion
@@ -785,7 +785,7 @@ namespace elraTro
             }
             else
             {
-                r = MessageBox.Show("Nella directory non è stato trovato il file delle stampe di servizio Stampa4.rtf. \n Vuoi selezionare il file?",
+                r = MessageBox.Show("Nella directory non è stato trovato il file delle stampe dei dati delle murature Stampa6.rtf. \n Vuoi selezionare il file?",
                                  "Seleziona file Stampe Input CDS", MessageBoxButtons.YesNoCancel);
                 if (r == System.Windows.Forms.DialogResult.Yes)
                 {
@@ -822,11 +822,11 @@ namespace elraTro
             var fileRTF = "";
             var t = tipofile;
             if (t == "input")
-                fileRTF = Progetto.CDS_Stampe_Input; // memorizzato laddove se necessario
+                fileRTF = fileRTFInput = Progetto.CDS_Stampe_Input; // memorizzato laddove se necessario
             if (t == "output")
-                fileRTF = Progetto.CDS_Stampe_Output; // memorizzato laddove se necessario
+                fileRTF = fileRTFOutput = Progetto.CDS_Stampe_Output; // memorizzato laddove se necessario
             if (t == "verifiche_murature")
-                fileRTF = Progetto.CDS_Stampe_VerMurature; // memorizzato laddove se necessario  
+                fileRTF = fileRTFVerMurature = Progetto.CDS_Stampe_VerMurature; // memorizzato laddove se necessario  
             OpenFileDialog openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
             if (!System.IO.File.Exists(fileRTF))
             {

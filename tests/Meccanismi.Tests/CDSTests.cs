@@ -1,0 +1,67 @@
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using elraTro;
+using Meccanismi.Tests;
+using Xunit;
+
+// import delle stampe CDS dal menu "Leggi dati CDS" (issue 12); sotto Xvfb
+public class CDSTests : Dialoghi
+{
+    const BindingFlags Tutti = BindingFlags.NonPublic | BindingFlags.Instance;
+    static void imposta(frmMain f, string nome, object v) => typeof(frmMain).GetField(nome, Tutti).SetValue(f, v);
+    static void esegui(frmMain f, string metodo) => typeof(frmMain).GetMethod(metodo, Tutti).Invoke(f, new object[] { null, null });
+    static string rtf(params string[] righe) => @"{\rtf1\ansi\deff0{\fonttbl{\f0 Arial;}}\f0 " + string.Join(@"\par ", righe.Select(r => r.Replace("\t", @"\tab "))) + @"\par}";
+
+    // cartella del progetto CDS e file temporanei della prova (datiCDS.xml) tutti in dir
+    static frmMain finestra(string dir)
+    {
+        if (Directory.Exists(dir)) Directory.Delete(dir, true);
+        Directory.CreateDirectory(dir);
+        frmMain f = new frmMain(new string[0]);
+        imposta(f, "DirTmp", dir);
+        frmMain.Progetto.CDS_DirPrj = dir;
+        return f;
+    }
+
+    [Fact]
+    public void Le_stampe_CDS_danno_piani_pareti_carichi_e_murature()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "prova_CDS");
+        frmMain f = finestra(dir);
+        File.WriteAllText(frmMain.Progetto.CDS_Stampe_Input = Path.Combine(dir, "Stampa1.rtf"), rtf(
+            "QUOTE PIANI SISMICI ED INTERPIANI", "", "", "1\t3.00\tP\t\t2\t6.00\tP", "",
+            "DATI MASCHI MURARI 1/2", "", "Mat\tDescrizione Estesa\tTipo\tPeso", "\t\t\tkg/mc", "1\tPietrame\tE\t1900", "",
+            "DATI MASCHI MURARI 2/2", "", "Mat\tGamma\tfk\tfkv\tMod.E\tMod.G", "\t\tN/mmq\tN/mmq\tN/mmq\tN/mmq", "1\t2\t1.00\t0.018\t870\t290", ""));
+        File.WriteAllText(frmMain.Progetto.CDS_Stampe_VerMurature = Path.Combine(dir, "Stampa6.rtf"), rtf(
+            "GEOMETRIA MASCHI MURARI ALLA QUOTA 1", "Muro\tAsta\tXin\tYin\tXfin\tYfin\tHinf\tHmur\tSpess\tMat",
+            "1\t11\t0.00\t0.00\t6.00\t0.00\t0.00\t300\t40\t1", "2\t12\t6.00\t0.00\t6.00\t4.00\t0.00\t300\t40\t1",
+            "GEOMETRIA MASCHI MURARI ALLA QUOTA 2", "1\t21\t0.00\t0.00\t6.00\t0.00\t3.00\t300\t30\t1", "2\t22\t6.00\t0.00\t6.00\t4.00\t3.00\t300\t30\t1",
+            "VERIFICHE STATICHE ALLA QUOTA 1", "Muro\tN (t)", "1\t12.50", "2\t10.00",
+            "VERIFICHE STATICHE ALLA QUOTA 2", "Muro\tN (t)", "1\t6.00", "2\t5.00"));
+        esegui(f, "rileggiDatiDiInputToolStripMenuItem_Click");
+        esegui(f, "caricaDatiVerificheMuraturaToolStripMenuItem_Click");
+
+        Assert.Equal(new double[] { 300, 600 }, frmMain.piani.Select(p => p.h_fond));
+        Assert.Equal(4, frmMain.pareti.Count);
+        clParete p2 = frmMain.pareti[1];
+        Assert.Equal(new double[] { 1, 400, 40, 600, 0 }, new[] { p2.piano, p2.b, p2.s, p2.x, p2.z });
+        Assert.Equal(300, frmMain.pareti[3].z);
+        Assert.Equal(125, frmMain.pareti[0].CDS_N); // 12.50 t in decine di kN
+        Assert.Equal(new[] { "Pietrame", "1" }, new[] { p2.materiale.descrizione, p2.materiale.fk.ToString() });
+        f.Dispose();
+    }
+
+    [Fact]
+    public void Cartella_senza_le_stampe_rifiutata()
+    {
+        frmMain f = finestra(Path.Combine(Path.GetTempPath(), "prova_CDS_vuota"));
+        frmMain.pareti.Clear();
+        Risposta = System.Windows.Forms.DialogResult.Yes; // rilegge la cartella; sceglie i file (nessuno)
+        esegui(f, "apriProgettoCDSToolStripMenuItem_Click");
+        Assert.Equal(new[] { "Stampa1.rtf", "Stampa2.rtf", "Stampa6.rtf" }, Testi.Where(t => t.StartsWith("Nella directory non è stato trovato")).Select(t => Regex.Match(t, @"Stampa\d\.rtf").Value));
+        Assert.Empty(frmMain.pareti);
+        f.Dispose();
+    }
+}
