@@ -143,7 +143,8 @@ namespace elraTro
                 case "carichiparete":
                     par = clFunctionsGen.find_parete(n1, ref pareti);
                     if (par == null) break;
-                    foreach (clCarico c in par.carichi)
+                    // n2 > 0: il solo carico n2 (es. appena aggiunto), altrimenti tutti
+                    foreach (clCarico c in par.carichi.FindAll(c => n2 <= 0 || c.numero == n2))
                         PG1_campi(c, "#carico " + c.numero + " " + c.nome, "descrizione:descrizione", "permanente [kN]:Tot_permanenente", "variabile [kN]:Tot_variabile",
                             "neve [kN]:Tot_neve", "peso proprio [kN]:Tot_pproprio", "psi:psi", "psi neve:psi_neve", "direzione (0 = X, 1 = Y):direzione:0/1",
                             "inclinazione [°]:inclinazione", "eccentricità [cm]:eccV", "quota di applicazione Hc [cm]:Hc", "tipo:tipo", "diretto:diretto",
@@ -241,6 +242,22 @@ namespace elraTro
                         PG1_campi(v, "#verifica " + v.numero, "=meccanismo:meccanismo", "inclusa nella stampa (1 = si):stampa:0/1",
                             "#risultati", "=moltiplicatore alfa0:alfa0", "=massa partecipante M*:Mstar", "=a0* [m/s²]:a0star",
                             "=coeff. sicurezza SLO:Csic.0", "=coeff. sicurezza SLD:Csic.1", "=coeff. sicurezza SLV:Csic.2", "=coeff. sicurezza SLC:Csic.3");
+                    break;
+                case "settings":
+                    PG1_campi(Progetto.settings, "#verifiche", "verifica anche allo SLD (1 = si):Verifica_SLD:0/1",
+                        "classe sismabonus (1 = si, con verifica SLD):Calcola_classe_sisma_bonus:0/1",
+                        "verifiche automatiche (0 = pareti, 1 = cantonali se ammorsati, 2 = pareti e cantonali):VerCantonaliAuto:0/1/2",
+                        "flessione verticale singola automatica:VerFlessioneSingolaAuto",
+                        "#spettri nel disegno e nella stampa (1 = si)", "SLO:stampa_spettri.0:0/1", "SLD:stampa_spettri.1:0/1", "Se SLV:stampa_spettri.2:0/1",
+                        "Sd SLV:stampa_spettri.3:0/1", "Se SLC:stampa_spettri.4:0/1", "Sd SLC:stampa_spettri.5:0/1", "periodo T1:stampa_spettri_T1:0/1");
+                    PG1_campi(Settings, "#report e schemi", "report dopo le verifiche:ReportAuto", "disegna le forze:Schema_disegna_forze",
+                        "sezione del solaio a blocchi:Schema_BlockSezioneSolaio", "altezza testi:Schema_h_testi", "larghezza diagrammi:Schema_W_diagrammi",
+                        "scala forze (0 = automatica):Schema_scala_forze", "solai con soletta/pavimento (1 = si):solai_pavimlegno:0/1");
+                    if (agg) PG1_campi(ProgettoAggregati.settings, "#aggregati", "tolleranza aggancio ai fili [cm]:Toll_fili_auto");
+                    break;
+                case "layers":
+                    foreach (VDProLib5.vdLayer l in VD1.ActiveDocument.Layers)
+                        PG1_campi(l, "#layer " + l.LayerName, "congelato (nascosto):Frozen", "colore (r,g,b):PenColor.StringValue");
                     break;
                 case "newsolaio":
                 case "newvolta":
@@ -342,7 +359,7 @@ namespace elraTro
                 Func<object> get; Action<object> set;
                 Type t = PG1_membro(o, campo, out get, out set);
                 if (t == typeof(bool)) set(Convert.ToBoolean(it.Value));
-                else if (t == typeof(string)) set(testo);
+                else if (t == typeof(string)) try { set(testo); } catch (Exception) { } // es. colore non "(r,g,b)": rifiutato
                 else if (!numero_errato) set(t == typeof(int) ? (object)clFunctionsGen.func_converti_string_to_int(testo) : Convert.ChangeType(d, t));
             }
 
@@ -362,6 +379,12 @@ namespace elraTro
                             Progetto.ParametriSismici_da_ptoINGV(pt);
                     }
                     calcola_punti_spettro();
+                    elemento = false;
+                    break;
+                case "settings":
+                case "layers":
+                    tsLeft_SchemaDisForze.Checked = Settings.Schema_disegna_forze;
+                    VD1.Redraw();
                     elemento = false;
                     break;
                 case "progetto_parcalcolo":
