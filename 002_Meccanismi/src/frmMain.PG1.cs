@@ -44,6 +44,7 @@ namespace elraTro
                         PG1_campi(Progetto, "#dati generali", "titolo:titolo", "titolo (sez. 2):titolo2", "autore:autore", "descrizione:descrizione",
                             "norma (0 = NTC 2008, 1 = NTC 2018):Norma:0/1");
                     PG1_campi(Progetto, "#cartella di lavoro", "=cartella di lavoro:DirWork:@16878");
+                    compila_msTV("progetto");
                     break;
                 case "progetto_parcalcolo":
                 case "dati_calcolo":
@@ -129,6 +130,7 @@ namespace elraTro
                     par = clFunctionsGen.find_parete(n1, ref pareti);
                     if (par == null && PareteX != null && PareteX.numero == n1) par = PareteX;
                     if (par == null) break;
+                    compila_msTV(mode, par.numero);
                     PG1_campi(par, "#parete " + par.numero, "descrizione:descrizione", "nome:nome", "tipo:tipo:primaria/cantonale", "piano:piano",
                         "allineamento:allineamento", "lato:lato", "parete primaria (cantonale):np_primaria",
                         "#geometria", "filo iniziale:filoIn", "filo finale:filoFin", "scostamento iniziale dx [cm]:dxi", "scostamento iniziale dy [cm]:dyi",
@@ -246,9 +248,9 @@ namespace elraTro
                 case "settings":
                     PG1_campi(Progetto.settings, "#verifiche", "verifica anche allo SLD (1 = si):Verifica_SLD:0/1",
                         "classe sismabonus (1 = si, con verifica SLD):Calcola_classe_sisma_bonus:0/1",
-                        "verifiche automatiche (0 = pareti, 1 = cantonali se ammorsati, 2 = pareti e cantonali):VerCantonaliAuto:0/1/2",
+                        "cantonali (0 no, 1 se ammorsati, 2 si):VerCantonaliAuto:0/1/2",
                         "flessione verticale singola automatica:VerFlessioneSingolaAuto",
-                        "#spettri nel disegno e nella stampa (1 = si)", "SLO:stampa_spettri.0:0/1", "SLD:stampa_spettri.1:0/1", "Se SLV:stampa_spettri.2:0/1",
+                        "#spettri disegnati (1 = si)", "SLO:stampa_spettri.0:0/1", "SLD:stampa_spettri.1:0/1", "Se SLV:stampa_spettri.2:0/1",
                         "Sd SLV:stampa_spettri.3:0/1", "Se SLC:stampa_spettri.4:0/1", "Sd SLC:stampa_spettri.5:0/1", "periodo T1:stampa_spettri_T1:0/1");
                     PG1_campi(Settings, "#report e schemi", "report dopo le verifiche:ReportAuto", "disegna le forze:Schema_disegna_forze",
                         "sezione del solaio a blocchi:Schema_BlockSezioneSolaio", "altezza testi:Schema_h_testi", "larghezza diagrammi:Schema_W_diagrammi",

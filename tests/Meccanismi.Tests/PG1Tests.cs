@@ -110,6 +110,24 @@ public class PG1Tests : Dialoghi
     }
 
     [Fact]
+    public void Impostazioni_verifiche_e_layers()
+    {
+        frmMain f = nuovo();
+        f.PG1_compila("settings");
+        cambia(f, "verifica anche allo SLD", "0");
+        Assert.Equal(0, frmMain.Progetto.settings.Verifica_SLD);
+
+        AxVDProLib5.AxVDPro vd = (AxVDProLib5.AxVDPro)typeof(frmMain).GetField("VD1", Priv).GetValue(f);
+        VDProLib5.vdLayer l0 = vd.ActiveDocument.Layers.FindName("0");
+        f.PG1_compila("layers");
+        cambia(f, "congelato", true);
+        cambia(f, "colore", "(255,0,0)");
+        cambia(f, "colore", "abc");
+        Assert.True(l0.Frozen);
+        Assert.Equal("(255,0,0)", l0.PenColor.StringValue);
+    }
+
+    [Fact]
     public void Solaio_volta_tirante_copertura_modificati_dalla_griglia()
     {
         frmMain f = nuovo();
