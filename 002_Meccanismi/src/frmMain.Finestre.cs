@@ -15,7 +15,8 @@ namespace elraTro
         /// <summary>
         /// genera piani e pareti dai dati di frmInput (Tag del menu, formato in frmInput): ogni piano con nuovo_piano,
         /// la prima parete del piano è quella creata da nuovo_piano, le altre con aggiungi_parete;
-        /// i lati S, E, N, W sono disposti sul rettangolo di pianta a partire dall'origine
+        /// i lati S, E, N, W vanno dai fili d'angolo 1, 2, 3, 4 del rettangolo di pianta (dall'origine) al filo seguente,
+        /// una parete più corta del suo lato termina prima del filo finale (scostamento dxf); muratura: la prima dell'archivio
         /// </summary>
         private void generaStrutturaDaInputAutomaticoToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -37,6 +38,13 @@ namespace elraTro
                 if (v[0] == "S" || v[0] == "N") Lx = Math.Max(Lx, num(v[1]));
                 else Ly = Math.Max(Ly, num(v[1]));
             }
+            int[] angoli = { 1, 2, nuovo_filofisso(), nuovo_filofisso() };
+            for (int k = 0; k < 4; k++)
+            {
+                clFilo f = fili.Find(q => q.numero == angoli[k]);
+                f.x = (k == 1 || k == 2) ? Lx : 0;
+                f.y = k >= 2 ? Ly : 0;
+            }
 
             foreach (string h in dati[0].Split(';'))
             {
@@ -55,11 +63,13 @@ namespace elraTro
                     }
                     int lato = "SENW".IndexOf(v[0]);
                     p.lato = v[0];
-                    p.Rz = 90 * lato;
-                    p.x = (lato == 1 || lato == 2) ? Lx : 0;
-                    p.y = lato >= 2 ? Ly : 0;
-                    p.b = num(v[1]);
+                    p.filoIn = angoli[lato];
+                    p.filoFin = angoli[(lato + 1) % 4];
+                    p.dxi = p.dyi = p.dyf = 0;
+                    p.dxf = num(v[1]) - (lato % 2 == 0 ? Lx : Ly);
+                    calcola_geom_parete_da_fili(p);
                     p.s = num(v[2]);
+                    p.materiale = Archivio_materiali_muratura[0];
                     p.piano = pn.numero;
                     p.h = pn.h_interpiano;
                     p.z = pn.h - pn.h_interpiano;
@@ -81,6 +91,7 @@ namespace elraTro
             }
             compila_TV("");
             disegna_struttura();
+            PG1_compila("parete", pareti[0].numero, 0);
         }
 
         private void helpOnLineToolStripMenuItem_Click(object sender, EventArgs e)
