@@ -469,7 +469,8 @@ namespace elraTro
 
         #region sismica
         /// legge il file dei punti del reticolo INGV (ID, LON, LAT, ag, F0, Tc* ...) e ritorna
-        /// la riga d'intestazione seguita dalle righe dei 4 punti piu' vicini alle coordinate; null se il file non e' leggibile
+        /// la riga d'intestazione seguita dalle righe dei 4 punti piu' vicini alle coordinate; null se il file non e' leggibile.
+        /// Il sito deve cadere nella maglia dei 4 punti (NTC 2008, Allegato A): fuori dal reticolo ritorna la sola intestazione
         public static List<string[]> INGV_get_4_closest_pt(double lat, double lon, string fileINGV)
         {
             if (!File.Exists(fileINGV)) return null;
@@ -491,6 +492,9 @@ namespace elraTro
             }
             punti.Sort((a, b) => a.Key.CompareTo(b.Key));
             for (int i = 0; i < Math.Min(4, punti.Count); i++) ret.Add(punti[i].Value);
+            List<string[]> q = ret.GetRange(1, ret.Count - 1);
+            Func<int, double, bool> dentro = (k, v) => q.Exists(c => func_converti_string_to_db(c[k]) <= v) && q.Exists(c => func_converti_string_to_db(c[k]) >= v);
+            if (!dentro(1, lon) || !dentro(2, lat)) ret.RemoveRange(1, q.Count);
             return ret;
         }
 

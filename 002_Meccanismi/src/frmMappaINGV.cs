@@ -40,6 +40,7 @@ namespace elraTro
         private void calcola()
         {
             double lat, lon;
+            txtRis.Text = "";
             if (!double.TryParse(txtLat.Text.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out lat))
             { MessageBox.Show("Impossibile leggere il valore della latitudine.", Text, MessageBoxButtons.OK, MessageBoxIcon.Error); return; }
             if (!double.TryParse(txtLon.Text.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out lon))

@@ -49,7 +49,12 @@ public class FinestreTests : Dialoghi
         File.WriteAllLines(f, new[] { "ID,LON,LAT," + string.Join(",", Enumerable.Repeat("ag,F0,Tc", 9)),
             riga(1, 12, 42, 1), riga(2, 13, 42, 2), riga(3, 12, 43, 3), riga(4, 13, 43, 4) });
         clProgetto p = new clProgetto();
-        try { Assert.Equal(1, p.parametri_sismici_INGV_da_coordinate(42, 13, f)); }
+        try
+        {
+            Assert.Equal(0, p.parametri_sismici_INGV_da_coordinate(44, 13, f)); // fuori dalla maglia dei 4 punti
+            Assert.Contains("Impossibile calcolare i parametri sismici (err 52)!", Testi);
+            Assert.Equal(1, p.parametri_sismici_INGV_da_coordinate(42, 13, f));
+        }
         finally { File.Delete(f); }
 
         // Tr = 30, 50, 475, 975 (VR = 50 anni): ag = 2 Tr / 1000 m/s2
