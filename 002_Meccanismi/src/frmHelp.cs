@@ -24,6 +24,7 @@ namespace elraTro
                         testo += frmMain.ArrCat1[i] + " : " + frmMain.ArrCat1str[i] + "\r\n";
                 }
                 txt.Text = testo;
+                txt.Select(0, 0);
             };
         }
     }

@@ -462,6 +462,7 @@ namespace elraTro
             compila_TV("");
             MessageBox.Show("sono state eseguite " + verifiche.Count.ToString() + " verifiche");
             compila_msTV("verifiche", 0);
+            if (Settings.ReportAuto) show_report(0);
         }
 
         public void determina_verifiche_ribaltamento()

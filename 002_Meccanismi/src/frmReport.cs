@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace elraTro
 {
     /// <summary>
-    /// mostra il report numero_report di frmMain.reports (0 = tutti i report)
+    /// mostra il report numero_report di frmMain.reports (0 = il report dell'ultima esecuzione delle verifiche, frmMain.report, e tutti i report)
     /// </summary>
     public class frmReport : Form
     {
@@ -18,13 +18,14 @@ namespace elraTro
             Controls.Add(txt);
             Load += (s, e) =>
             {
-                string nl = Environment.NewLine, testo = "";
+                string nl = Environment.NewLine, testo = numero_report == 0 ? string.Concat(frmMain.report) + nl : "";
                 foreach (clReport r in frmMain.reports)
                 {
                     if (numero_report != 0 && r.numero != numero_report) continue;
                     testo += r.titolo + nl + string.Join(nl, r.datiInput) + nl + string.Join(nl, r.datiVerifica) + nl + string.Join(nl, r.dati_calcolo) + nl + nl;
                 }
-                txt.Text = testo == "" ? "Nessun report disponibile" : testo.Replace("\n", nl).Replace("\r\r", "\r");
+                txt.Text = testo.Trim() == "" ? "Nessun report disponibile" : testo.Replace("\n", nl).Replace("\r\r", "\r");
+                txt.Select(0, 0);
             };
         }
     }
