@@ -17,7 +17,7 @@ namespace elraTro
         public int VerCantonaliAuto = 0; //0 - pareti, 1 - cantonali se ammorsati, 2 - pareti e cantonali
         public bool VerFlessioneSingolaAuto = false;
         public int solai_pavimlegno = 0; //1 - solai con soletta/pavimento
-        public int[] stampa_spettri = new int[4] { 1, 1, 1, 1 }; //SLO, SLD, SLV, SLC
+        public int[] stampa_spettri = new int[6] { 1, 1, 1, 1, 1, 1 }; //SLO, SLD, Se SLV, Sd SLV, Se SLC, Sd SLC
         public int stampa_spettri_T1 = 1;
 
         public string xml_write()

@@ -42,6 +42,7 @@ namespace AxVDProLib5
             DoubleBuffered = true;
             BackColor = Color.White;
             ResizeRedraw = true;
+            CommandAction.Redraw = Invalidate;
         }
         public void BeginInit() { }
         public void EndInit() { }
@@ -85,12 +86,5 @@ namespace AxVDProLib5
             var w = World(e.X, e.Y);
             LeftMouseButtonDown?.Invoke(this, new _DVdrawEvents_LeftMouseButtonDownEvent(w[0], w[1], w[2]));
         }
-
-        class Pic : AxHost
-        {
-            Pic() : base("00000000-0000-0000-0000-000000000000") { }
-            internal static object Of(Image i) { return GetIPictureDispFromPicture(i); }
-        }
-        internal static object PictureOf(Image i) { return Pic.Of(i); }
     }
 }

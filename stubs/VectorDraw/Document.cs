@@ -151,16 +151,18 @@ namespace VDProLib5
         public vdSelection Add(string name) { return new vdSelection { Doc = Doc }; }
     }
 
-    /// <summary>Commands: view, render mode and zoom are only recorded; interactive ones find no user input.</summary>
+    /// <summary>Commands: view, render mode and zoom are only recorded (and redraw the view); interactive ones find no user input.</summary>
     public class vdCommand
     {
         public string ViewMode = "VTOP", RenderMode = "WIRE", ZoomMode = "E";
+        internal Action Redraw = () => { };
         public void View3D(object mode)
         {
             string m = Convert.ToString(mode).ToUpperInvariant();
             if (m == "WIRE" || m == "SHADE" || m == "SHADEON" || m == "RENDER" || m == "HIDE") RenderMode = m; else ViewMode = m;
+            Redraw();
         }
-        public void Zoom(object mode, object p1 = null, object p2 = null) { ZoomMode = Convert.ToString(mode); }
+        public void Zoom(object mode, object p1 = null, object p2 = null) { ZoomMode = Convert.ToString(mode); Redraw(); }
         public bool CmdLine(object mode) { return false; }
         public bool CmdPolyLine(object mode) { return false; }
         public bool CmdInsertBlockDialog() { return false; }
@@ -179,7 +181,23 @@ namespace VDProLib5
         public object GetPoint(object prompt = null) { return null; }
         /// <summary>Writes a picture made by RenderToBitmap; the format follows the file's extension.</summary>
         public bool ExportPictureToFile(object picture, string file) { ((Image)picture).Save(file, vdDocument.FormatOf(file)); return true; }
-        public object GetFilePicture(string file) { return AxVDProLib5.AxVDPro.PictureOf(Image.FromFile(file)); }
+        public object GetFilePicture(string file) { using (var i = Image.FromFile(file)) return new Picture(i); }
+    }
+
+    /// <summary>A picture handed out as stdole.IPictureDisp (sizes in HIMETRIC, 0.01 mm), drawn with GDI+.</summary>
+    class Picture : stdole.IPictureDisp
+    {
+        readonly Bitmap bmp;
+        internal Picture(Image i) { bmp = new Bitmap(i); }
+        public int Handle { get { return bmp.GetHbitmap().ToInt32(); } }
+        public int hPal { get; set; }
+        public short Type { get { return 1; } }
+        public int Width { get { return (int)(bmp.Width * 2540 / bmp.HorizontalResolution); } }
+        public int Height { get { return (int)(bmp.Height * 2540 / bmp.VerticalResolution); } }
+        public void Render(int hdc, int x, int y, int cx, int cy, int xSrc, int ySrc, int cxSrc, int cySrc, IntPtr prcWBounds)
+        {
+            using (var g = Graphics.FromHdc(new IntPtr(hdc))) g.DrawImage(bmp, new Rectangle(x, y, cx, cy), xSrc, ySrc, cxSrc, cySrc, GraphicsUnit.Pixel);
+        }
     }
 
     public class vdPalette
