@@ -155,6 +155,16 @@ public class DisegnoTests : Dialoghi
         f.Dispose();
     }
 
+    [Fact]
+    public void Visualizza_spettri()
+    {
+        frmMain f = nuovo();
+        esegui(f, "spettriToolStripMenuItem_Click", null, EventArgs.Empty);
+        // sei spettri (SLO, SLD, Se e Sd SLV, Se e Sd SLC), ciascuno con i due rami curvi dopo TC e dopo TD
+        Assert.Equal(12, campo<AxVDPro>(f, "VD1").ActiveDocument.Entities.Cast<vdFigure>().Count(e => e is vdPolyline));
+        f.Dispose();
+    }
+
     class Tol : System.Collections.Generic.IEqualityComparer<double>
     {
         public bool Equals(double x, double y) => Math.Abs(x - y) < 1e-3;
