@@ -32,6 +32,7 @@ namespace elraTro
                
                 inizializza_progetto();
                 clear_VD1();
+                imposta_layers_default();
                 Progetto.inizializza();
 
                 
