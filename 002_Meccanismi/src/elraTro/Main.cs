@@ -781,10 +781,10 @@ namespace elraTro
 
 
 
-        private string color_red;
-        private string color_green;
-        private string color_orange;
-        private string color_green_yellow;
+        private string color_red = "(250,0,0)";
+        private string color_green = "(0,250,0)";
+        private string color_orange = "(255,128,0)";
+        private string color_green_yellow = "(173,255,47)";
 
 
         public int piano_attivo;

@@ -1860,7 +1860,7 @@ namespace elraTro
             F0 = new double[] { 2.54, 2.54, 2.72, 2.77 };
             Ss = new double[8];
             St_arrVal = new double[] { 1, 1.2, 1.2, 1.4 };
-            Stati_limite_attiva = new int[] { 0, 1, 1, 0 };
+            Stati_limite_attiva = new int[] { 0, 0, 1, 0 };
             Spostam_relativi = new double[] { (80.0 / 1000.0) / 3.0, 40.0 / 1000.0, 0, 0 }; 
             Punti_INGV = new List<string[]>();
             MatrGammaM = new double[,] { { 1.30, 1.00 }, { 1.50, 1.00 } };

@@ -1108,6 +1108,7 @@ namespace elraTro
 
             Cursor.Current = Cursors.Default;
             MessageBox.Show("Calcolo aggregato terminato");
+            risultatiToolStripMenuItem.Enabled = tsbTop_VisCurva_onOff.Visible = true;
 
             if (piano_attivo == 0)
             {
