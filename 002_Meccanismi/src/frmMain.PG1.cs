@@ -76,7 +76,7 @@ namespace elraTro
                         "#spettro", "fattore di struttura q:q", "smorzamento Xi [%]:Xi");
                     break;
                 case "dati_calcolo_neve":
-                    PG1_campi(Progetto, "#carico neve", "zona:neve_zona:1/2/3/4/5", "quota s.l.m. [m]:neve_hslm", "coeff. di esposizione Ce:neve_ce",
+                    PG1_campi(Progetto, "#carico neve", "zona (11 = I alpina, 12 = I mediterranea, 2 = II, 3 = III):neve_zona:11/12/2/3", "quota s.l.m. [m]:neve_hslm", "coeff. di esposizione Ce:neve_ce",
                         "coeff. termico Ct:neve_ct", "inclinazione falde [°]:neve_alfa", "copertura automatica:neve_copertura_automatico:0/1",
                         "qs esplicito (< 0 da calcolo) [kN/m²]:neve_qsespl", "=qsk [kN/m²]:neve_qsk", "=Cf:neve_cf", "=qs [kN/m²]:neve_qs");
                     break;
