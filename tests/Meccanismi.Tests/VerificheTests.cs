@@ -55,6 +55,73 @@ public class VerificheTests : Dialoghi
     }
 
     [Fact]
+    public void Flessione_verticale_singola()
+    {
+        frmMain f = parete_singola();
+        clVerifica v = new clVerifica { numero = 3, meccanismo = "flessione verticale singola", paretiN = new[] { 1 } };
+        f.verifica_flessione_verticale_singola(v);
+        // cerniera a metà altezza: due blocchi 500 x 160 da P = 60.8 kN, baricentri a 80 cm da essa; Xci = s/2 = 20
+        // alfa0 = P (Xci + s/2 + Xci + s/2) / (2 P 80) = 80 / 160; M* = (2 P 80)^2 / (g 2 P 80^2) = 2 P / g
+        Assert.Equal(0.5, v.alfa0, 6);
+        Assert.Equal(121.6 / 9.81, v.Mstar, 4);
+        f.Dispose();
+    }
+
+    [Fact]
+    public void Classificazione_sismabonus()
+    {
+        frmMain f = new frmMain(new string[0]);
+        frmMain.Progetto.settings.Calcola_classe_sisma_bonus = 1;
+        clVerifica v = new clVerifica { numero = 1, Tr_slv = 475, Tr_sld = 50, Csic = new[] { 0, 0.7, 0.5, 0 } };
+        frmMain.verifiche.Clear();
+        frmMain.verifiche.Add(v);
+        f.verifiche_calcola_classe_sismica();
+        // lamda SLV = 1/475, SLC = SLR = 0.49/475, SLD = 1/50 (SLO = 1/83.5 < SLD: tratto escluso)
+        // PAM = 100 x 0.49/475 + 65 x 0.51/475 + 32.5 (1/50 - 1/475) = 0.7545% -> A; IS-V = min(70%, 50%) -> C; classe = la peggiore
+        Assert.Equal(0.7545, v.PAM);
+        Assert.Equal(new[] { 1, 3, 3 }, new[] { v.sismabonus_classe_PAM, v.sismabonus_classe_RS, v.sismabonus_classe });
+        f.Dispose();
+    }
+
+    [Fact]
+    public void Esegui_tutte_le_verifiche_e_barra_dei_risultati()
+    {
+        frmMain f = parete_singola();
+        f.nuovo_tirante(1, 0);
+        f.nuovo_solaio(1, 0); // in legno: lo schema di ogni verifica ne disegna le travi
+        Risposta = DialogResult.Yes; // attiva la flessione verticale della parete col tirante
+        campo<ToolStripMenuItem>(f, "verificheToolStripMenuItem").PerformClick();
+        Assert.Equal(new[] { "ribaltamento", "flessione verticale singola" }, frmMain.verifiche.Select(v => v.meccanismo));
+        Assert.Contains("sono state eseguite 2 verifiche", Testi);
+        ToolStripButton avanti = campo<ToolStripButton>(f, "tsbTop_fwdVer");
+        avanti.PerformClick(); avanti.PerformClick(); avanti.PerformClick(); // oltre l'ultima resta sull'ultima
+        Assert.Equal("verifica-2", campo<Control>(f, "PG1").Tag);
+        campo<ToolStripButton>(f, "tsbTop_bckVer").PerformClick();
+        Assert.Equal("verifica-1", campo<Control>(f, "PG1").Tag);
+        f.Dispose();
+    }
+
+    [Fact]
+    public void Calcola_aggregato_di_un_piano()
+    {
+        Risposta = DialogResult.Yes;
+        frmMain f = new frmMain(new string[] { "aggregati" });
+        f.nuovo_progetto("aggregati");
+        f.ProgettoAggregati_addnew_materiale_archivio();
+        f.nuovo_piano();
+        foreach (int k in new[] { 1, 2 })
+            frmMain.pareti.Add(new clParete { numero = k, piano = 1, b = 400, h = 300, s = 40, Rz = 90 * (k - 1), materiale = new clMateriale { numero = 1 } });
+        esegui(f, "calcola_aggregato");
+        Assert.Equal(new[] { "Vuoi inizializzare l'archivio murature?", "Calcolo aggregato terminato" }, Testi);
+        // sisma a 0°: porta la parete 1 (Rz 0, cos² = 1), non la 2 (Rz 90, cos 90° < cos 60°): Rt = somma dei Fu dei maschi della 1
+        clVerifica_Aggregati v = frmMain.piani.Find(p => p.numero == 1).Verifiche[1];
+        Assert.Equal(frmMain.pareti[0].Maschi_murari.Sum(m => m.Fu), v.Rt, 6);
+        Assert.True(frmMain.pareti[0].Maschi_murari[0].Fu > 0 && v.status > 0);
+        Assert.True(campo<ToolStripMenuItem>(f, "risultatiToolStripMenuItem").Enabled);
+        f.Dispose();
+    }
+
+    [Fact]
     public void Archivio_murature_dalla_tabella_e_livello_di_conoscenza()
     {
         frmMain f = new frmMain(new string[0]);
