@@ -125,6 +125,8 @@ namespace elraTro
             leggi_lista(root, "coperture", coperture, (x, s) => x.xml_read(s));
             leggi_lista(root, "carichi", carichi, (x, s) => x.xml_read(s));
             leggi_lista(root, "LineeDistacco", LineeDistacco, (x, s) => x.xml_read(s));
+            XmlNodeList pti = root.SelectNodes("LineeDistacco/linea_distacco/Pti"); //la polilinea di ogni linea dai suoi punti
+            for (int k = 0; k < pti.Count; k++) leggi_pl_lineafrattura_da_XmlNode(LineeDistacco[k], pti[k]);
             leggi_lista(root, "verifiche", verifiche, (x, s) => x.xml_read(s));
             leggi_lista(root, "ArchivioSolai", ArchivioSolai, (x, s) => x.xml_read(s));
             leggi_lista(root, "ArchivioSezioni", ArchivioSezioni, (x, s) => x.xml_read(s));
