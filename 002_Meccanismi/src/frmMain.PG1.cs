@@ -95,7 +95,7 @@ namespace elraTro
                     PG1_campi(ProgettoAggregati, "#file dxf", "=pianta tipo:dxf_pianta_tipo:@16872", "=fili fissi:dxf_Import_fili:@16873",
                         "#layers", "pareti:layer_import_pareti:" + lay, "fili:layer_import_fili:" + lay, "finestre:layer_import_finestre:" + lay,
                         "porte:layer_import_porte:" + lay, "solai:layer_import_solai:" + lay, "travi:layer_import_travi:" + lay, "pilastri:layer_import_pilastri:" + lay,
-                        "testo dei fili (1 = si):layer_import_fili_testo:0/1",
+                        "fili dai testi del layer (0 = si, 1 = no):layer_import_fili_testo:0/1",
                         "#geometria", "unità di disegno (cm per unità):dxf_ug", "materiale muratura (archivio):dxf_materiale_tipo:" + mur,
                         "altezza porte [cm]:dxf_h_porta", "altezza sottofinestra [cm]:dxf_h_sottofinestra", "altezza finestre [cm]:dxf_h_finestra", "altezza travi [cm]:dxf_h_travi");
                     break;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using AxVDProLib5;
 using elraTro;
@@ -26,6 +27,31 @@ public class RiparazioniTests : Dialoghi
             f.scrivi_dataXML(file);
 
             Assert.Equal(new double[] { 120, 350 }, new[] { frmMain.LineeDistacco[0].Pti[1, 0], frmMain.LineeDistacco[0].Pti[1, 1] });
+            File.Delete(file);
+        }
+    }
+
+    [Fact]
+    public void Importa_da_dxf_legge_i_fili_dai_testi()
+    {
+        using (var f = new frmMain(new string[0]))
+        {
+            f.tipo_progetto = "aggregati";
+            frmMain.pareti.Clear(); frmMain.fili.Clear(); frmMain.piani.Clear();
+            if (frmMain.Archivio_materiali_muratura.All(m => m.numero != 1)) frmMain.Archivio_materiali_muratura.Add(new clMateriale { numero = 1, nome = "muratura" });
+            string file = Path.Combine(Path.GetTempPath(), "fili_" + Guid.NewGuid().ToString("N") + ".dxf");
+            string testo(string t, string x, string y) => "0\nTEXT\n8\nFILI\n10\n" + x + "\n20\n" + y + "\n40\n0.2\n1\n" + t + "\n";
+            File.WriteAllText(file, "0\nSECTION\n2\nENTITIES\n0\nLWPOLYLINE\n8\nMURI\n90\n4\n70\n1\n10\n0\n20\n0\n10\n5\n20\n0\n10\n5\n20\n0.3\n10\n0\n20\n0.3\n"
+                + testo("7", "0", "0.15") + testo("3", "2.5", "2") + testo("A", "5", "0.17") + "0\nENDSEC\n0\nEOF\n");
+            clProgettoAggregati pa = frmMain.ProgettoAggregati;
+            pa.layer_import_pareti = "MURI"; pa.layer_import_fili = "FILI"; pa.dxf_ug = 100; pa.dxf_materiale_tipo = 1;
+            pa.dxf_pianta_tipo = pa.dxf_Import_fili = file;
+            frmMain.piani.Add(new clPiano { numero = 1, h = 350, h_interpiano = 350 });
+
+            typeof(frmMain).GetMethod("Aggregati_Importa_struttura_da_DXF", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { "" });
+
+            Assert.Equal(new[] { "7:0:15", "3:250:200", "1:500:17" }, frmMain.fili.Select(x => x.numero + ":" + x.x + ":" + x.y));
+            Assert.Equal(new[] { 7, 1 }, new[] { frmMain.pareti[0].filoIn, frmMain.pareti[0].filoFin });
             File.Delete(file);
         }
     }

@@ -428,6 +428,8 @@ namespace elraTro
             }
             ug = 1;
             VD1.CommandAction.Zoom("E");
+            for (i = 0; i < VD1.ActiveDocument.Entities.Count; i++)
+                if (VD1.ActiveDocument.Entities[i].Type == "VDTEXT" && VD1.ActiveDocument.Entities[i].LayerName == dxf_layer) found_filo = true;
 
             int nf = 0;
             int newNum = 0;
@@ -463,7 +465,7 @@ namespace elraTro
                         f1.y = System.Math.Round(p1[1] * ug, 2);
                         if (nf == 0)
                         {
-                            nf = clFunctionsGen.get_numero_filo_new(ref fili);
+                            f1.numero = clFunctionsGen.get_numero_filo_new(ref fili);
                         }
                         else
                         {
