@@ -105,8 +105,8 @@ namespace elraTro
                                         : clFunctionsGen.find_muratura("", n1, ref Archivio_materiali_muratura);
                     if (m != null)
                         PG1_campi(m, "#muratura " + m.numero, "descrizione:descrizione", "note:descr2", "peso specifico [kN/m³]:gamma",
-                            "caratteristiche meccaniche automatiche:carMecc_auto", "E [MPa]:E", "G [MPa]:G", "fk [MPa]:fk", "fvk0 [MPa]:fvk0", "fv0 [MPa]:fv0",
-                            "=fm [MPa]:fm", "=tau0 [MPa]:tau0", "gamma M:gm", "beta:beta", "spost. ultimo taglio:duT", "spost. ultimo flessione:duf",
+                            "caratteristiche meccaniche automatiche:carMecc_auto", "E [MPa]:E", "G [MPa]:G", "fk [N/cm²]:fk", "fvk0 [N/cm²]:fvk0", "fv0 [N/cm²]:fv0",
+                            "=fm [N/cm²]:fm", "=tau0 [N/cm²]:tau0", "gamma M:gm", "beta:beta", "spost. ultimo taglio:duT", "spost. ultimo flessione:duf",
                             "#coefficienti Tab. C8.5.II", "malta buona:T2_malta_buona", "giunti sottili:T2_giunti_sottili", "ricorsi o listature:T2_ricorsi_listature",
                             "connessione trasversale:T2_connessione_trasversale", "nucleo scadente:T2_nucleo_scadente", "iniezioni di malta:T2_iniezioni_malta",
                             "intonaco armato:T2_intonaco_armato", "ristilatura armata:T2_ristilatura_armata", "coeff. massimo:T2_max_2019");
@@ -214,7 +214,7 @@ namespace elraTro
                         "piastra, spessore [cm]:stesta", "F max imposta [kN]:Fmaximp", "quota Hc [cm]:Hc",
                         "#nervature", "disposizione:nervatura_disposizione", "altezza:nervatura_h", "spessore:nervatura_s", "perno diam. esterno:nervatura_perno_dext",
                         "perno diam. interno:nervatura_perno_dint", "perno altezza:nervatura_perno_h",
-                        "#verifica muratura", "fattore:vfatt", "fvk [MPa]:vfvk", "gamma M:vgm", "spessore muro [cm]:vsmuro");
+                        "#verifica muratura", "fattore:vfatt", "fvk [N/cm²]:vfvk", "gamma M:vgm", "spessore muro [cm]:vsmuro");
                     break;
                 case "coperturalegno":
                     clCoperturaLegno co = clFunctionsGen.find_copertura(n1, ref coperture);
