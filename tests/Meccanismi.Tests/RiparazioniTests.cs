@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using AxVDProLib5;
 using elraTro;
 using Meccanismi.Tests;
@@ -53,6 +54,30 @@ public class RiparazioniTests : Dialoghi
             Assert.Equal(new[] { "7:0:15", "3:250:200", "1:500:17" }, frmMain.fili.Select(x => x.numero + ":" + x.x + ":" + x.y));
             Assert.Equal(new[] { 7, 1 }, new[] { frmMain.pareti[0].filoIn, frmMain.pareti[0].filoFin });
             File.Delete(file);
+        }
+    }
+
+    [Fact]
+    public void Verifiche_con_i_parametri_del_sito_danno_i_periodi_di_ritorno()
+    {
+        using (var f = new frmMain(new string[0]))
+        {
+            frmMain.pareti.Clear(); frmMain.tiranti.Clear(); frmMain.solai.Clear(); frmMain.LineeDistacco.Clear(); frmMain.verifiche.Clear();
+            clParete p = new clParete { numero = 1, b = 500, h = 320, s = 40, materiale = frmMain.Archivio_materiali_muratura[0] };
+            p.carichi.Add(new clCarico { nome = "peso", descrizione = "peso", Pai = 121.6, Hc = 160 });
+            frmMain.pareti.Add(p);
+            // griglia di 4 punti uguali (ag = Tr / 1000 m/s2, F0, Tc*): il sito al centro ne ha gli stessi valori
+            string grid = Path.GetTempFileName();
+            string riga(int id, int lon, int lat) => id + "," + lon + "," + lat + string.Concat(new[] { 30, 50, 72, 101, 140, 201, 475, 975, 2475 }.Select(tr => "," + (tr / 1000.0).ToString(System.Globalization.CultureInfo.InvariantCulture) + ",2.5,0.3"));
+            File.WriteAllLines(grid, new[] { "ID,LON,LAT", riga(1, 12, 42), riga(2, 13, 42), riga(3, 12, 43), riga(4, 13, 43) });
+            Assert.Equal(1, frmMain.Progetto.parametri_sismici_INGV_da_coordinate(42.5, 12.5, grid));
+            File.Delete(grid);
+
+            ((ToolStripMenuItem)typeof(frmMain).GetField("verificheToolStripMenuItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)).PerformClick();
+
+            clVerifica v = frmMain.verifiche[0];
+            Assert.DoesNotContain("Impossibile calcolare i parametri sismici (err 51)!", Testi);
+            Assert.Equal(v.PGA_A_slv * 9810, v.Tr_slv, 6); // ag proporzionale a Tr: l'interpolazione logaritmica è esatta
         }
     }
 }

@@ -849,6 +849,8 @@ namespace elraTro
             AgSLD = agg[1] / g2;
             AgSLV = agg[2] / g2;
             AgSLC = agg[3] / g2;
+            MatrixParSis = new double[3, 9]; //ag [g], F0, Tc* del sito per i 9 Tr INGV (letti da verifica_calcola_Tr)
+            for (i = 0; i < 9; i++) { MatrixParSis[0, i] = Pto.ag[i] / g2; MatrixParSis[1, i] = Pto.F0[i]; MatrixParSis[2, i] = Pto.Tc[i]; }
 
             for (i = 0; i < 4; i++)
             {
