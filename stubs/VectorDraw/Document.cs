@@ -232,7 +232,7 @@ namespace VDProLib5
         public vdColor ActiveColor = new vdColor();
         public int OsnapMode { get; set; }
         string active = "0";
-        public string ActiveLayer { get { return active; } set { Layers.Add(value); active = value; } }
+        public string ActiveLayer { get { return active; } set { active = Layers.Add(value).LayerName; } } // a name differing only in case is the same layer
 
         public vdDocument()
         {

@@ -37,15 +37,14 @@ public class RiparazioniTests : Dialoghi
     {
         using (var f = new frmMain(new string[0]))
         {
-            f.tipo_progetto = "aggregati";
-            frmMain.pareti.Clear(); frmMain.fili.Clear(); frmMain.piani.Clear();
+            f.nuovo_progetto("aggregati"); // con i layer del programma (fili, pareti, ...)
             if (frmMain.Archivio_materiali_muratura.All(m => m.numero != 1)) frmMain.Archivio_materiali_muratura.Add(new clMateriale { numero = 1, nome = "muratura" });
             string file = Path.Combine(Path.GetTempPath(), "fili_" + Guid.NewGuid().ToString("N") + ".dxf");
             string testo(string t, string x, string y) => "0\nTEXT\n8\nFILI\n10\n" + x + "\n20\n" + y + "\n40\n0.2\n1\n" + t + "\n";
             File.WriteAllText(file, "0\nSECTION\n2\nENTITIES\n0\nLWPOLYLINE\n8\nMURI\n90\n4\n70\n1\n10\n0\n20\n0\n10\n5\n20\n0\n10\n5\n20\n0.3\n10\n0\n20\n0.3\n"
                 + testo("7", "0", "0.15") + testo("3", "2.5", "2") + testo("A", "5", "0.17") + "0\nENDSEC\n0\nEOF\n");
             clProgettoAggregati pa = frmMain.ProgettoAggregati;
-            pa.layer_import_pareti = "MURI"; pa.layer_import_fili = "FILI"; pa.dxf_ug = 100; pa.dxf_materiale_tipo = 1;
+            pa.layer_import_pareti = "MURI"; pa.layer_import_fili = "fili"; pa.dxf_ug = 100; pa.dxf_materiale_tipo = 1; // "fili" come lo offre la griglia
             pa.dxf_pianta_tipo = pa.dxf_Import_fili = file;
             frmMain.piani.Add(new clPiano { numero = 1, h = 350, h_interpiano = 350 });
 
