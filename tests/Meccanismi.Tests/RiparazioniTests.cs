@@ -19,7 +19,7 @@ public class RiparazioniTests : Dialoghi
         {
             var l = new clLineaDistacco { numero = 1, allineamento = 1 };
             l.pl = vd(f).ActiveDocument.Entities.AddPolyLine(new double[,] { { 0, 0, 0 }, { 120, 350, 0 }, { 300, 700, 0 } });
-            frmMain.LineeDistacco.Add(l);
+            frmMain.LineeDistacco.Clear(); frmMain.LineeDistacco.Add(l);
             string file = Path.Combine(Path.GetTempPath(), "prj_" + Guid.NewGuid().ToString("N") + ".kmec");
             f.scrivi_dataXML(file);
             f.nuovo_progetto("meccanismi");
