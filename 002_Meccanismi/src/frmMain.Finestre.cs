@@ -17,6 +17,7 @@ namespace elraTro
         /// la prima parete del piano è quella creata da nuovo_piano, le altre con aggiungi_parete;
         /// i lati S, E, N, W vanno dai fili d'angolo 1, 2, 3, 4 del rettangolo di pianta (dall'origine) al filo seguente,
         /// una parete più corta del suo lato termina prima del filo finale (scostamento dxf); muratura: la prima dell'archivio
+        /// (aggregati: la muratura dxf_materiale_tipo, come l'import da dxf)
         /// </summary>
         private void generaStrutturaDaInputAutomaticoToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -38,6 +39,7 @@ namespace elraTro
                 if (v[0] == "S" || v[0] == "N") Lx = Math.Max(Lx, num(v[1]));
                 else Ly = Math.Max(Ly, num(v[1]));
             }
+            while (fili.Count < 2) nuovo_filofisso(); // aggregati: inizializza_progetto non crea i fili 1 e 2
             int[] angoli = { 1, 2, nuovo_filofisso(), nuovo_filofisso() };
             for (int k = 0; k < 4; k++)
             {
@@ -51,15 +53,19 @@ namespace elraTro
                 nuovo_piano();
                 clPiano pn = piani[piani.Count - 1];
                 pn.h_interpiano = num(h);
-                pn.h = piani[piani.Count - 2].h + pn.h_interpiano;
+                pn.h_fond = pn.h = piani[piani.Count - 2].h + pn.h_interpiano;
                 for (int j = 1; j < dati.Length; j++)
                 {
                     string[] v = dati[j].Split(':');
                     clParete p = j == 1 ? pareti.Find(q => q.piano == pn.numero) : null;
                     if (p == null)
                     {
+                        int[] nn = clFunctionsGen.parete_get_new_numero(ref pareti, pn.numero); // come l'import dxf (aggiungi_parete dà 0 alla prima)
                         aggiungi_parete(v[0]);
                         p = pareti[pareti.Count - 1];
+                        p.numero = nn[0];
+                        p.numero_x_piano = nn[1];
+                        p.nome = "parete-" + p.numero;
                     }
                     int lato = "SENW".IndexOf(v[0]);
                     p.lato = v[0];
@@ -69,7 +75,7 @@ namespace elraTro
                     p.dxf = num(v[1]) - (lato % 2 == 0 ? Lx : Ly);
                     calcola_geom_parete_da_fili(p);
                     p.s = num(v[2]);
-                    p.materiale = Archivio_materiali_muratura[0];
+                    p.materiale = tipo_progetto == "aggregati" ? clFunctionsGen.find_muratura("", ProgettoAggregati.dxf_materiale_tipo, ref Archivio_materiali_muratura) : Archivio_materiali_muratura[0];
                     p.piano = pn.numero;
                     p.h = pn.h_interpiano;
                     p.z = pn.h - pn.h_interpiano;

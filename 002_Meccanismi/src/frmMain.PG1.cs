@@ -121,6 +121,7 @@ namespace elraTro
                 case "piano":
                     clPiano pi = clFunctionsGen.find_piano(n1, ref piani);
                     if (pi == null) break;
+                    compila_msTV(mode, pi.numero);
                     PG1_campi(pi, "#piano " + pi.numero, "descrizione:descrizione", "quota del piano [cm]:h", "altezza di interpiano [cm]:h_interpiano",
                         "quota dal piano di fondazione [cm]:h_fond", "quota dal piano campagna [cm]:h_campagna");
                     if (agg) PG1_campi(pi, "#pianta dxf", "=file dxf della pianta:dxf_pianta:@16570", "=importa pareti dalla pianta::@" + (16580 + pi.numero));
@@ -397,6 +398,15 @@ namespace elraTro
                 case "parete":
                 case "cantonale":
                     calcola_geom_parete_da_fili((clParete)o);
+                    // nuova parete di pareti_addnew (numero fittizio): entra nelle pareti, numerata come dall'import dxf, quando ha i due fili
+                    if (o == PareteX && !pareti.Contains(PareteX) && PareteX.filoIn > 0 && PareteX.filoFin > 0)
+                    {
+                        int[] nn = clFunctionsGen.parete_get_new_numero(ref pareti, PareteX.piano);
+                        n1 = PareteX.numero = nn[0];
+                        PareteX.numero_x_piano = nn[1];
+                        PareteX.nome = "parete-" + n1;
+                        pareti.Add(PareteX);
+                    }
                     break;
                 case "piano":
                     foreach (clParete p in pareti.FindAll(p => p.piano == n1)) p.calcolaHfronPiano((clPiano)o);

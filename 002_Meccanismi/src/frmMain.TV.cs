@@ -44,6 +44,9 @@ namespace elraTro
                 case "piano":
                     msTV_voce(msTV1, "nuovo piano", "addnewpiano" + s);
                     break;
+                case "pareti":
+                    msTV_voce(msTV1, "nuova parete", "pareti_addnew" + s);
+                    break;
                 case "fili":
                 case "filifissi":
                 case "filofisso":
@@ -66,7 +69,7 @@ namespace elraTro
             it.Visible = true;
         }
 
-        /// <summary>esegue la voce del menu msTV: "addnewpiano", "addfilofisso" o la pagina "mode-n" della griglia</summary>
+        /// <summary>esegue la voce del menu msTV: "addnewpiano", "addfilofisso", "pareti_addnew" (di menuStrip2) o la pagina "mode-n" della griglia</summary>
         private void msTV_esegui(ToolStripItem it)
         {
             if (it.Tag == null) return;
@@ -81,6 +84,9 @@ namespace elraTro
                     break;
                 case "addfilofisso":
                     PG1_compila("filofisso", nuovo_filofisso(), 0);
+                    break;
+                case "pareti_addnew":
+                    menuStrip2_ItemClicked(msTV, new ToolStripItemClickedEventArgs(it));
                     break;
                 default:
                     PG1_compila(azione, n, 0);

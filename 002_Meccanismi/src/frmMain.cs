@@ -46,6 +46,7 @@ namespace elraTro
                 verificaToolStripMenuItem.Visible = true;
                 toolstripAggregati.Visible = false;
                 toolStripTop.Visible = true;
+                barra_in_alto(toolStripTop, toolstripAggregati);
                 risultatiToolStripMenuItem.Visible = false;
                 calToolStripMenuItem.Visible = false;
                 leggiDatiCDSToolStripMenuItem.Visible = false;
@@ -97,6 +98,7 @@ namespace elraTro
 
                 toolstripAggregati.Visible = true;
                 toolStripTop.Visible = false;
+                barra_in_alto(toolstripAggregati, toolStripTop);
                 risultatiToolStripMenuItem.Visible = true;
                 calToolStripMenuItem.Visible = true;
                 leggiDatiCDSToolStripMenuItem.Visible = true;
@@ -107,6 +109,17 @@ namespace elraTro
             
             }
 
+        }
+
+        /// <summary>
+        /// Mono: il pannello in alto tiene la riga (e l'altezza) anche di una barra nascosta e non allarga una barra
+        /// a cui si mostra un pulsante: nel pannello resta la sola barra "on", rimessa in riga con la sua larghezza
+        /// </summary>
+        private void barra_in_alto(ToolStrip on, ToolStrip off)
+        {
+            toolStripContainer1.TopToolStripPanel.Controls.Remove(off);
+            toolStripContainer1.TopToolStripPanel.Controls.Remove(on);
+            toolStripContainer1.TopToolStripPanel.Join(on);
         }
         #endregion
 

@@ -1109,6 +1109,7 @@ namespace elraTro
             Cursor.Current = Cursors.Default;
             MessageBox.Show("Calcolo aggregato terminato");
             risultatiToolStripMenuItem.Enabled = tsbTop_VisCurva_onOff.Visible = true;
+            barra_in_alto(toolstripAggregati, toolStripTop);
 
             if (piano_attivo == 0)
             {

@@ -214,6 +214,7 @@ namespace elraTro
             PareteX.piano = piano_attivo;
             PareteX.filoIn = 0;
             PareteX.filoFin = 0;
+            PareteX.materiale = clFunctionsGen.find_muratura("", ProgettoAggregati.dxf_materiale_tipo, ref Archivio_materiali_muratura); // come l'import da dxf
             PareteX.numero = 123456789; // numero fittizzio per il medodo di inserimento deve essere UNIVOCO da 1 
             PG1_compila("parete", PareteX.numero);
         }
