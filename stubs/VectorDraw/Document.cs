@@ -89,7 +89,9 @@ namespace VDProLib5
     public class vdLayer
     {
         vdColor pen = new vdColor { ByLayer = false };
-        public string LayerName { get; set; }
+        string name = "";
+        /// <summary>As the ActiveX control takes it: a null name is an empty one.</summary>
+        public string LayerName { get { return name; } set { name = value ?? ""; } }
         public string Name { get { return LayerName; } }
         public string Label { get; set; }
         public vdColor PenColor { get { return pen; } }
@@ -109,7 +111,7 @@ namespace VDProLib5
             if (l == null) { l = new vdLayer { LayerName = name, Label = name }; Items.Add(l); }
             return l;
         }
-        public vdLayer FindName(string name) { return Items.FirstOrDefault(l => string.Equals(l.LayerName, name, StringComparison.OrdinalIgnoreCase)); }
+        public vdLayer FindName(string name) { return Items.FirstOrDefault(l => string.Equals(l.LayerName, name ?? "", StringComparison.OrdinalIgnoreCase)); }
     }
 
     public class vdDimstyle

@@ -26,10 +26,11 @@ public class DisegnoTests : Dialoghi
     }
 
     // piano, due pareti parallele (asse y = 0 e y = 600, lunghe 500, spesse 30, alte 350), solaio, volta tra le due, tirante, copertura
-    static frmMain struttura_disegnata()
+    static frmMain struttura_disegnata(bool menu_nuovo = false)
     {
         frmMain f = nuovo();
         f.tipo_progetto = "meccanismi";
+        if (menu_nuovo) campo<ToolStripMenuItem>(f, "meccanismiToolStripMenuItem").PerformClick(); // Progetto > nuovo progetto > meccanismi: layer dei materiali senza nome
         frmMain.piani.Add(new clPiano { numero = 1, h = 350, h_interpiano = 350 });
         frmMain.pareti.Add(new clParete { numero = 1, b = 500, h = 350, s = 30, piano = 1, tipo = "primaria" });
         frmMain.pareti.Add(new clParete { numero = 2, b = 500, h = 350, s = 30, y = 600, piano = 1, tipo = "primaria" });
@@ -86,7 +87,7 @@ public class DisegnoTests : Dialoghi
     [Fact]
     public void Stampa_DXF()
     {
-        frmMain f = struttura_disegnata();
+        frmMain f = struttura_disegnata(true);
         AxVDPro VD1 = campo<AxVDPro>(f, "VD1");
         double[] ext = (double[])VD1.ActiveDocument.GetBoundExtends();
         string dir = Path.GetTempPath(), nome = "vd_" + Guid.NewGuid().ToString("N") + ".dxf";
