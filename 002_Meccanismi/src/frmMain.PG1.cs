@@ -272,10 +272,11 @@ namespace elraTro
                 default:
                     if (!mode.StartsWith("vis_ris_")) break;
                     PG1_campi(this, "#visualizza risultati", "direzione (1 = x, 2 = y):VisRis_Aggregato_Dir:1/2", "stato limite (1 = SLD, 2 = SLV):VisRis_Aggregato_SL:1/2");
-                    foreach (clVerifica_Aggregati va in ProgettoAggregati.Verifiche)
+                    // verifiche dei piani (il calcolo riempie quelle per direzione, non l'inviluppo): del piano attivo, o di tutti
+                    foreach (clVerifica_Aggregati va in piani.Where(p => p.numero != 0 && (piano_attivo <= 0 || p.numero == piano_attivo)).SelectMany(p => p.Verifiche))
                     {
-                        if (mode == "vis_ris_piano" ? va.numero != n1 : (va.direzione != VisRis_Aggregato_Dir || va.SL != VisRis_Aggregato_SL)) continue;
-                        PG1_campi(va, "#verifica " + va.numero, "=descrizione:descrizione", "=piano:piano", "=direzione:direzione", "=stato limite:SL",
+                        if (va.descrizione == "inviluppo" || (mode == "vis_ris_piano" ? va.numero != n1 : (va.direzione != VisRis_Aggregato_Dir || va.SL != VisRis_Aggregato_SL))) continue;
+                        PG1_campi(va, "#piano " + va.piano + " verifica " + va.numero, "=descrizione:descrizione", "=piano:piano", "=direzione:direzione", "=stato limite:SL",
                             "=coeff. sicurezza min:csic_min", "=coeff. sicurezza max:csic_max", "=rigidezza max:Kmax");
                     }
                     break;

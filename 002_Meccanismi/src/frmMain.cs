@@ -23,6 +23,8 @@ namespace elraTro
         {
 
             tipo_progetto = tipo;
+            PrjFullName = ""; // il nuovo progetto non ha ancora un file, come all'avvio
+            imposta_header();
 
             if ((tipo == "meccanismi") | (tipo == ""))
             {

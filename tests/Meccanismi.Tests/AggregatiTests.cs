@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -66,5 +67,28 @@ public class AggregatiTests : Dialoghi
         f.nuovo_piano(); // il menu sopra l'albero lascia la parete 1 per il nuovo piano
         Assert.Equal("nuovo piano", voce.Text);
         f.Dispose();
+    }
+
+    [Fact]
+    public void Calcola_aggregato_coefficienti_di_sicurezza_dei_piani_dai_maschi()
+    {
+        Risposta = DialogResult.Yes;
+        frmMain main = new frmMain(new[] { "aggregati" });
+        main.nuovo_progetto("aggregati");
+        clic(main, "automaticoToolStripMenuItem");
+        ((Button)Application.OpenForms.OfType<frmInput>().Last().Controls["butGenera"]).PerformClick(); // 2 piani (350;320)
+        clic(main, "generaStrutturaDaInputAutomaticoToolStripMenuItem");
+        clic(main, "calToolStripMenuItem");
+        clic(main, "datiECurveDiPianoToolStripMenuItem"); // Vis.Risultati > dati e curve di piano: tutti i piani
+
+        // pagina: per ciascun piano min e max dei coefficienti dei suoi maschi nella direzione mostrata (verifica 1)
+        List<PropertyGridItem> voci = campo<AxPropertyGrid>(main, "PG1").Categories.SelectMany(c => c.Childs).ToList();
+        string[] min = voci.Where(v => v.Caption == "coeff. sicurezza min").Select(v => v.Value.ToString()).ToArray();
+        string[] max = voci.Where(v => v.Caption == "coeff. sicurezza max").Select(v => v.Value.ToString()).ToArray();
+        double[][] csic = new[] { 1, 2 }.Select(n => frmMain.pareti.Where(p => p.piano == n).SelectMany(p => p.Maschi_murari).Select(m => m.Ver_csic[1]).ToArray()).ToArray();
+        Assert.Equal(csic.Select(c => c.Min().ToString()), min);
+        Assert.Equal(csic.Select(c => c.Max().ToString()), max);
+        Assert.True(csic[0].Min() > 0 && csic[0].Min() != csic[1].Min());
+        main.Dispose();
     }
 }

@@ -1022,8 +1022,8 @@ namespace elraTro
                                     {
                                         t = maschio.du / piani_old[j].Verifiche[i].drift_d;
                                         maschio.Ver_csic[i] = Math.Min(999, Math.Round(t, 3));
-                                        piani_old[j].Verifiche[i].csic_min = Math.Round(Math.Min(piani_old[j].Verifiche[i].csic_min, t), 3);
-                                        piani_old[j].Verifiche[i].csic_max = Math.Round(Math.Max(Math.Min(999, piani_old[j].Verifiche[i].csic_min), t), 3);
+                                        piani_old[j].Verifiche[i].csic_min = Math.Round(piani_old[j].Verifiche[i].csic_min < 0 ? t : Math.Min(piani_old[j].Verifiche[i].csic_min, t), 3);
+                                        piani_old[j].Verifiche[i].csic_max = Math.Round(Math.Min(999, Math.Max(piani_old[j].Verifiche[i].csic_max, t)), 3);
                                     }
                                 }
                             }
