@@ -101,7 +101,7 @@ namespace elraTro
                     break;
                 case "archivio_murature_aggregati":
                 case "materialeA":
-                    clMateriale m = agg ? clFunctionsGen.find_muratura("", n1, ref ProgettoAggregati.Archivio_Materiale_Muratura)
+                    clMateriale m = mode == "archivio_murature_aggregati" ? clFunctionsGen.find_muratura("", n1, ref ProgettoAggregati.Archivio_Materiale_Muratura)
                                         : clFunctionsGen.find_muratura("", n1, ref Archivio_materiali_muratura);
                     if (m != null)
                         PG1_campi(m, "#muratura " + m.numero, "descrizione:descrizione", "note:descr2", "peso specifico [kN/m³]:gamma",
@@ -110,7 +110,11 @@ namespace elraTro
                             "#coefficienti Tab. C8.5.II", "malta buona:T2_malta_buona", "giunti sottili:T2_giunti_sottili", "ricorsi o listature:T2_ricorsi_listature",
                             "connessione trasversale:T2_connessione_trasversale", "nucleo scadente:T2_nucleo_scadente", "iniezioni di malta:T2_iniezioni_malta",
                             "intonaco armato:T2_intonaco_armato", "ristilatura armata:T2_ristilatura_armata", "coeff. massimo:T2_max_2019");
-                    if (agg) PG1_campi(null, "#archivio", "=aggiungi nuovo materiale::@15220");
+                    if (mode == "archivio_murature_aggregati") PG1_campi(null, "#archivio", "=aggiungi nuovo materiale::@15220");
+                    break;
+                case "profiloacciaio": // riga n1 dell'archivio (0: intestazione del csv, i nomi delle voci)
+                    if (n1 > 0 && n1 < ArchivioProfiliHE.Count)
+                        PG1_campi(ArchivioProfiliHE[n1], new[] { "#profilo " + ArchivioProfiliHE[n1][0] }.Concat(ArchivioProfiliHE[0].Skip(1).Select((h, k) => "=" + h + ":" + (k + 1))).ToArray());
                     break;
                 case "solaioA":
                     clSolaioTipo st = clFunctionsGen.find_solaiotipo("", n1, ref ArchivioSolai);

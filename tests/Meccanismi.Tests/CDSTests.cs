@@ -2,7 +2,10 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using AxXtremePropertyGrid;
 using elraTro;
+using XtremePropertyGrid;
 using Meccanismi.Tests;
 using Xunit;
 
@@ -25,11 +28,9 @@ public class CDSTests : Dialoghi
         return f;
     }
 
-    [Fact]
-    public void Le_stampe_CDS_danno_piani_pareti_carichi_e_murature()
+    // Stampa1 (quote dei piani, murature) e Stampa6 (geometria dei maschi e sforzi normali) di due piani, nella cartella del progetto CDS
+    static void stampe(string dir)
     {
-        string dir = Path.Combine(Path.GetTempPath(), "prova_CDS");
-        frmMain f = finestra(dir);
         File.WriteAllText(frmMain.Progetto.CDS_Stampe_Input = Path.Combine(dir, "Stampa1.rtf"), rtf(
             "QUOTE PIANI SISMICI ED INTERPIANI", "", "", "1\t3.00\tP\t\t2\t6.00\tP", "",
             "DATI MASCHI MURARI 1/2", "", "Mat\tDescrizione Estesa\tTipo\tPeso", "\t\t\tkg/mc", "1\tPietrame\tE\t1900", "",
@@ -40,6 +41,14 @@ public class CDSTests : Dialoghi
             "GEOMETRIA MASCHI MURARI ALLA QUOTA 2", "1\t21\t0.00\t0.00\t6.00\t0.00\t3.00\t300\t30\t1", "2\t22\t6.00\t0.00\t6.00\t4.00\t3.00\t300\t30\t1",
             "VERIFICHE STATICHE ALLA QUOTA 1", "Muro\tN (t)", "1\t12.50", "2\t10.00",
             "VERIFICHE STATICHE ALLA QUOTA 2", "Muro\tN (t)", "1\t6.00", "2\t5.00"));
+    }
+
+    [Fact]
+    public void Le_stampe_CDS_danno_piani_pareti_carichi_e_murature()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "prova_CDS");
+        frmMain f = finestra(dir);
+        stampe(dir);
         esegui(f, "rileggiDatiDiInputToolStripMenuItem_Click");
         esegui(f, "caricaDatiVerificheMuraturaToolStripMenuItem_Click");
 
@@ -54,11 +63,40 @@ public class CDSTests : Dialoghi
     }
 
     [Fact]
+    public void Aggregati_archivio_materiali_ogni_muratura_nella_pagina_della_sua_lista()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "prova_CDS_archivio");
+        frmMain f = finestra(dir);
+        f.Show(); // l'albero da' la selezione (AfterSelect) nella finestra mostrata
+        Risposta = DialogResult.Yes; // inizializza l'archivio murature
+        f.nuovo_progetto("aggregati");
+        f.ProgettoAggregati_addnew_materiale_archivio().descrizione = "muratura del progetto";
+        stampe(dir);
+        esegui(f, "rileggiDatiDiInputToolStripMenuItem_Click");
+        esegui(f, "caricaDatiVerificheMuraturaToolStripMenuItem_Click");
+        esegui(f, "materialiToolStripMenuItem_Click"); // Archivio > materiali
+        TreeView tv = (TreeView)typeof(frmMain).GetField("TV1", Tutti).GetValue(f);
+        AxPropertyGrid pg = (AxPropertyGrid)typeof(frmMain).GetField("PG1", Tutti).GetValue(f);
+        PropertyGridItem voce(string etichetta) => pg.Categories.SelectMany(c => c.Childs).First(i => i.Caption.StartsWith(etichetta));
+
+        tv.SelectedNode = tv.Nodes["archivio materiali muratura"].Nodes[0]; // archivio murature Tab.C8A.2.1: la muratura letta da CDS
+        Assert.Equal(new object[] { "Pietrame", 1.0, 870.0 }, new[] { voce("descrizione").Value, voce("fk").Value, voce("E [MPa]").Value });
+        voce("fk").Value = "1.5";
+        typeof(frmMain).GetMethod("PG1_ValueChanged", Tutti).Invoke(f, new object[] { null, new _DPropertyGridEvents_ValueChangedEvent(voce("fk")) });
+        Assert.Equal(1.5, frmMain.Archivio_materiali_muratura[0].fk);
+        Assert.Equal(1.5, voce("fk").Value);
+
+        tv.SelectedNode = tv.Nodes["archivio murature progetto"].Nodes[0]; // archivio del progetto aggregati: la sua pagina
+        Assert.Equal("muratura del progetto", voce("descrizione").Value);
+        f.Dispose();
+    }
+
+    [Fact]
     public void Cartella_senza_le_stampe_rifiutata()
     {
         frmMain f = finestra(Path.Combine(Path.GetTempPath(), "prova_CDS_vuota"));
         frmMain.pareti.Clear();
-        Risposta = System.Windows.Forms.DialogResult.Yes; // rilegge la cartella; sceglie i file (nessuno)
+        Risposta = DialogResult.Yes; // rilegge la cartella; sceglie i file (nessuno)
         esegui(f, "apriProgettoCDSToolStripMenuItem_Click");
         Assert.Equal(new[] { "Stampa1.rtf", "Stampa2.rtf", "Stampa6.rtf" }, Testi.Where(t => t.StartsWith("Nella directory non è stato trovato")).Select(t => Regex.Match(t, @"Stampa\d\.rtf").Value));
         Assert.Empty(frmMain.pareti);

@@ -155,4 +155,21 @@ public class PG1Tests : Dialoghi
         Assert.Equal(650, frmMain.coperture[0].larghezza);
         Assert.Equal("coperturalegno-1", PG(f).Tag);
     }
+
+    [Fact]
+    public void Archivio_profili_in_acciaio_mostra_il_profilo_scelto()
+    {
+        frmMain f = nuovo();
+        f.Show(); // l'albero da' la selezione (AfterSelect) nella finestra mostrata
+        // l'archivio che il programma legge da files/ accanto all'exe (la cartella di avvio del test e' quella del testhost)
+        string csv = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "files", "ArchivioProfiliAcciaio.csv");
+        typeof(frmMain).GetField("archivioProfiliHE", Priv).SetValue(f, System.IO.File.ReadAllLines(csv).Where(r => r.Trim() != "").Select(r => r.Split(';')).ToList());
+        typeof(frmMain).GetMethod("profiliInAcciaioToolStripMenuItem_Click", Priv).Invoke(f, new object[] { null, EventArgs.Empty });
+        System.Windows.Forms.TreeView tv = (System.Windows.Forms.TreeView)typeof(frmMain).GetField("TV1", Priv).GetValue(f);
+        tv.SelectedNode = tv.Nodes[0].Nodes["HEB200"];
+        // riga del csv: HEB200;61.3;200;200;9.0;15.0;...
+        Assert.Equal("profilo HEB200", PG(f).Categories.Single().Caption);
+        Assert.Equal(new object[] { "61.3", "200", "15.0" }, new[] { voce(f, "G [kg/m]").Value, voce(f, "h [mm]").Value, voce(f, "tf [mm]").Value });
+        Assert.True(voce(f, "G [kg/m]").ReadOnly);
+    }
 }
