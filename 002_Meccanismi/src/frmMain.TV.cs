@@ -39,6 +39,8 @@ namespace elraTro
                     msTV_voce(msTV3, "fori", "foriparete" + s);
                     msTV_voce(msTV4, "ammorsamenti", "ammorstrasv" + s);
                     msTV_voce(msTV5, "dati parete", "parete" + s);
+                    clParete pc = clFunctionsGen.find_parete(n, ref pareti);
+                    if (pc != null && pc.tipo == "cantonale") msTV_voce(msTV12, "linea di frattura", "addlineadistacco" + s); // crea_linee_frattura
                     break;
                 case "piani":
                 case "piano":

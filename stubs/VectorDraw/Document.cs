@@ -158,6 +158,9 @@ namespace VDProLib5
     {
         public string ViewMode = "VTOP", RenderMode = "WIRE", ZoomMode = "E";
         internal Action Redraw = () => { };
+        internal vdDocument Doc;
+        /// <summary>The control's picks for a user command (up to n points; null when cancelled).</summary>
+        internal Func<int, List<double[]>> Pick;
         public void View3D(object mode)
         {
             string m = Convert.ToString(mode).ToUpperInvariant();
@@ -165,8 +168,22 @@ namespace VDProLib5
             Redraw();
         }
         public void Zoom(object mode, object p1 = null, object p2 = null) { ZoomMode = Convert.ToString(mode); Redraw(); }
-        public bool CmdLine(object mode) { return false; }
-        public bool CmdPolyLine(object mode) { return false; }
+        /// <summary>"USER": a line between two points picked by the user.</summary>
+        public bool CmdLine(object mode)
+        {
+            var p = Pick(2);
+            if (p == null || p.Count < 2) return false;
+            Doc.Entities.AddLine(p[0], p[1]); Redraw();
+            return true;
+        }
+        /// <summary>"USER": a polyline through the points picked by the user (two at least).</summary>
+        public bool CmdPolyLine(object mode)
+        {
+            var p = Pick(int.MaxValue);
+            if (p == null || p.Count < 2) return false;
+            Doc.Entities.AddPolyLine(p); Redraw();
+            return true;
+        }
         public bool CmdInsertBlockDialog() { return false; }
         public void CmdScale(vdSelection sel, object basePoint, double factor) { foreach (vdFigure f in sel) f.Scale(basePoint, factor); }
     }
@@ -179,8 +196,9 @@ namespace VDProLib5
         { var a = G.P(p); return new[] { a[0] + dist * Math.Cos(angle), a[1] + dist * Math.Sin(angle), a[2] }; }
         public double[] geomMidPoint(object p1, object p2)
         { double[] a = G.P(p1), b = G.P(p2); return new[] { (a[0] + b[0]) / 2, (a[1] + b[1]) / 2, (a[2] + b[2]) / 2 }; }
-        /// <summary>Interactive point pick: no user input in the stand-in.</summary>
-        public object GetPoint(object prompt = null) { return null; }
+        internal Func<int, List<double[]>> Pick;
+        /// <summary>A point picked by the user; null when cancelled.</summary>
+        public object GetPoint(object prompt = null) { var p = Pick(1); return p != null && p.Count > 0 ? p[0] : null; }
         /// <summary>Writes a picture made by RenderToBitmap; the format follows the file's extension.</summary>
         public bool ExportPictureToFile(object picture, string file) { ((Image)picture).Save(file, vdDocument.FormatOf(file)); return true; }
         public object GetFilePicture(string file) { using (var i = Image.FromFile(file)) return new Picture(i); }

@@ -55,6 +55,61 @@ public class VerificheTests : Dialoghi
     }
 
     [Fact]
+    public void Linea_di_frattura_disegnata_sul_cantonale_e_ribaltamento_composto()
+    {
+        frmMain f = parete_singola();
+        f.Show(); // l'albero da' la selezione (AfterSelect) nella finestra mostrata
+        f.nuovo_cantonale(1); // cantonale iniziale 100 (allineamento 2)
+        TreeView tv = campo<TreeView>(f, "TV1");
+        tv.SelectedNode = tv.Nodes.Find("cantonale iniziale", true).Single();
+        ToolStripMenuItem voce = campo<ToolStripMenuItem>(f, "msTV12");
+        Assert.Equal(new[] { "linea di frattura", "addlineadistacco-100" }, new[] { voce.Text, voce.Tag });
+
+        // schema della parete: sezione in x (il cantonale da -s/2 verso -x), quote in y. Mentre il comando attende, i clic sul
+        // disegno (pixel dalle coordinate dei due spigoli del controllo, CoordMouseMove): sotto la base al filo della parete,
+        // in sommita' a 100 cm da esso, poi il tasto destro
+        AxVDProLib5.AxVDPro vd = campo<AxVDProLib5.AxVDPro>(f, "VD1");
+        MethodInfo mouse(string m) => typeof(Control).GetMethod(m, BindingFlags.NonPublic | BindingFlags.Instance);
+        double[] w = new double[4];
+        int k = 0;
+        vd.CoordMouseMove += (o, e) => { w[k++] = e.xPos; w[k++] = e.yPos; };
+        Timer t = new Timer { Interval = 50 };
+        t.Tick += delegate
+        {
+            if (k > 0) return;
+            vd.Refresh();
+            mouse("OnMouseMove").Invoke(vd, new object[] { new MouseEventArgs(MouseButtons.None, 0, 0, 0, 0) });
+            mouse("OnMouseMove").Invoke(vd, new object[] { new MouseEventArgs(MouseButtons.None, 0, vd.Width, vd.Height, 0) });
+            foreach (double[] p in new[] { new[] { -20.0, -10 }, new[] { -120.0, 320 } })
+                mouse("OnMouseDown").Invoke(vd, new object[] { new MouseEventArgs(MouseButtons.Left, 1, (int)System.Math.Round((p[0] - w[0]) / (w[2] - w[0]) * vd.Width),
+                    (int)System.Math.Round((p[1] - w[1]) / (w[3] - w[1]) * vd.Height), 0) });
+            mouse("OnMouseDown").Invoke(vd, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0) });
+        };
+        t.Start();
+        voce.PerformClick();
+        t.Dispose();
+
+        clLineaDistacco l = Assert.Single(frmMain.LineeDistacco);
+        Assert.Equal(new[] { -20.0, -10, -120, 320 }, new[] { l.Pti[0, 0], l.Pti[0, 1], l.Pti[1, 0], l.Pti[1, 1] }, new Tol(2));
+        Assert.NotNull(tv.Nodes.Find("linea 1", true).SingleOrDefault());
+        Assert.Equal("lineadistacco-1", campo<Control>(f, "PG1").Tag);
+
+        campo<ToolStripMenuItem>(f, "verificheToolStripMenuItem").PerformClick();
+        clVerifica semplice = frmMain.verifiche.First(v => v.meccanismo == "ribaltamento"), composto = frmMain.verifiche.Single(v => v.meccanismo == "ribaltamento composto");
+        Assert.Equal(1, composto.LineeDistaccoList.Single()); // con la massa del cantonale oltre la linea
+        Assert.True(composto.alfa0 > semplice.alfa0);
+        f.Dispose();
+    }
+
+    class Tol : System.Collections.Generic.IEqualityComparer<double>
+    {
+        readonly double d;
+        public Tol(double d) { this.d = d; }
+        public bool Equals(double x, double y) => System.Math.Abs(x - y) <= d;
+        public int GetHashCode(double v) => 0;
+    }
+
+    [Fact]
     public void Flessione_verticale_singola()
     {
         frmMain f = parete_singola();
