@@ -96,6 +96,7 @@ namespace AxVDProLib5
         {
             picks = new List<double[]>(); pickEnd = 0;
             Focus();
+            Capture = true; Capture = false; // takes the mouse from a menu still open (its command runs from the menu's click)
             while (pickEnd == 0 && picks.Count < max && !IsDisposed) { Application.DoEvents(); System.Threading.Thread.Sleep(10); }
             var r = pickEnd < 0 ? null : picks;
             picks = null; Invalidate();
