@@ -424,11 +424,16 @@ namespace VDProLib5
                     o(50, Math.Atan2(dy, dx) * 180 / Math.PI);
                     return;
                 }
-                if (f is vdCircle c && c.Xf.M[0, 1] == 0 && m.M[0, 1] == 0 && m.M[2, 0] == 0 && m.M[2, 1] == 0)
+                if (f is vdCircle c)
                 {
-                    var p = m.Apply(c.Xf.Apply(c.C));
-                    o(0, "CIRCLE"); head(); o(10, p[0]); o(20, p[1]); o(30, p[2]); o(40, c.Radius * c.Xf.M[0, 0] * m.M[0, 0]);
-                    return;
+                    // moved, rotated or scaled alike in x and y (a wall's insert), it stays a circle
+                    Func<double, double, double[]> at = (dx, dy) => m.Apply(c.Xf.Apply(new[] { c.C[0] + dx, c.C[1] + dy, c.C[2] }));
+                    double[] p = at(0, 0), u = at(1, 0), v = at(0, 1);
+                    if (Math.Abs(u[0] - p[0] - (v[1] - p[1])) < 1e-9 && Math.Abs(u[1] - p[1] + v[0] - p[0]) < 1e-9 && u[2] == p[2] && v[2] == p[2])
+                    {
+                        o(0, "CIRCLE"); head(); o(10, p[0]); o(20, p[1]); o(30, p[2]); o(40, c.Radius * G.Dist(p, u));
+                        return;
+                    }
                 }
                 foreach (var path in f.Paths())
                 {
