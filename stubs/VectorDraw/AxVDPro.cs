@@ -71,7 +71,9 @@ namespace AxVDProLib5
             ActiveDocument.Draw(e.Graphics, Width, Height, p1, p2);
             if (picks != null) // the points picked so far, joined
             {
-                var q = picks.ConvertAll(w => { double s, ox, oy; Scale(out s, out ox, out oy); return new PointF((float)((w[0] - ox) * s), (float)(Height - (w[1] - oy) * s)); });
+                double s, ox, oy;
+                Scale(out s, out ox, out oy);
+                var q = picks.ConvertAll(w => new PointF((float)((w[0] - ox) * s), (float)(Height - (w[1] - oy) * s)));
                 foreach (var c in q) e.Graphics.DrawRectangle(Pens.Red, c.X - 2, c.Y - 2, 4, 4);
                 if (q.Count > 1) e.Graphics.DrawLines(Pens.Red, q.ToArray());
             }
