@@ -240,8 +240,7 @@ namespace elraTro
                 case "lineadistacco":
                     clLineaDistacco li = clFunctionsGen.find_Lineadistacco("", n1, ref LineeDistacco);
                     if (li != null)
-                        PG1_campi(li, "#linea di frattura " + li.numero, "attiva (1 = si):attiva:0/1", "allineamento (0 centrata, 1 verso sx, 2 verso dx):allineamento:0/1/2",
-                            "=area [m²]:Area", "=peso [kN]:Peso", "=baricentro x:Xg", "=baricentro y:Yg");
+                        PG1_campi(li, "#linea di frattura " + li.numero, "attiva (1 = si):attiva:0/1", "allineamento (0 centrata, 1 verso sx, 2 verso dx):allineamento:0/1/2");
                     break;
                 case "verifica":
                     clVerifica v = clFunctionsGen.find_verifica("", "", n1, ref verifiche);
@@ -275,7 +274,9 @@ namespace elraTro
                     break;
                 default:
                     if (!mode.StartsWith("vis_ris_")) break;
-                    PG1_campi(this, "#visualizza risultati", "direzione (1 = x, 2 = y):VisRis_Aggregato_Dir:1/2", "stato limite (1 = SLD, 2 = SLV):VisRis_Aggregato_SL:1/2");
+                    double[] ang = ProgettoAggregati.ParametriCalcolo.sisma_angoli; // direzioni del calcolo: indici degli angoli
+                    PG1_campi(this, "#visualizza risultati", "direzione (" + string.Join(", ", ang.Select((a, i) => i + " = " + a + "°")) + "):VisRis_Aggregato_Dir:"
+                        + string.Join("/", Enumerable.Range(0, ang.Length)), "stato limite (1 = SLD, 2 = SLV):VisRis_Aggregato_SL:1/2");
                     // verifiche dei piani (il calcolo riempie quelle per direzione, non l'inviluppo): del piano attivo, o di tutti
                     foreach (clVerifica_Aggregati va in piani.Where(p => p.numero != 0 && (piano_attivo <= 0 || p.numero == piano_attivo)).SelectMany(p => p.Verifiche))
                     {

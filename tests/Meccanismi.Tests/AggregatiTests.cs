@@ -89,6 +89,16 @@ public class AggregatiTests : Dialoghi
         Assert.Equal(csic.Select(c => c.Min().ToString()), min);
         Assert.Equal(csic.Select(c => c.Max().ToString()), max);
         Assert.True(csic[0].Min() > 0 && csic[0].Min() != csic[1].Min());
+
+        // direzioni del calcolo (12, ogni 30°) numerate da 0: la 3 (90°) mostra le sue verifiche di ciascun piano
+        PropertyGridItem dir = voci.First(v => v.Caption.StartsWith("direzione"));
+        Assert.Equal(Enumerable.Range(0, 12).Select(i => i.ToString()), dir.Constraints.Cast<string>());
+        Assert.Contains("3 = 90°", dir.Caption);
+        dir.Value = "3";
+        typeof(frmMain).GetMethod("PG1_ValueChanged", Priv).Invoke(main, new object[] { null, new _DPropertyGridEvents_ValueChangedEvent(dir) });
+        string[] descr = campo<AxPropertyGrid>(main, "PG1").Categories.SelectMany(c => c.Childs).Where(v => v.Caption == "descrizione").Select(v => v.Value.ToString()).ToArray();
+        Assert.Equal(2, descr.Length);
+        Assert.All(descr, d => Assert.EndsWith("SLV  - dir. 90°", d));
         main.Dispose();
     }
 }
