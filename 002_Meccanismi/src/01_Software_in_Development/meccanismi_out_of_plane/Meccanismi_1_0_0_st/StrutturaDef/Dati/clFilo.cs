@@ -18,8 +18,8 @@ namespace elraTro
             ret = "<filo numero='" + this.numero.ToString() + "'>";
             ret += "<numero>" + this.numero.ToString() + "</numero>";
 
-            ret += "<descrizione>" + this.descrizione + "</descrizione>";
-            ret += "<num_descr>" + this.num_descr  + "</num_descr>";
+            ret += "<descrizione>" + System.Security.SecurityElement.Escape(this.descrizione) + "</descrizione>";
+            ret += "<num_descr>" + System.Security.SecurityElement.Escape(this.num_descr)  + "</num_descr>";
 
             ret +="<x>" + this.x.ToString() + "</x>";
             ret +="<y>" + this.y.ToString() + "</y>";
