@@ -22,7 +22,7 @@ namespace elraTro
             string ret = "";
             ret = "<foro numero='" + numero.ToString() + "'>";
             ret += "<numero>" + numero.ToString() + "</numero>";
-            ret += "<nome>" + this.nome + "</nome>";
+            ret += "<nome>" + System.Security.SecurityElement.Escape(this.nome) + "</nome>";
 
             ret += "<b>" + this.b.ToString() + "</b>";
             ret += "<h>" + this.h.ToString() + "</h>";
