@@ -269,11 +269,11 @@ namespace elraTro
                 double wv_el = (qv / qg) * wg_el;
 
                 //calcolo freccia elastica per taglio
-                double wtg_el = (1.2 * qg * L_eff * L_eff * 1000.0 / (8 * A * ml.Gm));
+                double wtg_el = (1.2 * qg * L_eff * L_eff * 100.0 / (8 * A * ml.Gm));
                 double wtv_el = (qv / qg) * wtg_el;
 
                 //calcolo freccia totale di progetto
-                double wel = wtg_el + wtv_el;
+                double wel = wg_el + wv_el + wtg_el + wtv_el;
 
                 //calcolo freccia limite per elevata capacita di ridistribuzione       
                 double L_w_el = 0.0;
