@@ -605,7 +605,7 @@ namespace elraTro
             //MURATURA in a sacco
             num++; col = 0;
             Tab11_1[num, col++] = 200;
-            Tab11_1[num, col++] = 200;
+            Tab11_1[num, col++] = 300;
             Tab11_1[num, col++] = 3.5;
             Tab11_1[num, col++] = 5.1;
             Tab11_1[num, col++] = 0;
@@ -688,7 +688,7 @@ namespace elraTro
             Tab11_1[num, col++] = 580;
             Tab11_1[num, col++] = 820;
             Tab11_1[num, col++] = 9;
-            Tab11_1[num, col++] = 1.2;
+            Tab11_1[num, col++] = 12;
             Tab11_1[num, col++] = 18;
             Tab11_1[num, col++] = 28;
             Tab11_1[num, col++] = 2400;
@@ -734,7 +734,7 @@ namespace elraTro
             Tab11_1[num, col++] = 20;
             Tab11_1[num, col++] = 36;
             Tab11_1[num, col++] = 3500;
-            Tab11_1[num, col++] = 2500;
+            Tab11_1[num, col++] = 5600;
             Tab11_1[num, col++] = 875;
             Tab11_1[num, col++] = 1400;
             Tab11_1[num, col++] = 15;
@@ -764,8 +764,10 @@ namespace elraTro
 					m.Norma = Norma;
 					m.LC = Progetto.LC;
 					materiale_da_Tab11D(m);						   
-					Archivio_materiali_muratura.Add(m);
-					ArchivioMateriali_T11D.Add(m);
+					if (!Archivio_materiali_muratura.Contains(m))
+						Archivio_materiali_muratura.Add(m);
+					if (!ArchivioMateriali_T11D.Contains(m))
+						ArchivioMateriali_T11D.Add(m);
 				}
 			}
 			if (Norma == 1)
@@ -782,8 +784,10 @@ namespace elraTro
 					m.Norma = Norma;
 					m.LC = Progetto.LC;
 					materiale_da_Tab11D(m);						   
-					Archivio_materiali_muratura.Add(m);
-					ArchivioMateriali_T11D.Add(m);
+					if (!Archivio_materiali_muratura.Contains(m))
+						Archivio_materiali_muratura.Add(m);
+					if (!ArchivioMateriali_T11D.Contains(m))
+						ArchivioMateriali_T11D.Add(m);
 				}
 			}
 		}
