@@ -165,7 +165,7 @@ namespace elraTro
                 Sed = ag * TC * TD / (T * T);
             }
 
-            if (!elastico && nspettro > 2)
+            if (!elastico && nspettro >= 2)
             {
                 Sed = Math.Max(Sed, 0.2 * AgSL);
             }
