@@ -61,6 +61,7 @@ namespace elraTro
             report.Add("tipo  " + verifica.meccanismo +" \n");
             
             clCoperturaLegno c=new clCoperturaLegno();
+            HashSet<clTirante> tirantiContati = new HashSet<clTirante>();
 
             foreach (clParete x in pareti)
             {
@@ -161,7 +162,9 @@ namespace elraTro
                 //stato attuale: aggiunge rigidezza tiranti
                 foreach (clTirante t in tiranti)
                 {
-                    if (t.numero_parete_in == x.numero || t.numero_parete_fin == x.numero)
+                    if ((t.numero_parete_in == x.numero || t.numero_parete_fin == x.numero)
+                        && x.z >= p.z && x.filoFin == p.filoFin && x.filoIn == p.filoIn
+                        && tirantiContati.Add(t))
                     {
                         n = x.z + t.Pos[1] - Hp;
                         if (n > 0)
