@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
+using System.Security;
+using System.Text.RegularExpressions;
 using VDProLib5;
 using System.Windows.Forms;
 namespace elraTro
@@ -394,12 +396,12 @@ namespace elraTro
 
                     yinfThis = 0;
                     ythis = h;
-                    xPrev = xInit + L;
+                    xPrev = fori[fori.Count - 1].x + fori[fori.Count - 1].b;
                     xInit = b;
                     L = xInit - xPrev;
                     dy = Math.Abs(ytop - ythis);
                     ala = Math.Atan(dy / L);
-                    if ((ala * 180) / Math.PI < this.alfa_max_trattorigido)
+                    if ((ala * 180) / Math.PI > this.alfa_max_trattorigido)
                     {
                         ala = Math.Max(ytop, ythis);
                         ykTop = ala - (L * Math.Tan(this.alfa_max_trattorigido * Math.PI / 180) * 0.5);
@@ -411,7 +413,7 @@ namespace elraTro
 
                     dy = Math.Abs(yinf - yinfThis);
                     ala = Math.Atan(dy / L);
-                    if ((ala * 180) / Math.PI < alfa_max_trattorigido)
+                    if ((ala * 180) / Math.PI > alfa_max_trattorigido)
                     {
                         ala = Math.Min(yinf, yinfThis);
                         ykInf = ala + (L * Math.Tan(alfa_max_trattorigido * Math.PI / 180) * 0.5);
@@ -577,7 +579,7 @@ namespace elraTro
             double[] kcpy = new double[n_fori];
             for (int i = 0; i < this.ki_maschi_esplicita.Length; i++)
             {
-                if (i == n_fori - 1)
+                if (i == n_fori)
                 {
                     break;
                 }
@@ -589,7 +591,6 @@ namespace elraTro
                 this.ki_maschi_esplicita[i] = kcpy[i];
             }
 
-            calcola_FvFf_maschi();
             for (int i = 0; i < n_fori; i++)
             {
 
@@ -670,6 +671,7 @@ namespace elraTro
                     MessageBox.Show("Errore in fase di generazione dei maschi murari della parete " + this.numero.ToString() + " al piano " + this.piano.ToString());
                 }
             }
+            calcola_FvFf_maschi();
 
 
         }
@@ -751,8 +753,8 @@ namespace elraTro
             string st_xml = "";
 
             st_xml = "<parete numero='" + this.numero.ToString() + "'>";
-            st_xml = st_xml + "<descrizione>" + this.descrizione + "</descrizione>";
-            st_xml = st_xml + "<tag>" + this.tag + "</tag>";
+            st_xml = st_xml + "<descrizione>" + SecurityElement.Escape(this.descrizione) + "</descrizione>";
+            st_xml = st_xml + "<tag>" + SecurityElement.Escape(this.tag) + "</tag>";
             st_xml = st_xml + "<numero>" + this.numero.ToString() + "</numero>";
             st_xml = st_xml + "<np_primaria>" + this.np_primaria.ToString() + "</np_primaria>";
 
@@ -773,7 +775,7 @@ namespace elraTro
             st_xml += "</carichi>";
 
 
-            st_xml = st_xml + "<nome>" + this.nome + "</nome>";
+            st_xml = st_xml + "<nome>" + SecurityElement.Escape(this.nome) + "</nome>";
 
             st_xml = st_xml + "<tipo>" + this.tipo + "</tipo>";
 
@@ -800,7 +802,7 @@ namespace elraTro
             st_xml = st_xml + "<dyf>" + this.dyf.ToString() + "</dyf>";
             st_xml = st_xml + "<Rz>" + this.Rz.ToString() + "</Rz>";
             st_xml = st_xml + "<piano>" + this.piano.ToString() + "</piano>";
-            st_xml = st_xml + "<descrizione>" + this.descrizione + "</descrizione>";
+            st_xml = st_xml + "<descrizione>" + SecurityElement.Escape(this.descrizione) + "</descrizione>";
 
             st_xml = st_xml + "<filoIn>" + this.filoIn.ToString() + "</filoIn>";
             st_xml = st_xml + "<filoFin>" + this.filoFin.ToString() + "</filoFin>";
@@ -864,7 +866,7 @@ namespace elraTro
                 double[,] vertici = (double[,])this.pl.VertexList;
                 for (int v = 0; v < vertici.Length / 3; v++)
                 {
-                    st_xml += "|" + vertici[v, 0].ToString() + "-" + vertici[v, 2].ToString() + "-" + vertici[v, 2].ToString();
+                    st_xml += "|" + vertici[v, 0].ToString() + "-" + vertici[v, 1].ToString() + "-" + vertici[v, 2].ToString();
                 }
             }
             catch { }
@@ -1141,17 +1143,17 @@ namespace elraTro
             this.g_intonaco = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number(node.SelectSingleNode("g_intonaco").InnerText));
 
             this.lato_intonaco = clFunctionsGen.func_converti_string_to_int(node.SelectSingleNode("lato_intonaco").InnerText);
-            if (node.Attributes.GetNamedItem("scostamenti_fili") != null)
+            if (node.SelectSingleNode("scostamenti_fili") != null)
             {
-                this.scostamenti_fili = clFunctionsGen.Array_db_from_str(node.Attributes.GetNamedItem("scostamenti_fili").Value, '|', false);
+                this.scostamenti_fili = clFunctionsGen.Array_db_from_str(node.SelectSingleNode("scostamenti_fili").InnerText, '|', false);
                 if (this.scostamenti_fili.Length != 4)
                 {
                     this.scostamenti_fili = new double[4] { 0, 0, 0, 0 };
                 }
             }
-            if (node.Attributes.GetNamedItem("scostamenti_z_sup") != null)
+            if (node.SelectSingleNode("scostamenti_z_sup") != null)
             {
-                this.scostamenti_z_sup = clFunctionsGen.Array_db_from_str(node.Attributes.GetNamedItem("scostamenti_z_sup").Value, '|', false);
+                this.scostamenti_z_sup = clFunctionsGen.Array_db_from_str(node.SelectSingleNode("scostamenti_z_sup").InnerText, '|', false);
                 if (this.scostamenti_z_sup.Length != 2)
                 {
                     this.scostamenti_z_sup = new double[2] { 0, 0 };
@@ -1189,13 +1191,14 @@ namespace elraTro
             if (this.pl_perpunti)
             {
                 string temppl = node.SelectSingleNode("pl").InnerText;
-                string[] vertici = temppl.Split('|');
+                string[] vertici = temppl.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                 double[] verticed = new double[] { 0, 0, 0 };
                 for (int v = 0; v < vertici.GetLength(0); v++)
                 {
-                    verticed[0] = clFunctionsGen.func_converti_string_to_db(vertici[v].Split('-')[0]);
-                    verticed[1] = clFunctionsGen.func_converti_string_to_db(vertici[v].Split('-')[1]);
-                    verticed[2] = clFunctionsGen.func_converti_string_to_db(vertici[v].Split('-')[2]);
+                    string[] xyz = Regex.Split(vertici[v], "(?<=[^-Ee])-");
+                    verticed[0] = clFunctionsGen.func_converti_string_to_db(xyz[0]);
+                    verticed[1] = clFunctionsGen.func_converti_string_to_db(xyz[1]);
+                    verticed[2] = clFunctionsGen.func_converti_string_to_db(xyz[2]);
                     this.pl.AppendVertex(verticed);
                     this.pl.Flag = VdConstPlineFlag.VdPlFlagClosed;
                 }
@@ -1234,9 +1237,9 @@ namespace elraTro
             }
 
 
-            if (node.Attributes.GetNamedItem("ki_maschi_esplicita") != null)
+            if (node.SelectSingleNode("ki_maschi_esplicita") != null)
             {
-                this.ki_maschi_esplicita = clFunctionsGen.Array_db_from_str(node.Attributes.GetNamedItem("ki_maschi_esplicita").Value, '|', false);
+                this.ki_maschi_esplicita = clFunctionsGen.Array_db_from_str(node.SelectSingleNode("ki_maschi_esplicita").InnerText.Trim().TrimEnd('|'), '|', false);
                 if (this.ki_maschi_esplicita.Length <= 0)
                 {
                     this.ki_maschi_esplicita = new double[1] { 0 };
