@@ -133,7 +133,7 @@ namespace elraTro
                 {
                     if (i < tab.ColCount)
                     {
-                        str_cella = split[i];
+                        str_cella = split[i - col_in];
                         if (str_cella.Contains("<b>"))
                         {
                             tab.cell(row_in, i).DefaultCharFormat.FontStyle.addStyle(FontStyleFlag.Bold);
@@ -192,7 +192,7 @@ namespace elraTro
                 {
                     if (i < tab.RowCount)
                     {
-                        tab.cell(i, col_in).addParagraph().Text = split[i];
+                        tab.cell(i, col_in).addParagraph().Text = split[i - row_in];
                         tab.cell(i, col_in).DefaultCharFormat.Font = font;
                         tab.cell(i, col_in).DefaultCharFormat.FontSize = size;
                         tab.cell(i, col_in).Alignment = pos;
