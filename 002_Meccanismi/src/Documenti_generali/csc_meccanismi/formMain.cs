@@ -934,7 +934,7 @@ namespace elraTro
                     carico.Tot_variabile += cpl.sovr_var * dArea / 2;
                     if (cpl.perc_msismica > 1)
                     {
-                        carico.Pnai = (cpl.perc_msismica - 1) * cpl.Fv;
+                        carico.Pnai += (cpl.perc_msismica - 1) * cpl.Fv;
                     }
 
                 }
@@ -1000,6 +1000,7 @@ namespace elraTro
             parete.Rvi = 0;
             parete.eccRvi = 0;
             parete.Pai = 0;
+            parete.Pnai = 0;
             parete.Fh = 0;
             parete.HFh = 0;
 
@@ -1023,7 +1024,10 @@ namespace elraTro
 
                 _y = parete.Fh;
                 parete.Fh = parete.Fh + C.Fh;
-                parete.HFh = ((C.Fh * C.Hc) + (_y * parete.HFh)) / parete.Fh;
+                if (parete.Fh != 0)
+                {
+                    parete.HFh = ((C.Fh * C.Hc) + (_y * parete.HFh)) / parete.Fh;
+                }
             }
 
 
