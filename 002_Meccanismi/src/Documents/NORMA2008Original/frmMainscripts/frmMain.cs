@@ -253,6 +253,8 @@ namespace elraTro
             }
             verifica_calcola_Agd_csic(verifica, yorizz);
             Salva_dati_verifica(verifica);
+            listt = tiranti.FindAll(tr => pinf.Exists(p => p.numero == tr.numero_parete_in || p.numero == tr.numero_parete_fin)
+                || psup.Exists(p => p.z != ps.z && (p.numero == tr.numero_parete_in || p.numero == tr.numero_parete_fin)));
             foreach (clTirante t in listt)
             {
                 if (t.Ftot_slv == 0)
@@ -332,7 +334,7 @@ namespace elraTro
             double yorizz = verifica.Hpci;
             braccio = 0;           //calcolo la posizione della parete sospinta in base al fattore di posizione p0b
 
-            clParete p0 = pareti.Find(p => p.numero == verifica.paretiN.GetLength(0) - 1);
+            clParete p0 = pareti.Find(p => p.numero == verifica.paretiN[verifica.paretiN.GetLength(0) - 1]);
             if (p0 == null)
             {
                 return;
