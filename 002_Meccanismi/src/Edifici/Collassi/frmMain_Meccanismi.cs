@@ -19,7 +19,7 @@ namespace elraTro
         }
 
         double Xci=0;
-        double Hpci= verifica.Hpci;
+        double Hpci= 0;
         List<clTirante>  tirantisaggio = new List<clTirante>();
         //n+1 solai
         clParete pareteM = clFunctionsGen.find_parete(verifica.paretiN[verifica.paretiN.GetLength(0) - 1], ref pareti);
@@ -27,6 +27,7 @@ namespace elraTro
         Xci = pareteM.eccXci + pareteM.dyf;
         verifica.Xci = Xci;
         verifica.Hpci = pareteM.z;
+        Hpci = verifica.Hpci;
 
 
         string stringareport = "REPORT VERIFICA " + "\n\n";
@@ -231,7 +232,7 @@ namespace elraTro
                         solaio.attrito < 1 &&
                         solaio.attrito_opt != 0 && solaio.ortogonale)
                     {
-                        attritoBase += PaiL * solaio.attrito;
+                        attritoBase = PaiL * solaio.attrito;
                         forzaAttrito += attritoBase * (pareteT.h + pareteT.z - pareteM.z);
                     }
                 }
