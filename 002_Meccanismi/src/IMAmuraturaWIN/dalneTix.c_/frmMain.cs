@@ -50,8 +50,8 @@ namespace elraTro
             if ((pareti.Count > 0))
             {
                 this.disegna_struttura();
+                this.PG1_compila("parete", pareti[(pareti.Count - 1)].numero, 0);
             }
-            this.PG1_compila("parete", pareti[(pareti.Count - 1)].numero, 0);
         }
 
         public void nuova_parete(int npiano, int nFiloIn, int nFiloFin)
@@ -187,7 +187,7 @@ namespace elraTro
                 partemp.h = utl.h;
                 partemp.x = utl.x;
                 partemp.y = utl.y;
-                partemp.numero = (pareti.Count + 1);
+                partemp.numero = this.numera_nuovo_elemento("parete", 0);
                 partemp.nome = ("parete" + partemp.numero.ToString());
                 partemp.z = (utl.z + utl.h);
                 partemp.s = utl.s;
@@ -441,7 +441,7 @@ namespace elraTro
                         temp.capriata_passo = ltemp;
                     }
                     temp.dxIn_capriata = temp.arcarecci_sporgenza;
-                    clCoperturaLegno c = coperture.Find((CoperturaLegno) => CoperturaLegno.numero == ParIn.numero);
+                    clCoperturaLegno c = coperture.Find((CoperturaLegno) => CoperturaLegno.pareteIn == ParIn.numero);
                     if ((c != null))
                     {
                         MessageBox.Show("copertura già esistente sulla parete", "alert", MessageBoxButtons.OK);
@@ -460,7 +460,7 @@ namespace elraTro
                     clParete ParFin = pareti[(n)];
                     temp.lunghezza = ParFin.b;
                     temp.pareteFin = ParFin.numero;
-                    clCoperturaLegno c = coperture.Find((CoperturaLegno) => CoperturaLegno.numero == ParFin.numero);
+                    clCoperturaLegno c = coperture.Find((CoperturaLegno) => CoperturaLegno.pareteFin == ParFin.numero);
                     if ((c != null))
                     {
                         MessageBox.Show("copertura già esistente sulla parete", "alert", MessageBoxButtons.OK);
