@@ -336,10 +336,10 @@ namespace elraTro
                     detachBlock.Label = str;
                     foreach (Massa mass in detachLine.masse)
                     {
-                        pt = new double[2];
-                        pt[0] = mass.Pg[0];
-                        pt[1] = mass.Pg[1];
-                        circle = detachBlock.AddCircle(pt, 5d);
+                        pt3 = new double[2];
+                        pt3[0] = mass.Pg[0];
+                        pt3[1] = mass.Pg[1];
+                        circle = detachBlock.AddCircle(pt3, 5d);
                         circle.Label = "massa ";
                         circle.PenColor.StringValue = detachLine.colore;
                     }
@@ -364,11 +364,11 @@ namespace elraTro
                         }
                         foreach (Massa mass in detachLine.masse)
                         {
-                            pt = new double[2];
-                            pt[0] = mass.Pg[0];
-                            pt[1] = mass.Pg[1];
-                            txt = VD1.ActiveDocument.Entities.AddText(Math.Round(mass.peso, 1) + " kN", pt, 20d);
-                            circle = VD1.ActiveDocument.Entities.AddCircle(pt, 2d);
+                            pt3 = new double[2];
+                            pt3[0] = mass.Pg[0];
+                            pt3[1] = mass.Pg[1];
+                            txt = VD1.ActiveDocument.Entities.AddText(Math.Round(mass.peso, 1) + " kN", pt3, 20d);
+                            circle = VD1.ActiveDocument.Entities.AddCircle(pt3, 2d);
                         }
                     }
                     ins = VD1.ActiveDocument.Entities.InsertBlock(origin, detachBlock.Name, 1d, 1d, 0d);
@@ -583,6 +583,10 @@ namespace elraTro
                                     rect.FillMode = VdConstFill.vdFillModeSpray;
                                     rect.FillColor.StringValue = VD1.ActiveDocument.Layers.FindName("travi_legno").PenColor.StringValue;
                                     textPt[0] += slab.travi_passo;
+                                    if (slab.travi_passo <= 0d)
+                                    {
+                                        break;
+                                    }
                                 }
                                 val = 5d;
                                 if (slab.h > slab.travi_h)
@@ -621,6 +625,10 @@ namespace elraTro
                                     pline.PenColor.StringValue = "(0,0,0)";
                                     pline.Move(origin, textPt);
                                     textPt[0] += slab.travi_passo;
+                                    if (slab.travi_passo <= 0d)
+                                    {
+                                        break;
+                                    }
                                 }
                                 val = 5d;
                                 if (slab.h > slab.travi_h)
@@ -792,13 +800,14 @@ namespace elraTro
                             coverType = 2;
                         }
                         coverBlock = disegna_coperturalegno_2D_blk(cover, "blkcopertura2D_" + cover.numero);
-                        coverBlock.Name = "blkcopertura2D_" + cover.numero;
+                        coverBlock.Name = "blkcapriata2D_" + cover.numero;
+                        VDBlobj trussBlock = coverBlock;
                         pt[0] = -cover.larghezza - wall.s / 2d + wall.dyi + cover.L_appoggio;
                         pt[1] = wall.z + wall.h + cover.dz;
-                        coverBlock = VD1.ActiveDocument.Blocks.Add(coverBlock.Name, origin);
+                        coverBlock = VD1.ActiveDocument.Blocks.Add("blkcopertura2D_" + cover.numero, origin);
                         if (cover.capriata_esiste == 1)
                         {
-                            ins = coverBlock.InsertBlock(origin, coverBlock.Name, 1d, 1d, 0d);
+                            ins = coverBlock.InsertBlock(origin, trussBlock.Name, 1d, 1d, 0d);
                         }
                         beam = cover.arcareccio;
                         if (beam.esiste == 1)
@@ -878,7 +887,6 @@ namespace elraTro
                         {
                             deckL = cover.Lfalda_dx;
                             val = cover.alfadx;
-                            coverRect = coverBlock.AddRect(pt, -deckL, deckH);
                         }
                         if (coverType == 0)
                         {
