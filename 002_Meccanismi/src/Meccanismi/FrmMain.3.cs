@@ -62,6 +62,7 @@ namespace elraTro
             List<clParete> pareti_inf = new List<clParete>();
             List<clParete> pareti_sup = new List<clParete>();
             List<clTirante> tiranti_parete = new List<clTirante>();
+            List<clTirante> tiranti_meccanismo = new List<clTirante>();
             clParete parete1 = new clParete();
 
             double deltaHpi = verifica.Hpci;
@@ -188,6 +189,7 @@ namespace elraTro
                 
 
                     tiranti_parete = tiranti.FindAll(delegate(clTirante p) { return (Math.Min(p.partenza, p.corda) == pinf.numero) || (Math.Max(p.partenza, p.corda) == pinf.numero); });
+                    tiranti_meccanismo.AddRange(tiranti_parete);
                     // tiranti
                     foreach (clTirante trif in tiranti_parete) //tiranti
                     {
@@ -241,6 +243,7 @@ namespace elraTro
                         if (pinf.z != parete_sup2.z)
                         {
                             tiranti_parete = tiranti.FindAll(delegate(clTirante p) { return (Math.Min(p.partenza, p.corda) == pinf.numero) || (Math.Max(p.partenza, p.corda) == pinf.numero); });
+                            tiranti_meccanismo.AddRange(tiranti_parete);
                             // tiranti
                             foreach (clTirante trif in tiranti_parete) //tiranti
                             {
@@ -328,7 +331,7 @@ namespace elraTro
                    Salva_dati_verifica(verifica);
 
                    //aggiorna vincolo tiranti
-                   foreach (clTirante trp1 in tiranti_parete)
+                   foreach (clTirante trp1 in tiranti_meccanismo)
                    {
                        if (trp1.Ftot_slv == 0) {
                            trp1.Ftot_slv = Math.Min(99999, trp1.vFmax / verifica.Csic[2]);
@@ -340,7 +343,7 @@ namespace elraTro
                    if (Progetto.settings.Verifica_SLD == 1 && verifica.Csic[1] < 1
                        || verifica.Csic[2] < 1)
                    {
-                       foreach (clTirante trp1 in tiranti_parete)
+                       foreach (clTirante trp1 in tiranti_meccanismo)
                        {   
                            trp1.statusVerifica = 0;
                        }
