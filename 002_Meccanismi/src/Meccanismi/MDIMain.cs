@@ -940,6 +940,7 @@ namespace elraTro
 						ver1.numero= verifica.numero;
 						ver1.stampa= verifica.stampa;
 						ver1.meccanismo= verifica.meccanismo;
+						ver.Add(ver1);
 
 					}
 				}
@@ -947,7 +948,7 @@ namespace elraTro
 				
 				foreach (clVerifica verifica in verifiche) {
 
-					clVerifica ververifica=clFunctionsGen.find_verifica(verifica.meccanismo, "", verifica.numero, ref verifiche);
+					clVerifica ververifica=clFunctionsGen.find_verifica(verifica.meccanismo, "", verifica.numero, ref ver);
 					if (ververifica!=null) {
 						verifica.stampa= ververifica.stampa;
 					}
