@@ -149,7 +149,7 @@ namespace elraTro
             if (Tr <= 30 && !limit_30) 
             {
                 if (Tr < 10) { Tr = 10; } // limitazione a TR = 10 anni
-                agg = agg * (30 - Tr) / (30); f0 = f0 * (30 - Tr) / (30); tcs = tcs * (30 - Tr) / (30);
+                agg = agg * (Tr - 10) / (20.0); f0 = f0 * (Tr - 10) / (20.0); tcs = tcs * (Tr - 10) / (20.0);
             }
             if (Tr == 50)
             {
@@ -512,7 +512,7 @@ namespace elraTro
                 xDoc.Load(filename);
                 XmlNode root = xDoc.SelectSingleNode("root");
                 if (root == null) { return 0; }
-                XmlNode xN = root.SelectSingleNode("ParametriINGV");
+                XmlNode xN = root.SelectSingleNode("ParCalcolo") ?? root.SelectSingleNode("ParametriINGV");
                 if (xN == null) { return 0; }
                 xml_read(xN);
                 return 1;
@@ -621,7 +621,7 @@ namespace elraTro
                         x = 1.15; y = -0.40;
                         break;
                     default:
-                        x = 1; y = 1;
+                        x = 1; y = 0;
                         break;
                 }
 
@@ -815,7 +815,7 @@ namespace elraTro
         }
         public double vento_pressione_rif()
         {
-            double ret = 0.625 * vento_velocita_rif_vb;
+            double ret = 0.625 * vento_velocita_rif_vb * vento_velocita_rif_vb;
             return ret;
         }
         public double vento_ce()
