@@ -224,7 +224,7 @@ namespace elraTro
 			}
 			foreach (clTirante t in tiranti)
 			{
-				if (t.numero_parete_in == p_inf.numero || t.numero_parete_fin == p_inf.numero)
+				if (t.numero_parete_in == p_sup.numero || t.numero_parete_fin == p_sup.numero)
 				{
 					double ht = t.Pos[1];
 					if (ht > 0)
@@ -280,8 +280,9 @@ namespace elraTro
 			string lz = "";
 			//creazione report
 			clReport rp = reports.Find(delegate (clReport r) { return r.ver_num == verifica.numero; });
-			if (rp != null) { reports.Remove(rp); }
+			if (rp != null) { reports.Remove(rp); rp.datiInput.Clear(); }
 			else rp = new clReport();
+			rp.ver_num = verifica.numero;
 			rp.numero = reports.Count + 1;
 			rp.tipo = "verifica";
 			rp.titolo = "Verifica n." + rp.numero.ToString() + ": Arco 3 cerniere";
