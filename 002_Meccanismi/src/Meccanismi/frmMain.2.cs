@@ -101,6 +101,7 @@ namespace elraTro
 				}catch(Exception)
 				{
 					MessageBox.Show("Attenzione! non è possibile caricare il file di stampe CDS. \n Chiudere il file (se aperto da un'altra applicazione) e riprovare");
+					return false;
 				}
 				
 				
@@ -355,6 +356,10 @@ namespace elraTro
 						
 						while (leggi)
 						{
+							if (values.Length < n+10)
+							{
+								break;
+							}
 							
 							//aggiungo valore al nodo XML
 							n_com = doc.CreateElement("combinazione");
@@ -449,7 +454,7 @@ namespace elraTro
 							num_currentrow++;
 							if (rec == null)
 							{
-								return;
+								break;
 							}
 							
 							
