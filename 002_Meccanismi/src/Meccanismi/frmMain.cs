@@ -166,7 +166,7 @@ namespace elraTro
                 ///// HIP
                 ///////////////////////////
                 /// / // Falda coperture hip          
-                if (copertura.tipo == 0)
+                if (copertura.tipo == 0 && myparete != null)
                 {
 
                     copertura.Area_tot = 0.0;
@@ -373,12 +373,13 @@ namespace elraTro
             }
 
             // DISEGNO COLMO
-            if (copertura.tipo == 0 && myparete.colmo_h > 0.0)
+            if (copertura.tipo == 0 && myparete != null && myparete.colmo_h > 0.0)
                 copertura.colmo.esiste = 1;
             if (copertura.colmo.esiste == 1)
             {
-                disegna_trave_blk_sez(copertura.colmo);
                 copertura.colmo.L = copertura.lunghezza;
+                if (copertura.tipo == 0 && myparete != null && myparete.colmo_h > 0.0) copertura.colmo.L = copertura.arcareccio.L;
+                disegna_trave_blk_sez(copertura.colmo);
                 traslRot.Init();
                 traslRot.RotateZ(PI / 2.0);
                 traslRot.RotateY(PI / 2.0);
@@ -387,7 +388,7 @@ namespace elraTro
                 Pt[2] = Pt00[2] + copertura.capriata.H + copertura.colmo_dz;
                 traslRot.Translate(Pt[0], Pt[1], Pt[2]);
                 blkRif = blk_copertura.InsertBlock(Pt00, copertura.colmo.blkname, 1.0, 1.0, 0.0);
-                if (copertura.tipo == 0 && myparete.colmo_h > 0.0) // IMPLEMENTAZIONE HIP
+                if (copertura.tipo == 0 && myparete != null && myparete.colmo_h > 0.0) // IMPLEMENTAZIONE HIP
                 {
                     copertura.colmo.L = copertura.arcareccio.L;
                     traslRot.Init();
@@ -450,7 +451,7 @@ namespace elraTro
             if (copertura.arcareccio.esiste == 1)
             {
                 double PesoArc = Varc / 1E+06 * gamma * (double)num;
-                if (copertura.tipo == 0 && myparete.colmo_h < 10.0)
+                if (copertura.tipo == 0 && myparete != null && myparete.colmo_h < 10.0)
                     PesoArc = Varc / 1E+06 * gamma * copertura.arcarecci_numero_dx;
                 copertura.Peso += PesoArc;
             }
@@ -622,9 +623,9 @@ namespace elraTro
             vary = trave.Pfin[1] - trave.Pin[1];
             varz = trave.Pfin[2] - trave.Pin[2];
             matrTrasformazione.RotateZ(PI / 2.0);
-            ang = Math.Atan(varz / varx);
+            ang = Math.Atan2(varz, Math.Sqrt(varx * varx + vary * vary));
             matrTrasformazione.RotateY(-PI / 2.0 - ang);
-            ang = Math.Atan(vary / varx);
+            ang = Math.Atan2(vary, varx);
             matrTrasformazione.RotateZ(ang);
             pface.Transformby(matrTrasformazione);
             rct.Erase();
