@@ -185,6 +185,13 @@ namespace elraTro {
 			return xN;
 		}
 
+		private double leggi_db(XmlNode xN, string nome, double valore, List<string> errori)
+		{
+			if (xN.Attributes.GetNamedItem(nome) == null) return valore;
+			try { return clFunctionsGen.func_converti_string_to_db(xN.Attributes.GetNamedItem(nome).Value); }
+			catch (Exception) { errori.Add("impossibile leggere i dati della verifica " + numero.ToString()); return valore; }
+		}
+
 		
 		/// <summary>
         /// legge da file xml i dati della verifica
@@ -290,6 +297,29 @@ namespace elraTro {
 			}
 
 
+
+			dymin = leggi_db(xN, "dymin", dymin, errori);
+			dymax = leggi_db(xN, "dymax", dymax, errori);
+			dumin = leggi_db(xN, "dumin", dumin, errori);
+			dumax = leggi_db(xN, "dumax", dumax, errori);
+			Kmax = leggi_db(xN, "Kmax", Kmax, errori);
+			Kmina = leggi_db(xN, "Kmina", Kmina, errori);
+			Rt = leggi_db(xN, "Rt", Rt, errori);
+			Ruj = leggi_db(xN, "Ruj", Ruj, errori);
+			num_pareti_partecipanti = leggi_db(xN, "npp", num_pareti_partecipanti, errori);
+			num_pareti_partec_pesato = leggi_db(xN, "nppp", num_pareti_partec_pesato, errori);
+			Area_pareti_partec = leggi_db(xN, "App", Area_pareti_partec, errori);
+			Area_pareti_partec_pesata = leggi_db(xN, "Appp", Area_pareti_partec_pesata, errori);
+
+			if (xN.Attributes.GetNamedItem("plasticizzazione_totale") != null)
+			{
+				try
+				{
+					plasticizzazione_totale = clFunctionsGen.func_converti_string_to_int(xN.Attributes.GetNamedItem("plasticizzazione_totale").Value);
+
+				}
+				catch (Exception ex) { errori.Add("impossibile leggere i dati della verifica " + numero.ToString()); };
+			}
 
 			if (xN.Attributes.GetNamedItem("tag") != null)
 			{
