@@ -321,7 +321,7 @@ namespace elraTro
                             img.Alignment = allinea;
                         }
                     }
-                    cola = rc.InnerText;
+                    cola = testo_senza_tabelle(rc);
                     if (cola.Length > 0)
                     {
                         try
@@ -455,7 +455,7 @@ namespace elraTro
             // dimensione delle colonne
             for (i = 0; i < cols; i++)
             {
-                if (colsw.Length > i)
+                if (colsw.Length > i && colsw[i] > 0)
                     colw = colsw[i];
                 table.setColWidth(i, colw);
             }
@@ -480,6 +480,16 @@ namespace elraTro
             table.cell(0, 0).DefaultCharFormat.FontStyle.addStyle(FontStyleFlag.Bold);
 
             table.Margins[Direction.Bottom] = 5;
+        }
+        private static string testo_senza_tabelle(XmlNode nodo)
+        {
+            string t = "";
+            foreach (XmlNode c in nodo.ChildNodes)
+            {
+                if (c.Name != "tabella")
+                    t += c.InnerText;
+            }
+            return t;
         }
     }
 }
