@@ -258,7 +258,7 @@ namespace elraTro
             //numero
             results = results + "<numero>" + this.numero.ToString() + "</numero>";
             //descrizione
-            results = results + "<descrizione>" + this.descrizione + "</descrizione>";
+            results = results + "<descrizione>" + System.Security.SecurityElement.Escape(this.descrizione) + "</descrizione>";
             //tipo
             results = results + "<tipo>" + this.tipo + "</tipo>";
             //num_archivio_solai
@@ -274,7 +274,8 @@ namespace elraTro
             {
                 //strato
                 results = results + "<strato numero='" + mystrato.numero + "'>";
-                results = results + "<descrizione>" + mystrato.descrizione + "</descrizione>";
+                results = results + "<numero>" + mystrato.numero + "</numero>";
+                results = results + "<descrizione>" + System.Security.SecurityElement.Escape(mystrato.descrizione) + "</descrizione>";
                 results = results + "<pspec>" + mystrato.pspec.ToString() + "</pspec>";
                 results = results + "<h>" + mystrato.h + "</h>";      
                 results = results + "</strato>";
@@ -381,14 +382,14 @@ namespace elraTro
             //strati
             System.Xml.XmlNode myXmlStrati = myOtherXml.SelectSingleNode("strati");
 
-            System.Xml.XmlNodeList myNodeStratoList = myOtherXml.SelectNodes("strato");
+            System.Xml.XmlNodeList myNodeStratoList = myOtherXml.SelectNodes("strati/strato");
             clstrato_solaio newStrato = new clstrato_solaio();
             this.strati.Clear();
             foreach (System.Xml.XmlNode mynewNodeStrato in myNodeStratoList)
             { 
                 //strato
                 newStrato = new clstrato_solaio();
-                newStrato.xml_read(mynewNodeStrato.InnerXml);
+                newStrato.xml_read(mynewNodeStrato.OuterXml);
                 
                 this.strati.Add(newStrato);
                 
