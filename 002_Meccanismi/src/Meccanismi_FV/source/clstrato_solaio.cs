@@ -18,7 +18,7 @@ namespace elraTro
             //numero
             results = results + "<numero>" + this.numero.ToString() + "</numero>";
             //descrizione
-            results = results + "<descrizione>" + this.descrizione + "</descrizione>";
+            results = results + "<descrizione>" + System.Security.SecurityElement.Escape(this.descrizione) + "</descrizione>";
             //pspec
             results = results + "<pspec>" + this.pspec.ToString() + "</pspec>";
             //h
