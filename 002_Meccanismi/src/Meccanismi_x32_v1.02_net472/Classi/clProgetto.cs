@@ -554,9 +554,9 @@ namespace elraTro
 
                 if (Tr < 10) Tr = 10;
 
-                _agg = _agg * (30 - Tr) / (30.0);
-                _F0 = _F0 * (30 - Tr) / (30.0);
-                _Tcstar = _Tcstar * (30 - Tr) / (30.0);
+                _agg = _agg * (Tr - 10) / (20.0);
+                _F0 = _F0 * (Tr - 10) / (20.0);
+                _Tcstar = _Tcstar * (Tr - 10) / (20.0);
             }
 
 
@@ -1283,11 +1283,11 @@ namespace elraTro
 
 
             ss = ss + "<numero>" + numero.ToString() + "</numero>";
-            ss = ss + "<descrizione>" + descrizione + "</descrizione>";
+            ss = ss + "<descrizione>" + System.Security.SecurityElement.Escape(descrizione) + "</descrizione>";
 
-            ss = ss + "<titolo>" + titolo + "</titolo>";
-            ss = ss + "<titolo2>" + titolo2 + "</titolo2>";
-            ss = ss + "<autore>" + autore + "</autore>";
+            ss = ss + "<titolo>" + System.Security.SecurityElement.Escape(titolo) + "</titolo>";
+            ss = ss + "<titolo2>" + System.Security.SecurityElement.Escape(titolo2) + "</titolo2>";
+            ss = ss + "<autore>" + System.Security.SecurityElement.Escape(autore) + "</autore>";
             ss = ss + "<Norma>" + Norma.ToString() + "</Norma>";
             ss = ss + "<DirWork>" + DirWork + "</DirWork>";
 
