@@ -2828,7 +2828,7 @@ namespace elraTro
                                         row[index, index_col++] = txt;
 
                                         txt = "SI";
-                                        if (v.status == 0) txt = "NO";
+                                        if (v.status < 1) txt = "NO";
                                         row[index, index_col++] = txt;
                                         #endregion
 
