@@ -106,8 +106,8 @@ namespace elraTro{
                             csic_max = csic_car_dir[2] - csic_car_dir[0];
                             campo = csic_car_dir[1] - 0;
                             t = csic_car_dir[2] - csic_car_dir[1];
-                            n1 = rd.Next(0, lstpar[i].Count - 1);
-                            n2 = rd.Next(0, lstpar[i].Count - 1);
+                            n1 = rd.Next(0, lstpar[i].Count);
+                            n2 = rd.Next(0, lstpar[i].Count);
                             for (j = 0; j < lstpar[i].Count; j++)
                             {
                                 clParete par = lstpar[i][j];
