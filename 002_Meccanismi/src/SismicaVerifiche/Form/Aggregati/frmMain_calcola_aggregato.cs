@@ -1054,7 +1054,7 @@ namespace elraTro
                             piano.Verifiche[0].status = Math.Round(piano.Verifiche[j].status, 3);
                         }
                         
-                        piano.Verifiche[j].status = Math.Min(piano.Verifiche[0].status,piano.Verifiche[j].status);
+                        piano.Verifiche[0].status = Math.Min(piano.Verifiche[0].status,piano.Verifiche[j].status);
 
                         ver = piano.Verifiche[j];
                         disegna_curva_verifica(ref ver, 0, 0, true, "", true);
