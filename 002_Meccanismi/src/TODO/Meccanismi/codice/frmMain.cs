@@ -327,7 +327,7 @@ namespace elraTro
 					rotazione = pareteAppoggio.Rz;
 				}
 			}
-			matrice.RotateX(rotazione);
+			matrice.RotateZ(rotazione * frmMain.PI / 180.0);
 			matrice.Translate(posX, posY, posZ);
 			inserimento.Transformby(matrice);
 			inserimento.Label = "solaio-" + solaio.numero.ToString();
@@ -618,7 +618,7 @@ namespace elraTro
 				}
 				posZ = pareteAppoggio.z + pareteAppoggio.h - spessorePavimento * frmMain.Settings.solai_pavimlegno;
 				rotazione = pareteAppoggio.Rz;
-				matrice.RotateX(rotazione);
+				matrice.RotateZ(rotazione * frmMain.PI / 180.0);
 				matrice.Translate(posX, posY, posZ);
 				inserimento.Transformby(matrice);
 				inserimento.Label = "solaio-" + solaio.numero.ToString();
@@ -765,7 +765,7 @@ namespace elraTro
 				}
 				posZ = pareteAppoggio.z + pareteAppoggio.h - (0.0 * spessorePavimento + 0.0 * altezzaProfilo) * frmMain.Settings.solai_pavimlegno;
 				rotazione = pareteAppoggio.Rz;
-				matrice.RotateX(rotazione);
+				matrice.RotateZ(rotazione * frmMain.PI / 180.0);
 				matrice.Translate(posX, posY, posZ);
 				inserimento.Transformby(matrice);
 				inserimento.Label = etichetta;
