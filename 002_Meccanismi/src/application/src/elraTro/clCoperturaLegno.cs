@@ -185,7 +185,7 @@ namespace elraTro
             xml = "<CoperturaLegno numero='" + numero.ToString() + "'>";
             
             xml = xml + "<numero>" + numero.ToString() + "</numero>";
-            xml = xml + "<descrizione>" + descrizione + "</descrizione>";
+            xml = xml + "<descrizione>" + System.Security.SecurityElement.Escape(descrizione) + "</descrizione>";
 
             xml = xml + "<tipo>" + tipo + "</tipo>";
 
@@ -368,7 +368,7 @@ namespace elraTro
 
             if (xn.SelectSingleNode("alfa_falda_diretta") != null)
             {
-                this.dLfalda = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number(xn.SelectSingleNode("alfa_falda_diretta").InnerText));
+                this.alfa_falda_diretta = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number(xn.SelectSingleNode("alfa_falda_diretta").InnerText));
             }
             if (xn.SelectSingleNode("Fv") != null)
             {
