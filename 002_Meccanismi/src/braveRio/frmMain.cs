@@ -330,11 +330,11 @@ namespace elraTro
                 {
                     if (VD1.ActiveDocument.Entities[i].Type == "VDPOLYLINE" && VD1.ActiveDocument.Entities[i].LayerName.ToLower() == dxf_layer_solai.ToLower())
                     {
-                        l = (vdLine)(VD1.ActiveDocument.Entities[i]);
-                        p1 = (double[])(l.StartPoint);
-                        l.Scale(p1, ug);
+                        pl = (VDProLib5.vdPolyline)(VD1.ActiveDocument.Entities[i]);
+                        p1 = (double[])(pl.GetVertexAt(0));
+                        pl.Scale(p1, ug);
                         pt1 = new double[] { p1[0] * ug, p1[1] * ug };
-                        l.Move(p1, pt1);
+                        pl.Move(p1, pt1);
 
                         foreach (clParete pp1 in pareti)
                         {
@@ -369,7 +369,6 @@ namespace elraTro
                                         }
                                     }
 
-                                    pp.fori.Add(f1);
                                 }
                             }
                         }
@@ -526,8 +525,9 @@ namespace elraTro
 
                         Aggregati_Importa_piano_da_DXF(ref piano, dxf_file);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        RTB1.Text += "\n errore import piano " + piano.numero.ToString() + " : " + ex.Message;
                     }
                 }
             }
