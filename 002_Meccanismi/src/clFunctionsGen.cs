@@ -598,8 +598,8 @@ namespace elraTro
         {
             if (!File.Exists(fileIn)) return;
             Bitmap src;
-            using (MemoryStream ms = new MemoryStream(File.ReadAllBytes(fileIn))) src = new Bitmap(ms);
-            using (src)
+            using (MemoryStream ms = new MemoryStream(File.ReadAllBytes(fileIn)))
+            using (src = new Bitmap(ms))
             {
                 int w = larghezza, h = altezza;
                 if (mantieni_proporzioni)
