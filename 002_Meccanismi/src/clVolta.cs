@@ -125,7 +125,7 @@ namespace elraTro
             string xml = "";
             xml = "<volta numero='" + numero.ToString() + "'>";
             xml = xml + "<numero>" + numero.ToString()+ "</numero>";
-            xml = xml + "<descrizione>" + descrizione + "</descrizione>";
+            xml = xml + "<descrizione>" + System.Security.SecurityElement.Escape(descrizione) + "</descrizione>";
             xml = xml + "<tipo>" + tipo + "</tipo>";
             xml = xml + "<pareteIn>" + pareteIn.ToString() + "</pareteIn>";
             xml = xml + "<pareteFin>" + pareteFin.ToString() + "</pareteFin>";
