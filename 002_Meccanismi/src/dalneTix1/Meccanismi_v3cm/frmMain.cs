@@ -815,11 +815,12 @@ public partial class frmMain : System.Windows.Forms.Form
 
                     p4[0] = (double)(0 - mcop.larghezza - pp_o.s / 2 + pp_o.dyi + mcop.L_appoggio);
                     p4[1] = (double)(pp_o.z + pp_o.h + mcop.dz); // filocostruzione(esterno)		
-                    blk_copertura = VD1.ActiveDocument.Blocks.Add(blk_copertura.Name, p);
+                    string nome_capriata = blk_copertura.Name;
+                    blk_copertura = VD1.ActiveDocument.Blocks.Add(nome_capriata + "_ins", p);
                     // inserisci capriata
                     if (mcop.capriata_esiste == 1)
                     {
-                        box_inserimento = blk_copertura.InsertBlock(p, blk_copertura.Name, (double)1, (double)1, (double)0);
+                        box_inserimento = blk_copertura.InsertBlock(p, nome_capriata, (double)1, (double)1, (double)0);
                     }
                     // inserisci arcareccio
                     clTrave arcare_tmp = new clTrave();
@@ -908,7 +909,6 @@ public partial class frmMain : System.Windows.Forms.Form
                     {
                         v0 = mcop.Lfalda_dx;
                         v = mcop.alfadx;
-                        rect = blk_copertura.AddRect(p4, -v0, v2);
                     }
                     if (tipo == 0)
                     {
