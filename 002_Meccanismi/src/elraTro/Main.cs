@@ -57,7 +57,7 @@ namespace elraTro
                 Sed_SLD = Sed(Tcalc, 1, true);
 
                 verifica.agd_SLD = Math.Max(verifica.agd_SLD, Sed_SLD * hc_corr * k);
-                if (T1 == -2) Tcalc = (Progetto.Tb[2] + Progetto.Tc[2]) / 2.0;
+                if (Progetto.T1 == -2) Tcalc = (Progetto.Tb[2] + Progetto.Tc[2]) / 2.0;
                 Sed_SLV = Sed(Tcalc, 2, true);
 
 
