@@ -69,8 +69,9 @@ namespace elraTro
           }
           VD1.ActiveDocument.ActiveColor.StringValue = precedente_colore;
           compila_TV("");
-          PG1_compila("lineadistacco", curr.numero, 0);
-          disegna_schema(false, curr.allineamento);
+          if (curr.numero > 0)
+            PG1_compila("lineadistacco", curr.numero, 0);
+          disegna_schema(false, allineamento);
         }
       }
 
