@@ -240,7 +240,7 @@ namespace elraTro
                     verifica.lamda_SLD = 1 / Tmp;
                     Tmp = Math.Max((Math.Min(verifica.Tr_slv, verifica.Tr_sld)), 10);
                     verifica.lamda_SLD = 1 / Tmp;
-                    Tmp = Math.Max(1.67 * (Math.Min(verifica.Tr_slv, verifica.Tr_sld)), 10);
+                    Tmp = Math.Max((Math.Min(verifica.Tr_slv, verifica.Tr_sld)) / 1.67, 10);
                     verifica.lamda_SLO = 1 / Tmp;
                     verifica.lamda_SLC = 0.49 * verifica.lamda_SLV;
                     verifica.lamda_SLR = verifica.lamda_SLC;
@@ -745,7 +745,7 @@ namespace elraTro
                     {
                         p_next = pareti_primarie[k];
                         t = tiranti.Find(tir => tir.numero_parete_in == p_next.numero || tir.numero_parete_fin == p_next.numero);
-                        if (p_next.vincolata == 1)
+                        if (p_next.vincolata == 1 || t != null)
                             break;
                         else
                             pareti_inferiori.Add(p_next);

@@ -131,9 +131,9 @@ public class VerificheTests : Dialoghi
         frmMain.verifiche.Clear();
         frmMain.verifiche.Add(v);
         f.verifiche_calcola_classe_sismica();
-        // lamda SLV = 1/475, SLC = SLR = 0.49/475, SLD = 1/50 (SLO = 1/83.5 < SLD: tratto escluso)
-        // PAM = 100 x 0.49/475 + 65 x 0.51/475 + 32.5 (1/50 - 1/475) = 0.7545% -> A; IS-V = min(70%, 50%) -> C; classe = la peggiore
-        Assert.Equal(0.7545, v.PAM);
+        // lamda SLV = 1/475, SLC = SLR = 0.49/475, SLD = 1/50, SLO = 1.67/50 (Tr SLO = Tr SLD / 1.67)
+        // PAM = 100 x 0.49/475 + 65 x 0.51/475 + 32.5 (1/50 - 1/475) + 11 (1.67/50 - 1/50) = 0.9019% -> A; IS-V = min(70%, 50%) -> C; classe = la peggiore
+        Assert.Equal(0.9019, v.PAM);
         Assert.Equal(new[] { 1, 3, 3 }, new[] { v.sismabonus_classe_PAM, v.sismabonus_classe_RS, v.sismabonus_classe });
         f.Dispose();
     }
