@@ -529,17 +529,17 @@ namespace elraTro
 
             clear_VD1();
 
-            if (tipo_progetto != "aggregati") verifica_geometria_input();
+            if (tipo_progetto != "aggregati" && tipo_progetto != "aggregatiS") verifica_geometria_input();
 
 
-            if (tipo_progetto == "aggregati" && tsb_aggregati_view2D.Checked)
+            if ((tipo_progetto == "aggregati" || tipo_progetto == "aggregatiS") && tsb_aggregati_view2D.Checked)
             {
                 disegna_aggregati_pianta_2D(ref VD1);
                 return;
             }
 
 
-            if (tipo_progetto == "aggregati")
+            if (tipo_progetto == "aggregati" || tipo_progetto == "aggregatiS")
                 disegna_aggregato();
             else
             {
