@@ -60,6 +60,7 @@ namespace elraTro
             ((XmlElement)xn).SetAttribute("mi", this.mi.ToString());
             ((XmlElement)xn).SetAttribute("fi", this.fi.ToString());
             ((XmlElement)xn).SetAttribute("w", this.w.ToString());
+            ((XmlElement)xn).SetAttribute("ts", this.ts.ToString());
             ((XmlElement)xn).SetAttribute("h", this.h.ToString());
             ((XmlElement)xn).SetAttribute("rh", this.rh.ToString()); 
             res = xn.OuterXml;
@@ -107,6 +108,10 @@ namespace elraTro
             if (xN.Attributes.GetNamedItem("w") != null)
             {
                 w = clFunctionsGen.func_converti_string_to_db(xN.Attributes.GetNamedItem("w").Value);
+            }
+            if (xN.Attributes.GetNamedItem("ts") != null)
+            {
+                ts = clFunctionsGen.func_converti_string_to_db(xN.Attributes.GetNamedItem("ts").Value);
             }
             if (xN.Attributes.GetNamedItem("h") != null)
             {
