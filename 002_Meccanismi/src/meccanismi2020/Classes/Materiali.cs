@@ -121,7 +121,7 @@ namespace elraTro
                     if (T2_iniezioni_malta > 1)
                         x = x * T2_iniezioni_malta / T2_malta_buona;
                     if (T2_intonaco_armato > 1)
-                        x = x * T2_intonaco_armato / T2_connessione_trasversale;
+                        x = x * T2_intonaco_armato;
                 }
                 else
                 {
@@ -187,8 +187,10 @@ namespace elraTro
                     x *= T2_ricorsi_listature;
                     x *= T2_connessione_trasversale;
                     x *= T2_nucleo_scadente;
-                    x = x * T2_iniezioni_malta / T2_malta_buona;
-                    x = x * T2_intonaco_armato / T2_connessione_trasversale;
+                    if (T2_iniezioni_malta != 1)
+                        x = x * T2_iniezioni_malta / T2_malta_buona;
+                    if (T2_intonaco_armato != 1)
+                        x = x * T2_intonaco_armato / T2_connessione_trasversale;
                 }
                 else
                 {
@@ -212,11 +214,11 @@ namespace elraTro
             string res = "";
             res = "<materiale numero='" + numero.ToString() + "'>";
             res += "<numero>" + numero.ToString() + "</numero>";
-            res += "<descrizione>" + descrizione.Replace("<", " inf.").Replace(">", " sup.") + "</descrizione>";
-            res += "<descr2>" + descr2.Replace("<", " inf.").Replace(">", " sup.") + "</descr2>";
+            res += "<descrizione>" + descrizione.Replace("&", "&amp;").Replace("<", " inf.").Replace(">", " sup.") + "</descrizione>";
+            res += "<descr2>" + descr2.Replace("&", "&amp;").Replace("<", " inf.").Replace(">", " sup.") + "</descr2>";
             res += "<Norma>" + Norma.ToString() + "</Norma>";
             res += "<hatchBlock>" + hatchBlock + "</hatchBlock>";
-            res += "<nome>" + nome + "</nome>";
+            res += "<nome>" + System.Security.SecurityElement.Escape(nome) + "</nome>";
             res += "<pencolor>" + pencolor.ToString() + "</pencolor>";
             res += "<carMecc_auto>" + carMecc_auto.ToString() + "</carMecc_auto>";
             res += "<gamma>" + gamma.ToString() + "</gamma>";
