@@ -105,8 +105,8 @@ namespace elraTro
 
             inp = "<MaterialeLegno numero='" + numero.ToString() + "'>";
             inp = inp + "<numero>" + numero.ToString() + "</numero>";
-            inp = inp + "<descrizione>" + descrizione + "</descrizione>";
-            inp = inp + "<nome>" + nome + "</nome>";
+            inp = inp + "<descrizione>" + System.Security.SecurityElement.Escape(descrizione) + "</descrizione>";
+            inp = inp + "<nome>" + System.Security.SecurityElement.Escape(nome) + "</nome>";
 
             inp = inp + "<famiglia>" + famiglia + "</famiglia>";
 
@@ -361,8 +361,8 @@ namespace elraTro
         {
             string inp = "";
             inp = "<carico numero='" + numero.ToString() + "'>";
-            inp = inp + "<descrizione>" + descrizione + "</descrizione>";
-            inp = inp + "<nome>" + nome + "</nome>";
+            inp = inp + "<descrizione>" + System.Security.SecurityElement.Escape(descrizione) + "</descrizione>";
+            inp = inp + "<nome>" + System.Security.SecurityElement.Escape(nome) + "</nome>";
             inp = inp + "<numero>" + numero.ToString() + "</numero>";         
             inp = inp + "<Tot_permanenente>" + Tot_permanenente.ToString() + "</Tot_permanenente>";
             inp = inp + "<Tot_variabile>" + Tot_variabile.ToString() + "</Tot_variabile>";
