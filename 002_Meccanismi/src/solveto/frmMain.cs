@@ -84,7 +84,7 @@ namespace elraTro
 					double[,] ptt = new double[rp,3];
 					for(x=0;x<rp;x++)
 					{
-						ptt[x,0] = linea.Pti[x,0];
+						ptt[x,0] = linea.Pti[(rp-1)-x,0];
 						ptt[x,1] = linea.Pti[(rp-1)-x,1];
 					}
 					for(x=0;x<rp;x++)
@@ -168,7 +168,7 @@ namespace elraTro
 							pt0 = new double[] { pbase[iPtSup - 1][0], pbase[iPtSup - 1][1] };
 							ptMin = new double[] { p_1[0] - 1000, p_1[1] };
 
-							pint = clFunctionsGen.geomInters(0, pt0, p0pol, p_1, ptMin);
+							pint = clFunctionsGen.geomInters(0, pt0, ptMaxpol, p_1, ptMin);
 							if (pint == null) continue;
 							ptMaxpol = new double[] { pint[0], pint[1] };
 						}
@@ -177,7 +177,7 @@ namespace elraTro
 							pt0 = new double[] { pbase[iPtSup - 1][0], pbase[iPtSup - 1][1] };
 							ptMin = new double[] { p_1[0] - 1000, p_1[1] };
 
-							pint = clFunctionsGen.geomInters(0, pt0, p0pol, p_1, ptMin);
+							pint = clFunctionsGen.geomInters(0, pt0, ptMaxpol, p_1, ptMin);
 							if (pint == null) continue;
 							ptMaxpol = new double[] { pint[0], pint[1] };
 						}
@@ -205,6 +205,7 @@ namespace elraTro
 
 							pint = clFunctionsGen.geomInters(0, pt0, p0pol, p_0, p_1);
 							if (pint == null) continue;
+							p0pol = new double[] { pint[0], pint[1] };
 						}
 
 						p_0[1] = Math.Max(p0pol[1], p_0[1]);
