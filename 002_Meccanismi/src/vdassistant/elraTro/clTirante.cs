@@ -169,8 +169,8 @@ namespace elraTro
 
             xml = "<tirante numero='"+ this.numero  +"'>";
             xml += "<numero>" + numero.ToString() + "</numero>";
-            xml += "<descrizione>" + descrizione + "</descrizione>";
-            xml += "<nome>" + nome + "</nome>";
+            xml += "<descrizione>" + System.Security.SecurityElement.Escape(descrizione) + "</descrizione>";
+            xml += "<nome>" + System.Security.SecurityElement.Escape(nome) + "</nome>";
 
             xml += "<numero_parete_in>" + numero_parete_in.ToString() + "</numero_parete_in>";
             xml += "<numero_parete_fin>" + numero_parete_fin.ToString() + "</numero_parete_fin>";
@@ -240,8 +240,10 @@ namespace elraTro
             numero_parete_fin = clFunctionsGen.func_converti_string_to_int(p.SelectSingleNode("numero_parete_fin").InnerText);
             num_tiranti = clFunctionsGen.func_converti_string_to_int(p.SelectSingleNode("num_tiranti").InnerText);
             passo = clFunctionsGen.func_converti_string_to_int(p.SelectSingleNode("passo").InnerText);
-            Pos[0] = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number( p.SelectSingleNode("Pos").InnerText.Split('-')[0]));
-            Pos[1] = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number( p.SelectSingleNode("Pos").InnerText.Split('-')[1]));
+            string sPos = p.SelectSingleNode("Pos").InnerText;
+            int iSep = pos_sep(sPos);
+            Pos[0] = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number( sPos.Substring(0, iSep)));
+            Pos[1] = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number( sPos.Substring(iSep + 1)));
             d = clFunctionsGen.func_converti_string_to_int(p.SelectSingleNode("d").InnerText);
             lunghezza = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number( p.SelectSingleNode("lunghezza").InnerText ));
             verso = clFunctionsGen.func_converti_string_to_int(p.SelectSingleNode("verso").InnerText);
@@ -304,6 +306,41 @@ namespace elraTro
                 colorstring = p.SelectSingleNode("colorstring").InnerText;
             }
 
+            if (p.SelectSingleNode("nome") != null) {
+                nome = p.SelectSingleNode("nome").InnerText;
+            }
+            if (p.SelectSingleNode("colorbylayer") != null) {
+                colorbylayer = Convert.ToBoolean(p.SelectSingleNode("colorbylayer").InnerText);
+            }
+            if (p.SelectSingleNode("colorTransparency") != null) {
+                colorTransparency = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number(p.SelectSingleNode("colorTransparency").InnerText));
+            }
+            if (p.SelectSingleNode("Ms") != null) {
+                Ms = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number(p.SelectSingleNode("Ms").InnerText));
+            }
+            if (p.SelectSingleNode("vAtag") != null) {
+                vAtag = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number(p.SelectSingleNode("vAtag").InnerText));
+            }
+            if (p.SelectSingleNode("vAtiro") != null) {
+                vAtiro = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number(p.SelectSingleNode("vAtiro").InnerText));
+            }
+            if (p.SelectSingleNode("vsmuro") != null) {
+                vsmuro = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number(p.SelectSingleNode("vsmuro").InnerText));
+            }
+            if (p.SelectSingleNode("vfatt") != null) {
+                vfatt = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number(p.SelectSingleNode("vfatt").InnerText));
+            }
+            if (p.SelectSingleNode("vfvk") != null) {
+                vfvk = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number(p.SelectSingleNode("vfvk").InnerText));
+            }
+
+        }
+
+        private static int pos_sep(string s) {
+            for (int i = 1; i < s.Length; i++) {
+                if (s[i] == '-' && s[i - 1] != 'E' && s[i - 1] != 'e') return i;
+            }
+            return -1;
         }
 
 
