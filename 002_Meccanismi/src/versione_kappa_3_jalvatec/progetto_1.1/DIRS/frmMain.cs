@@ -41,7 +41,7 @@ namespace elraTro
                     else dr = MessageBox.Show("sei sicuro di eliminare la parete " + num.ToString(), "message", MessageBoxButtons.YesNoCancel);
                     if (dr == DialogResult.Yes) pareti.Remove(p);
                     //se il numero di collassi è 1 e ogni piano è una macroelemento , allora devo eliminare anche il piano
-                    if (Progetto.num_collasso == 1)
+                    if (dr == DialogResult.Yes && Progetto.num_collasso == 1)
                     {
                         clPiano pianoDaEliminare = clFunctionsGen.find_piano(p.numero, ref piani);
                         if (pianoDaEliminare != null)
