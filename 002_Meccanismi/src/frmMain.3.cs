@@ -85,7 +85,7 @@ namespace elraTro
                 Se = corr * T2 / T;
             if (T > T3)
                 Se = corr * T2 * T3 / (T * T);
-            if (elastico == false && nspettro > 2)
+            if (elastico == false && nspettro >= 2)
                 Se = Math.Max(Se, 0.2 * ag);
 
             return Se;
@@ -157,7 +157,7 @@ namespace elraTro
                 Se = corr * T2 / T;
             if (T > T3)
                 Se = corr * T2 * T3 / (T * T);
-            if (elastico == false && nspettro > 2)
+            if (elastico == false && nspettro >= 2)
                 Se = Math.Max(Se, 0.2 * ag);
 
             return Se;
