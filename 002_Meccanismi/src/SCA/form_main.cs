@@ -32,6 +32,7 @@ namespace elraTro
             Xci = par.eccXci + par.dyf;
             verifica.Xci = Xci;
             verifica.Hpci = par.z;
+            eP = verifica.Hpci;
             // PARETE
             double SPai = 0, SPnai = 0, SPaidx = 0, SPaidh = 0, SPnaidy = 0, dh = 0, dx = 0;
             double SFhdh = 0;

@@ -29,6 +29,7 @@ namespace elraTro
             }
 
             arrZ1 = p.eccXci + p.dyf;
+            Hp = p.z;
 
             string SS = "REPORT VERIFICA \n\n";
 
