@@ -126,7 +126,7 @@ namespace elraTro
             xml = "<volta numero='" + numero.ToString() + "'>";
             xml = xml + "<numero>" + numero.ToString()+ "</numero>";
             xml = xml + "<descrizione>" + System.Security.SecurityElement.Escape(descrizione) + "</descrizione>";
-            xml = xml + "<tipo>" + tipo + "</tipo>";
+            xml = xml + "<tipo>" + System.Security.SecurityElement.Escape(tipo) + "</tipo>";
             xml = xml + "<pareteIn>" + pareteIn.ToString() + "</pareteIn>";
             xml = xml + "<pareteFin>" + pareteFin.ToString() + "</pareteFin>";
             xml = xml + "<piano>" + piano.ToString() + "</piano>";

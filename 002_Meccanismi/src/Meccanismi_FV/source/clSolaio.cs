@@ -295,10 +295,10 @@ namespace elraTro
             results = results + "<num_ritegni>" + this.num_ritegni.ToString() + "</num_ritegni>";
             results = results + "<verifica_instabilita_on>" + this.verifica_instabilita_on.ToString() + "</verifica_instabilita_on>";
             results = results + "<verifica_esegui>" + this.verifica_esegui.ToString() + "</verifica_esegui>"; 
-            results = results + "<sezioneAcciaio>" + this.sezioneAcciaio + "</sezioneAcciaio>";
+            results = results + "<sezioneAcciaio>" + System.Security.SecurityElement.Escape(this.sezioneAcciaio) + "</sezioneAcciaio>";
             results = results + "<acciaio_fym>" + this.acciaio_fym.ToString() + "</acciaio_fym>";
 
-            results = results + "<legno_classe>" + this.legno_classe + "</legno_classe>";
+            results = results + "<legno_classe>" + System.Security.SecurityElement.Escape(this.legno_classe) + "</legno_classe>";
             results = results + "<pp>" + this.pp.ToString() + "</pp>";
             results = results + "<pperm>" + this.pperm.ToString() + "</pperm>";
             results = results + "<pvar>" + this.pvar.ToString() + "</pvar>";

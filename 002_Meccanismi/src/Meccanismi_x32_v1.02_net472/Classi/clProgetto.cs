@@ -1289,7 +1289,7 @@ namespace elraTro
             ss = ss + "<titolo2>" + System.Security.SecurityElement.Escape(titolo2) + "</titolo2>";
             ss = ss + "<autore>" + System.Security.SecurityElement.Escape(autore) + "</autore>";
             ss = ss + "<Norma>" + Norma.ToString() + "</Norma>";
-            ss = ss + "<DirWork>" + DirWork + "</DirWork>";
+            ss = ss + "<DirWork>" + System.Security.SecurityElement.Escape(DirWork) + "</DirWork>";
 
             ss = ss + "<num_collasso>" + num_collasso.ToString() + "</num_collasso>";
             ss = ss + "<input>" + input.ToString() + "</input>";
@@ -1390,10 +1390,10 @@ namespace elraTro
             ss = ss + "<input_esteso>" + input_esteso.ToString() + "</input_esteso>";
 
             ss = ss + "<fasciaTrasvSolai>" + fasciaTrasvSolai.ToString() + "</fasciaTrasvSolai>";
-            ss = ss + "<CDS_DirPrj>" + CDS_DirPrj + "</CDS_DirPrj>";
-            ss = ss + "<CDS_Stampe_Input>" + CDS_Stampe_Input + "</CDS_Stampe_Input>";
-            ss = ss + "<CDS_Stampe_Output>" + CDS_Stampe_Output + "</CDS_Stampe_Output>";
-            ss = ss + "<CDS_Stampe_VerMurature>" + CDS_Stampe_VerMurature + "</CDS_Stampe_VerMurature>";
+            ss = ss + "<CDS_DirPrj>" + System.Security.SecurityElement.Escape(CDS_DirPrj) + "</CDS_DirPrj>";
+            ss = ss + "<CDS_Stampe_Input>" + System.Security.SecurityElement.Escape(CDS_Stampe_Input) + "</CDS_Stampe_Input>";
+            ss = ss + "<CDS_Stampe_Output>" + System.Security.SecurityElement.Escape(CDS_Stampe_Output) + "</CDS_Stampe_Output>";
+            ss = ss + "<CDS_Stampe_VerMurature>" + System.Security.SecurityElement.Escape(CDS_Stampe_VerMurature) + "</CDS_Stampe_VerMurature>";
 
 
             ss = ss + settings.xml_write();

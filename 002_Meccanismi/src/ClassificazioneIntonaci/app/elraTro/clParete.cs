@@ -808,7 +808,7 @@ namespace elraTro
             st_xml = st_xml + "<filoFin>" + this.filoFin.ToString() + "</filoFin>";
 
             st_xml = st_xml + "<allineamento>" + this.allineamento.ToString() + "</allineamento>";
-            st_xml = st_xml + "<lato>" + this.lato + "</lato>";
+            st_xml = st_xml + "<lato>" + SecurityElement.Escape(this.lato) + "</lato>";
 
             st_xml = st_xml + "<s_intonaco>" + this.s_intonaco.ToString() + "</s_intonaco>";
             st_xml = st_xml + "<g_intonaco>" + this.g_intonaco.ToString() + "</g_intonaco>";
