@@ -1117,7 +1117,7 @@ namespace elraTro
             {
                 double[] cc1 = new double[] { 1, 1, 1, 1 };
                 double xc2 = 1.0;
-                double disc = 1.0;
+                double disc = 0.0;
 
                 switch (CatTerr)
                 {
