@@ -353,7 +353,7 @@ namespace elraTro
 
                     
                     clReport rep = reports.Find(delegate(clReport p) {return p.numero == verifica.numero;} );
-                    if (rep != null)  reports.Remove(rep );
+                    if (rep != null) { reports.Remove(rep); rep.datiInput.Clear(); }
                     else rep = new clReport ();
 
                     rep.numero = verifica.numero;

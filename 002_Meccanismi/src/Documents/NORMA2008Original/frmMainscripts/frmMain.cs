@@ -274,6 +274,7 @@ namespace elraTro
             if (rpt != null)
             {
                 reports.Remove(rpt);
+                rpt.datiInput.Clear();
             }
             else
             {
