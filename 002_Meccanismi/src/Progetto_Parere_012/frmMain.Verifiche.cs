@@ -127,8 +127,8 @@ namespace elraTro{
                         foreach (clParete par in pareti)
                         {
                             int Nch = par.Arr_Lx.GetLength(0);
-                                 n1 = rd.Next(0, Nch - 1);
-                                 n2 = rd.Next(0, Nch - 1);
+                                 n1 = rd.Next(0, Nch);
+                                 n2 = rd.Next(0, Nch);
                                 for (j = 0; j < par.Verifiche_Aggregati.Count; j++)
                                 {
                                     vett = new double[Nch];
