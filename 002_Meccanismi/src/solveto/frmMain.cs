@@ -284,6 +284,7 @@ namespace elraTro
 			clParete p1=func_find_parete(copertura.pareteIn);
 
 			if (p1==null) p1 = func_find_parete(copertura.pareteFin);
+			if (p1 == null) return;
 			int tipo = copertura.tipo;
 			if (copertura.tipo==0 && p1.colmo_h > 0) tipo = 2;
 
