@@ -87,7 +87,7 @@ namespace elraTro
             if (verso < 0) matrice.Translate(parete.b, 0, 0);
             matrice.Translate(0, verso * parete.s / 2.0, parete.z + parete.h - yt - volta.s_solaio);
             matrice.RotateZ(parete.Rz * PI / 180.0);
-            if (tipo_progetto == "aggregati") matrice.Translate(parete.Pin[0], parete.Pin[1], 0);
+            if (tipo_progetto == "aggregati" || tipo_progetto == "aggregatiS") matrice.Translate(parete.Pin[0], parete.Pin[1], 0);
             else matrice.Translate(parete.x + parete.dxi, parete.y - parete.dyi, 0);
             inserimento.Transformby(matrice);
             inserimento.Label = etichetta;

@@ -779,7 +779,7 @@ namespace elraTro
             pl.FillMode = VdConstFill.vdGradientFillMode;
             pl.FillMode = VdConstFill.vdSolidFillMode;
 
-            if (tipo_progetto == "aggregati")
+            if (tipo_progetto == "aggregati" || tipo_progetto == "aggregatiS")
             {
                 foreach (clMateriale m in ProgettoAggregati.Archivio_Materiale_Muratura)
                 {
@@ -862,7 +862,7 @@ namespace elraTro
             omatrix.RotateZ(parete.Rz * PI / 180.0);
 
             point_temp = new double[] { parete.x + parete.dxi, parete.y - parete.dyi, parete.z };
-            if (tipo_progetto == "aggregati")
+            if (tipo_progetto == "aggregati" || tipo_progetto == "aggregatiS")
             {
                 point_temp = new double[] { parete.Pin[0], parete.Pin[1], parete.z };
 

@@ -14,7 +14,7 @@ namespace elraTro
 
         public void disegna_schema(bool dati, int allineamento)
         {
-            if (tipo_progetto == "aggregati")
+            if (tipo_progetto == "aggregati" || tipo_progetto == "aggregatiS")
             {
                 disegna_schema_aggregati(dati, allineamento);
                 return;
