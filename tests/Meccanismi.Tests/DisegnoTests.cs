@@ -62,6 +62,9 @@ public class DisegnoTests : Dialoghi
         // capriata della copertura: catena, puntoni e monaco
         Assert.Equal(4, doc.Blocks.FindName(frmMain.coperture[0].capriata.blkname).Count);
         Assert.Equal(570, frmMain.coperture[0].capriata.corrInf.L, 6);
+        // schema: la capriata e' un blocco a se', inserito in quello della copertura
+        f.disegna_schema(true, 0);
+        Assert.NotNull(campo<AxVDPro>(f, "VD1").ActiveDocument.Blocks.FindName("blkcapriata2D_1"));
         f.Dispose();
     }
 

@@ -87,6 +87,14 @@ public class PG1Tests : Dialoghi
         Assert.Equal(45, p.s);
         Assert.Equal(600, p.b, 6);
         Assert.Equal(600.0, (double)voce(f, "lunghezza b").Value);
+
+        // con 2 meccanismi di collasso il piano nuovo non porta una parete
+        f = nuovo();
+        f.PG1_compila("dati_calcolo");
+        cambia(f, "numero di meccanismi di collasso", "2");
+        f.nuovo_piano();
+        Assert.Equal(2, frmMain.piani.Count);
+        Assert.Empty(frmMain.pareti);
     }
 
     [Fact]

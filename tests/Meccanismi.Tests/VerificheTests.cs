@@ -172,6 +172,9 @@ public class VerificheTests : Dialoghi
         clVerifica_Aggregati v = frmMain.piani.Find(p => p.numero == 1).Verifiche[1];
         Assert.Equal(frmMain.pareti[0].Maschi_murari.Sum(m => m.Fu), v.Rt, 6);
         Assert.True(frmMain.pareti[0].Maschi_murari[0].Fu > 0 && v.status > 0);
+        // la verifica 0 del piano è la peggiore delle direzioni
+        var pv = frmMain.piani.Find(p => p.numero == 1).Verifiche;
+        Assert.Equal(pv.Skip(1).Min(x => x.status), pv[0].status);
         Assert.True(campo<ToolStripMenuItem>(f, "risultatiToolStripMenuItem").Enabled);
         f.Dispose();
     }
@@ -187,6 +190,8 @@ public class VerificheTests : Dialoghi
         m.LC = 1; // LC1: resistenze minime, moduli medi
         f.materiale_da_Tab11D(m);
         Assert.Equal(new[] { 100, 1.8, 870 }, new[] { m.fk, m.fvk0, m.E });
+        // riga 2 (conci sbozzati): fm 200-300 N/cm2
+        Assert.Equal(250, frmMain.Archivio_materiali_muratura[1].fk);
         m.LC = 2;
         f.materiale_da_Tab11D(m);
         f.Dispose();
