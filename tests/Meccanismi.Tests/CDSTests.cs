@@ -9,7 +9,7 @@ using XtremePropertyGrid;
 using Meccanismi.Tests;
 using Xunit;
 
-// import delle stampe CDS dal menu "Leggi dati CDS" (issue 12); sotto Xvfb
+// import delle stampe CDS dal menu "Leggi dati CDS"; sotto Xvfb
 public class CDSTests : Dialoghi
 {
     const BindingFlags Tutti = BindingFlags.NonPublic | BindingFlags.Instance;

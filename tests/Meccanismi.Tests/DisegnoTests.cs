@@ -11,7 +11,7 @@ using VDProLib5;
 using Meccanismi.Tests;
 using Xunit;
 
-// disegni di issue 5 (VD1 e' un controllo: da eseguire sotto Xvfb). Estensioni lette come {xmin, ymin, xmax, ymax, zmin, zmax}.
+// disegni (VD1 e' un controllo: da eseguire sotto Xvfb). Estensioni lette come {xmin, ymin, xmax, ymax, zmin, zmax}.
 public class DisegnoTests : Dialoghi
 {
     const BindingFlags Priv = BindingFlags.NonPublic | BindingFlags.Instance;

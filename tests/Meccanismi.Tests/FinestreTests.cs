@@ -7,7 +7,7 @@ using elraTro;
 using Meccanismi.Tests;
 using Xunit;
 
-// finestre di issue 10 (mostrano finestre: da eseguire sotto Xvfb)
+// finestre del programma (mostrano finestre: da eseguire sotto Xvfb)
 public class FinestreTests : Dialoghi
 {
     static void clic(frmMain main, string voce) =>

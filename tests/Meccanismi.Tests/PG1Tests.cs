@@ -8,7 +8,7 @@ using XtremePropertyGrid;
 using Meccanismi.Tests;
 using Xunit;
 
-// griglia dati PG1 (issue 6 e 7): pagine compilate da PG1_compila, modifiche per la via dell'evento ValueChanged
+// griglia dati PG1: pagine compilate da PG1_compila, modifiche per la via dell'evento ValueChanged
 public class PG1Tests : Dialoghi
 {
     const BindingFlags Priv = BindingFlags.NonPublic | BindingFlags.Instance;

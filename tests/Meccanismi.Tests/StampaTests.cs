@@ -8,7 +8,7 @@ using elraTro;
 using Meccanismi.Tests;
 using Xunit;
 
-// stampe di issue 8: i nodi xml delle relazioni diventano il documento RTF di stampa_report_RTF_XML (stampa_rtf_crea_doc);
+// stampe: i nodi xml delle relazioni diventano il documento RTF di stampa_report_RTF_XML (stampa_rtf_crea_doc);
 // la finestra di salvataggio resta fuori. Il menu passa dal login (check_login), che qui non si supera.
 public class StampaTests : Dialoghi
 {

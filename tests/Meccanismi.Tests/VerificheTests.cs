@@ -6,7 +6,7 @@ using elraTro;
 using Meccanismi.Tests;
 using Xunit;
 
-// verifiche, archivi e carico neve (issue 11); sotto Xvfb
+// verifiche, archivi e carico neve; sotto Xvfb
 public class VerificheTests : Dialoghi
 {
     const BindingFlags Tutti = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
