@@ -820,7 +820,7 @@ public partial class frmMain : System.Windows.Forms.Form
                     // inserisci capriata
                     if (mcop.capriata_esiste == 1)
                     {
-                        box_inserimento = blk_copertura.InsertBlock(p, nome_capriata, (double)1, (double)1, (double)0);
+                        box_inserimento = blk_copertura.InsertBlock(p, nome_capriata, 1d, 1d, 0d);
                     }
                     // inserisci arcareccio
                     clTrave arcare_tmp = new clTrave();
