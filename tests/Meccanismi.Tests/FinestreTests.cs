@@ -58,10 +58,10 @@ public class FinestreTests : Dialoghi
         finally { File.Delete(f); }
 
         // Tr = 30, 50, 475, 975 (VR = 50 anni): ag = 2 Tr / 1000 m/s2
-        Assert.Equal(0.06 / 9.81, p.AgSLO, 6);
-        Assert.Equal(0.10 / 9.81, p.AgSLD, 6);
-        Assert.Equal(0.95 / 9.81, p.AgSLV, 6);
-        Assert.Equal(1.95 / 9.81, p.AgSLC, 6);
+        Assert.Equal(0.06 / clFunctionsGen.g, p.AgSLO, 6);
+        Assert.Equal(0.10 / clFunctionsGen.g, p.AgSLD, 6);
+        Assert.Equal(0.95 / clFunctionsGen.g, p.AgSLV, 6);
+        Assert.Equal(1.95 / clFunctionsGen.g, p.AgSLC, 6);
         Assert.Equal(2.5, p.F0[2], 6);
         Assert.Equal(0.3, p.Tcstar[3], 6);
     }
