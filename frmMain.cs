@@ -84,8 +84,8 @@ namespace elraTro
                 if (tipo == "aggregati")
                 {
 
-                  DialogResult commonToolbarsline = MessageBox.Show("Vuoi inizializzare l'archivio murature?", "archivio", MessageBoxButtons.YesNo);
-                    if (commonToolbarsline == DialogResult.Yes)
+                  DialogResult dr = MessageBox.Show("Vuoi inizializzare l'archivio murature?", "archivio", MessageBoxButtons.YesNo);
+                    if (dr == DialogResult.Yes)
                     {
                         Archivio_materiali_muratura.Clear();
                         crea_archivio_materiali_da_TabD11(Progetto.Norma);
