@@ -5,7 +5,6 @@ using System.Linq;
 
 using System.Xml.Serialization;
 using VDProLib5;
-using VDBlobj = VDProLib5.vdBlock;
 namespace elraTro
 {
 	public partial class frmMain : Form
@@ -23,7 +22,7 @@ namespace elraTro
             double textOffset, val, shift;
             double[] bbox;
             vdInsert ins;
-            VDBlobj wallBlock, tieBlock, slabBlock, vaultBlock, restraintBlock, textBlock;
+            vdBlock wallBlock, tieBlock, slabBlock, vaultBlock, restraintBlock, textBlock;
             vdPolyline pline;
             vdRect rect;
             vdLine line;
@@ -41,7 +40,7 @@ namespace elraTro
             double plasterThickness;
             double[] plasterPt, plasterCopyPt;
             List<clParete> cornerWalls;
-            VDBlobj detachBlock, hatchBlock, coverBlock, loadBlock;
+            vdBlock detachBlock, hatchBlock, coverBlock, loadBlock;
             vdRect hatchRect, coverRect;
             double vaultW, vaultKey, vaultRinf, vaultSlab, vaultS, vaultDx, vaultDy;
             double[] bulges;
@@ -801,7 +800,7 @@ namespace elraTro
                         }
                         coverBlock = disegna_coperturalegno_2D_blk(cover, "blkcopertura2D_" + cover.numero);
                         coverBlock.Name = "blkcapriata2D_" + cover.numero;
-                        VDBlobj trussBlock = coverBlock;
+                        vdBlock trussBlock = coverBlock;
                         pt[0] = -cover.larghezza - wall.s / 2d + wall.dyi + cover.L_appoggio;
                         pt[1] = wall.z + wall.h + cover.dz;
                         coverBlock = VD1.ActiveDocument.Blocks.Add("blkcopertura2D_" + cover.numero, origin);
