@@ -102,17 +102,17 @@ namespace elraTro
 
         private void helpOnLineToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            apri_formErb("helponline");
+            apri_frmWeb("helponline");
         }
 
         private void filmatiDemoToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            apri_formErb("filmatidemo");
+            apri_frmWeb("filmatidemo");
         }
 
         private void softwareSiteToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            apri_formErb("softwaresite");
+            apri_frmWeb("softwaresite");
         }
 
         private void richiediAttivazioneLicenzaOFFLINEToolStripMenuItem1_Click(object sender, EventArgs e)

@@ -55,14 +55,14 @@ namespace elraTro
 
         private void meltaniaOnlineToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.apri_formErb("meltaniahome");
+            this.apri_frmWeb("meltaniahome");
         }
 
         private void controllaAggiornamentiToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.apri_formErb("downloadapp");
+            this.apri_frmWeb("downloadapp");
         }
-        private void apri_formErb(string modo)
+        private void apri_frmWeb(string modo)
         {
             frmWeb frm = new frmWeb();
             frm.modo = modo;
@@ -384,17 +384,17 @@ namespace elraTro
 
         private void toolStripMenuItem4_Click(object sender, EventArgs e)
         {
-            this.apri_formErb("sendcomm");
+            this.apri_frmWeb("sendcomm");
         }
 
         private void wishlistToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.apri_formErb("sendreq");
+            this.apri_frmWeb("sendreq");
         }
 
         private void segnalaUnErroreToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.apri_formErb("sendbug");
+            this.apri_frmWeb("sendbug");
         }
 
 
@@ -594,7 +594,7 @@ namespace elraTro
         private void richiediAttivazioneLicenzaOFFLINEToolStripMenuItem_Click(object sender, EventArgs e)
         {
 
-            apri_formErb("reqAttLicoffline|");
+            apri_frmWeb("reqAttLicoffline|");
         }
 
         private void apriProgettoDemoToolStripMenuItem_Click(object sender, EventArgs e)
