@@ -29,28 +29,28 @@ namespace elraTro
             double sigma = 0;
             solaio.Verifica_acciaio.Clear();
 
-            XmlDocument pathFileXml = new XmlDocument();
+            XmlDocument xmlVerificaSolai = new XmlDocument();
 
             if (File.Exists(FileXML_verifica_solai))
             {
-                pathFileXml.Load(FileXML_verifica_solai);
-                if (pathFileXml.ChildNodes.Count < 1)
+                xmlVerificaSolai.Load(FileXML_verifica_solai);
+                if (xmlVerificaSolai.ChildNodes.Count < 1)
                 {
                     return "NO";
                 }
             }
             else
             {
-                pathFileXml.AppendChild(pathFileXml.CreateElement("Verifiche_solai"));
+                xmlVerificaSolai.AppendChild(xmlVerificaSolai.CreateElement("Verifiche_solai"));
             }
 
 
-            XmlNode nodoSolai = pathFileXml.ChildNodes[pathFileXml.ChildNodes.Count - 1];
+            XmlNode nodoSolai = xmlVerificaSolai.ChildNodes[xmlVerificaSolai.ChildNodes.Count - 1];
             //aggiorno l'xml con la verifica del solaio
             XmlNode SolaioXml = nodoSolai.SelectSingleNode("solaio[@numero='" + solaio.numero.ToString() + "']");
             if (SolaioXml == null)
             {
-                SolaioXml = pathFileXml.CreateElement("solaio");
+                SolaioXml = xmlVerificaSolai.CreateElement("solaio");
                 nodoSolai.AppendChild(SolaioXml);
             }
 
@@ -63,13 +63,13 @@ namespace elraTro
             if (SolaioXml.SelectSingleNode("carichi") != null)
                 SolaioXml.RemoveChild(SolaioXml.SelectSingleNode("carichi"));
 
-            XmlNode nodoXMLsolaio_geom = pathFileXml.CreateElement("geometria");
+            XmlNode nodoXMLsolaio_geom = xmlVerificaSolai.CreateElement("geometria");
             SolaioXml.AppendChild(nodoXMLsolaio_geom);
 
-            XmlNode nodoXMLsolaio_verif = pathFileXml.CreateElement("verifica");
+            XmlNode nodoXMLsolaio_verif = xmlVerificaSolai.CreateElement("verifica");
             SolaioXml.AppendChild(nodoXMLsolaio_verif);
 
-            XmlNode nodoXMLsolaio_carichi = pathFileXml.CreateElement("carichi");
+            XmlNode nodoXMLsolaio_carichi = xmlVerificaSolai.CreateElement("carichi");
             SolaioXml.AppendChild(nodoXMLsolaio_carichi);
 
             ((XmlElement)SolaioXml).SetAttribute("numero", solaio.numero.ToString());
@@ -535,7 +535,7 @@ namespace elraTro
                 solaio.Verifica_acciaio.Add(new string[] { "Verifica", verifica, "sintesi delle verifiche" });
             }
             #endregion
-            pathFileXml.Save(FileXML_verifica_solai);
+            xmlVerificaSolai.Save(FileXML_verifica_solai);
             return s_ritorno;
         }
 
