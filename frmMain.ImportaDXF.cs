@@ -551,7 +551,7 @@ namespace elraTro
             double[] pt2 = new double[3];
             double[,] Arr;
 
-            string legacy;
+            string nome_layer;
 
 
             openFileDialog1.FileName = "";
@@ -595,14 +595,14 @@ namespace elraTro
                     VD1.ActiveDocument.Open(dxf_file, 0, 0);
                     VD1.CommandAction.Zoom("E");
 
-                    legacy = "";
+                    nome_layer = "";
                     var rnd = new Random();
 
                     for (i = 0; i < VD1.ActiveDocument.Entities.Count; i++)
                     {
 
-                        legacy = VD1.ActiveDocument.Entities[i].LayerName.ToLower();
-                        if (VD1.ActiveDocument.Entities[i].Type == "VDPOLYLINE" && legacy.StartsWith("kparete_muratura_"))
+                        nome_layer = VD1.ActiveDocument.Entities[i].LayerName.ToLower();
+                        if (VD1.ActiveDocument.Entities[i].Type == "VDPOLYLINE" && nome_layer.StartsWith("kparete_muratura_"))
                         {
 
                             vdPolyline pl;
@@ -634,7 +634,7 @@ namespace elraTro
                                     d = System.Math.Round(d * 180 / PI, 1);
                                     parete.Rz = d;
 
-                                    string str1 = legacy.Replace("kparete_muratura_", "").Trim();
+                                    string str1 = nome_layer.Replace("kparete_muratura_", "").Trim();
                                     try
                                     {
 
