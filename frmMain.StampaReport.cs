@@ -406,7 +406,7 @@ namespace elraTro
         private void crea_bitmap(string nome)
         {
             double[] p1, p2;
-            double off, Wbmp, Hbmp, hb, wb, desa;
+            double off, Wbmp, Hbmp, hb, wb, rapporto;
             object bound;
             double[] bounds;
             p1 = new double[2] { 0, 0 };
@@ -419,26 +419,26 @@ namespace elraTro
             bounds = (double[])bound;
             p1[0] = bounds[0] - off; p1[1] = bounds[1] - off;
             p2[0] = bounds[2] + off; p2[1] = bounds[3] + off;
-            desa = 1;
+            rapporto = 1;
             if (p1[0] != p2[0])
             {
-                desa = (p1[1] - p2[1]) / (p1[0] - p2[0]);
+                rapporto = (p1[1] - p2[1]) / (p1[0] - p2[0]);
             }
 
 
 
-            Hbmp = System.Math.Floor((double)(desa * Wbmp));
+            Hbmp = System.Math.Floor((double)(rapporto * Wbmp));
 
 
-            desa = 1;
+            rapporto = 1;
             if (Hbmp > 950)
             {
-                desa = 950 / Hbmp;
+                rapporto = 950 / Hbmp;
             }
 
 
-            Hbmp = System.Math.Floor((double)(Hbmp * desa));
-            Wbmp = System.Math.Floor((double)(Wbmp * desa));
+            Hbmp = System.Math.Floor((double)(Hbmp * rapporto));
+            Wbmp = System.Math.Floor((double)(Wbmp * rapporto));
 
             VD1.Utility.ExportPictureToFile(VD1.ActiveDocument.RenderToBitmap(clFunctionsGen.func_converti_string_to_int(Wbmp.ToString()), clFunctionsGen.func_converti_string_to_int(Hbmp.ToString()), p1, p2), nome);
         }
