@@ -325,8 +325,8 @@ namespace elraTro
             VD1.ActiveDocument.ActiveLayer = VD1.ActiveDocument.Layers[0].LayerName;
 
             VDProLib5.vdLine lM;
-            VDProLib5.vdLine l_asseY;
             VDProLib5.vdLine l_asseX;
+            VDProLib5.vdLine l_asseY;
 
 
             VDProLib5.vdText txtM;
@@ -419,13 +419,13 @@ namespace elraTro
                 double dd1 = extsC[2] / 20;
                 p2 = new double[] { -dd1, 0 };
                 p3 = new double[] { extsC[2] + dd1, p2[1] };
-                l_asseY = VD1.ActiveDocument.Entities.AddLine(p2, p3);
+                l_asseX = VD1.ActiveDocument.Entities.AddLine(p2, p3);
 
-                l_asseY.Label = "asseX";
+                l_asseX.Label = "asseX";
                 p2 = new double[] { 0, -dd1 };
                 p3 = new double[] { p2[0], extsC[3] + dd1 };
-                l_asseX = VD1.ActiveDocument.Entities.AddLine(p2, p3);
-                l_asseX.Label = "asseY";
+                l_asseY = VD1.ActiveDocument.Entities.AddLine(p2, p3);
+                l_asseY.Label = "asseY";
 
                 double w, hs, hbx, pwsp;
                 w = 5;
@@ -547,7 +547,7 @@ namespace elraTro
                     ppt = 10;
                     incr = 1;
 
-                    p3 = (double[])l_asseY.EndPoint;
+                    p3 = (double[])l_asseX.EndPoint;
                     st = System.Math.Min(p3[0], verifica.dumax);
                     for (px = 0; px < st; )
                     {
@@ -573,7 +573,7 @@ namespace elraTro
                     lM = VD1.ActiveDocument.Entities.AddLine(p0, p2);
                     px = 0;
                     p6[0] = 0;
-                    p3 = (double[])l_asseX.EndPoint;
+                    p3 = (double[])l_asseY.EndPoint;
                     st = System.Math.Min(p3[1] * scalaY, verifica.Rt / 1000);
                     incr = 100;
                     nt = 500;
@@ -604,7 +604,7 @@ namespace elraTro
 
                     }
 
-                    p3 = (double[])l_asseY.EndPoint;
+                    p3 = (double[])l_asseX.EndPoint;
                     p3[0] = p3[0] + 1 / scalaX;
                     stMsg = "d [mm]";
                     txtM = VD1.ActiveDocument.Entities.AddText(stMsg, p0, hht);
@@ -613,7 +613,7 @@ namespace elraTro
                     p3[1] = p3[1] - p1[3] + p1[1];
                     txtM.Move(p0, p3);
 
-                    p3 = (double[])l_asseX.EndPoint;
+                    p3 = (double[])l_asseY.EndPoint;
                     p3[1] = p3[1] + 1 / scalaX;
                     stMsg = "Fd [kN]";
                     txtM = VD1.ActiveDocument.Entities.AddText(stMsg, p0, hht);
