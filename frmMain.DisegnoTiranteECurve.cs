@@ -374,18 +374,18 @@ namespace elraTro
             if (verifica != null)
             {
                 double[] extsC = (double[])VD1.ActiveDocument.GetBoundExtends();
-                double xMin, yMin;
-                xMin = extsC[1];
-                yMin = extsC[3];
+                double xMax, yMax;
+                xMax = extsC[1];
+                yMax = extsC[3];
                 foreach (double[] v in verifica.Curva_SFDR)
                 {
-                    if (v[0] > xMin) xMin = v[0];
-                    if (v[1] > yMin) yMin = v[1];
+                    if (v[0] > xMax) xMax = v[0];
+                    if (v[1] > yMax) yMax = v[1];
                 }
 
                 scalaX = 1;
-                scalaY = yMin / xMin;
-                if (yMin == 0) scalaY = 1;
+                scalaY = yMax / xMax;
+                if (yMax == 0) scalaY = 1;
             }
             if (verifica != null)
             {
