@@ -439,11 +439,11 @@ namespace elraTro
                     w = dd1 / 3;
                     pwsp = w;
                     w = 1 * w;
-                    double cos = -3 * w;
+                    double interlinea = -3 * w;
                     stMsg = "Curva verifica n. " + verifica.numero.ToString();
                     stMsg = stMsg + " : " + verifica.descrizione;
                     txtM = bbb.AddText(stMsg, new double[] { p4[0] - w, p4[1] }, hbx);
-                    p4[1] = p4[1] + cos;
+                    p4[1] = p4[1] + interlinea;
 
                     p3 = new double[] { p2[0], p2[1] - pwsp };
                     lM = VD1.ActiveDocument.Entities.AddLine(p3, p2);
@@ -460,7 +460,7 @@ namespace elraTro
 
                     stMsg = " dy,min = " + Math.Round(verifica.dymin, 3).ToString() + " mm";
                     txtM = bbb.AddText(stMsg, new double[] { p4[0] + 2 * w + hs, p4[1] - w }, hbx);
-                    p4[1] = p4[1] + cos;
+                    p4[1] = p4[1] + interlinea;
                     p2 = new double[] { verifica.dymax / scalaX, 0 };
                     ccM = VD1.ActiveDocument.Entities.AddCircle(p2, w);
                     ccM.FillMode = (VDProLib5.VdConstFill.VD_FILL_SOLID);
@@ -470,7 +470,7 @@ namespace elraTro
                     ccM.FillColor.StringValue = "(255,10,10)";
                     stMsg = " dy,max = " + Math.Round(verifica.dymax, 3).ToString() + " mm";
                     txtM = bbb.AddText(stMsg, new double[] { p4[0] + 2 * w + hs, p4[1] - w }, hbx);
-                    p4[1] = p4[1] + cos - w;
+                    p4[1] = p4[1] + interlinea - w;
                     p2 = new double[] { verifica.dumin / scalaX - w, -w };
                     rrM = VD1.ActiveDocument.Entities.AddRect(p2, 2 * w, 2 * w);
                     rrM.FillMode = (VDProLib5.VdConstFill.VD_FILL_SOLID);
@@ -482,7 +482,7 @@ namespace elraTro
 
                     stMsg = " du,min = " + Math.Round(verifica.dumin, 3).ToString() + " mm";
                     txtM = bbb.AddText(stMsg, new double[] { p4[0] + 2 * w + hs, p4[1] }, hbx);
-                    p4[1] = p4[1] + cos;
+                    p4[1] = p4[1] + interlinea;
 
                     p2 = new double[] { verifica.dumax / scalaX - w, -w };
                     rrM = VD1.ActiveDocument.Entities.AddRect(p2, 2 * w, 2 * w);
@@ -494,14 +494,14 @@ namespace elraTro
                     rrM.FillColor.StringValue = "(255,10,10)";
                     stMsg = " du,max = " + Math.Round(verifica.dumax, 3).ToString() + " mm";
                     txtM = bbb.AddText(stMsg, new double[] { p4[0] + 2 * w + hs, p4[1] }, hbx);
-                    p4[1] = p4[1] + 1.3 * cos;
+                    p4[1] = p4[1] + 1.3 * interlinea;
 
                     stMsg = "capacità di spostamento " + DL[verifica.SL] + " : ";
                     txtM = bbb.AddText(stMsg, new double[] { p4[0], p4[1] }, hbx);
-                    p4[1] = p4[1] + cos;
+                    p4[1] = p4[1] + interlinea;
                     stMsg = " du* = " + Math.Round(verifica.dustar, 3).ToString() + " mm";
                     txtM = bbb.AddText(stMsg, new double[] { p4[0] + 2 * w + hs, p4[1] }, hbx);
-                    p4[1] = p4[1] + cos;
+                    p4[1] = p4[1] + interlinea;
 
                     p2 = new double[] { verifica.drift_d / scalaX - w, -w };
                     rrM = VD1.ActiveDocument.Entities.AddRect(p2, 2 * w, 2 * w);
@@ -511,18 +511,18 @@ namespace elraTro
                     rrM.Rotate(p2, PI / 4);
                     stMsg = "domanda di spostamento : ";
                     txtM = bbb.AddText(stMsg, new double[] { p4[0], p4[1] }, hbx);
-                    p4[1] = p4[1] + cos;
+                    p4[1] = p4[1] + interlinea;
                     rrM = bbb.AddRect(p4, 2 * w, 2 * w);
                     rrM.FillMode = (VDProLib5.VdConstFill.VD_FILL_SOLID);
                     rrM.FillColor.StringValue = "(130,10,10)";
                     rrM.Rotate(p4, PI / 4);
                     stMsg = " drift,d = " + Math.Round(verifica.drift_d, 3).ToString() + " mm";
                     txtM = bbb.AddText(stMsg, new double[] { p4[0] + 2 * w + hs, p4[1] }, hbx);
-                    p4[1] = p4[1] + 1.2 * cos;
+                    p4[1] = p4[1] + 1.2 * interlinea;
 
                     stMsg = " coeff. sic = " + Math.Round(verifica.status, 3).ToString() + " (drift,d/du*)";
                     txtM = bbb.AddText(stMsg, new double[] { p4[0] + 2 * w + hs, p4[1] }, hbx);
-                    p4[1] = p4[1] + 1.5 * cos;
+                    p4[1] = p4[1] + 1.5 * interlinea;
 
                     stMsg = " status verifica : ";
                     if (verifica.status < 1)
@@ -530,7 +530,7 @@ namespace elraTro
                     if (verifica.status >= 1)
                         stMsg = stMsg + "SI";
                     txtM = bbb.AddText(stMsg, new double[] { p4[0] + 2 * w + hs, p4[1] }, hbx);
-                    p4[1] = p4[1] + cos;
+                    p4[1] = p4[1] + interlinea;
 
 
                     p6[0] = 0;
