@@ -24,13 +24,13 @@ namespace elraTro
             int newsize;
             string cola;
             string tmp;
-            string[] argb = "|BTLF||".Split('|');
-            int test;
-            int test2;
-            int test3;
-            int test4;
-            int test5;
-            int test6;
+            string[] bordi = "|BTLF||".Split('|');
+            int BoldR;
+            int ItalicR;
+            int UnderlineR;
+            int Bold;
+            int Underline;
+            int Italic;
             XmlNodeList rs;
             XmlNode r;
             int Righe;
@@ -87,9 +87,9 @@ namespace elraTro
             rs = xTabella.SelectNodes("tr");
             foreach (XmlNode rr in rs)
             {
-                test = rr.SelectNodes("td").Count;
-                if (test > Colonne)
-                    Colonne = test;
+                int ncol_riga = rr.SelectNodes("td").Count;
+                if (ncol_riga > Colonne)
+                    Colonne = ncol_riga;
             }
 
             // il numero di celle per tr può cambiare, quindi le faccio tutte uguali
@@ -137,17 +137,17 @@ namespace elraTro
                 }
 
                 int rems = Colonne - s.Length;
-                int newcer = 0;
+                int w_col_restanti = 0;
                 if (rems > 0)
                 {
-                    newcer = (page_W - Margini_L - Margini_R - tot) / rems;
+                    w_col_restanti = (page_W - Margini_L - Margini_R - tot) / rems;
                 }
                 tmpint = s.Length;
                 for (tmpint = s.Length; tmpint < Colonne; tmpint++)
                 {
-                    if (newcer > 0)
+                    if (w_col_restanti > 0)
                     {
-                        colsw[tmpint] = newcer;
+                        colsw[tmpint] = w_col_restanti;
                     }
                 }
 
@@ -169,28 +169,28 @@ namespace elraTro
             if (xTabella.Attributes.GetNamedItem("border") != null)
             {
                 tmp = xTabella.Attributes.GetNamedItem("border").Value;
-                string[] Argb = tmp.Split('|');
-                if (Argb[0] == "0")
+                string[] bordi_tabella = tmp.Split('|');
+                if (bordi_tabella[0] == "0")
                     table.setOuterBorder(DW.RtfWriter.BorderStyle.None, 0);
-                if (Argb[0] == "1")
+                if (bordi_tabella[0] == "1")
                     table.setOuterBorder(DW.RtfWriter.BorderStyle.Single, 1);
-                if (Argb[0] == "2")
+                if (bordi_tabella[0] == "2")
                     table.setOuterBorder(DW.RtfWriter.BorderStyle.Double, 1);
-                if (Argb[0] == "-1")
+                if (bordi_tabella[0] == "-1")
                     table.setOuterBorder(DW.RtfWriter.BorderStyle.Dashed, 1);
-                if (Argb[0] == "-1")
+                if (bordi_tabella[0] == "-1")
                     table.setOuterBorder(DW.RtfWriter.BorderStyle.Dotted, 1);
-                if (Argb.Length > 1)
+                if (bordi_tabella.Length > 1)
                 {
-                    if (Argb[1] == "0")
+                    if (bordi_tabella[1] == "0")
                         table.setInnerBorder(DW.RtfWriter.BorderStyle.None, 0);
-                    if (Argb[1] == "1")
+                    if (bordi_tabella[1] == "1")
                         table.setInnerBorder(DW.RtfWriter.BorderStyle.Single, 1);
-                    if (Argb[1] == "2")
+                    if (bordi_tabella[1] == "2")
                         table.setInnerBorder(DW.RtfWriter.BorderStyle.Double, 1);
-                    if (Argb[1] == "-1")
+                    if (bordi_tabella[1] == "-1")
                         table.setInnerBorder(DW.RtfWriter.BorderStyle.Dashed, 1);
-                    if (Argb[1] == "-1")
+                    if (bordi_tabella[1] == "-1")
                         table.setInnerBorder(DW.RtfWriter.BorderStyle.Dotted, 1);
                 }
             }
@@ -198,14 +198,14 @@ namespace elraTro
             if (xTabella.Attributes.GetNamedItem("cellpadding") != null)
             {
                 tmp = xTabella.Attributes.GetNamedItem("cellpadding").Value;
-                int newcer = StampaSetting_Gen.cell_paddings;
+                int cell_padding = StampaSetting_Gen.cell_paddings;
                 try
                 {
-                    newcer = clFunctionsGen.func_converti_string_to_int(tmp);
+                    cell_padding = clFunctionsGen.func_converti_string_to_int(tmp);
                 }
                 catch { }
 
-                table.CellPadding = newcer;
+                table.CellPadding = cell_padding;
             }
             row = 0;
             tmpsize = newsize;
@@ -233,22 +233,22 @@ namespace elraTro
                 }
 
                 // default
-                test = 0;
-                test2 = 0;
-                test3 = 0;
+                BoldR = 0;
+                ItalicR = 0;
+                UnderlineR = 0;
                 if (rr.Attributes.GetNamedItem("font") != null)
                 {
                     tmp = rr.Attributes.GetNamedItem("font").Value.ToLower();
                     if (tmp.Contains("bold"))
-                        test = 1;
+                        BoldR = 1;
                     if (tmp.Contains("italic"))
-                        test2 = 1;
+                        ItalicR = 1;
                     if (tmp.Contains("underline"))
-                        test3 = 1;
+                        UnderlineR = 1;
                 }
-                test5 = test3;
-                test4 = test;
-                test6 = test2;
+                Underline = UnderlineR;
+                Bold = BoldR;
+                Italic = ItalicR;
 
                 tmpsize = newsize;
                 if (rr.Attributes.GetNamedItem("size") != null)
@@ -260,33 +260,33 @@ namespace elraTro
 
                 foreach (XmlNode rc in rr.SelectNodes("td"))
                 {
-                    test5 = test3;
-                    test4 = test;
-                    test6 = test2;
+                    Underline = UnderlineR;
+                    Bold = BoldR;
+                    Italic = ItalicR;
 
                     r = rc.Attributes.GetNamedItem("font");
                     table.cell(row, col).DefaultCharFormat.Font = font;
                     if (r != null)
                     {
                         if (r.Value.Contains("bold"))
-                            test4 = 1;
+                            Bold = 1;
                         if (r.Value.Contains("italic"))
-                            test6 = 1;
+                            Italic = 1;
                         if (r.Value.Contains("underline"))
-                            test5 = 1;
+                            Underline = 1;
                     }
                     try
                     {
                         table.cell(row, col).Alignment = newallinea;
-                        if (test4 == 1)
+                        if (Bold == 1)
                         {
                             table.cell(row, col).DefaultCharFormat.FontStyle.addStyle(FontStyleFlag.Bold);
                         }
-                        if (test6 == 1)
+                        if (Italic == 1)
                         {
                             table.cell(row, col).DefaultCharFormat.FontStyle.addStyle(FontStyleFlag.Italic);
                         }
-                        if (test5 == 1)
+                        if (Underline == 1)
                         {
                             table.cell(row, col).DefaultCharFormat.FontStyle.addStyle(FontStyleFlag.Underline);
                         }
@@ -356,7 +356,7 @@ namespace elraTro
                     if (rc.Attributes.GetNamedItem("align") != null)
                     {
                         tmp = rc.Attributes.GetNamedItem("align").Value;
-                        argb[0] = "";
+                        bordi[0] = "";
                         if (tmp.ToLower().StartsWith("c"))
                             table.cell(row, col).Alignment = DW.RtfWriter.Align.Center;
                         if (tmp.ToLower().StartsWith("l"))
@@ -420,31 +420,31 @@ namespace elraTro
             ColorDescriptor tmpcolor;
 
             string tabella_borders = StampaSetting_Gen.tabella_borders;
-            string[] argb = tabella_borders.Split('|');
+            string[] bordi = tabella_borders.Split('|');
 
             tmpcolor = StampaSetting_Gen.color.grey;
 
-            if (argb[0] == "0")
+            if (bordi[0] == "0")
                 table.setOuterBorder(DW.RtfWriter.BorderStyle.None, 0);
-            if (argb[0] == "1")
+            if (bordi[0] == "1")
                 table.setOuterBorder(DW.RtfWriter.BorderStyle.Single, 1);
-            if (argb[0] == "2")
+            if (bordi[0] == "2")
                 table.setOuterBorder(DW.RtfWriter.BorderStyle.Double, 1);
-            if (argb[0] == "-1")
+            if (bordi[0] == "-1")
                 table.setOuterBorder(DW.RtfWriter.BorderStyle.Dashed, 1);
-            if (argb[0] == "-1")
+            if (bordi[0] == "-1")
                 table.setOuterBorder(DW.RtfWriter.BorderStyle.Dotted, 1);
-            if (argb.Length > 1)
+            if (bordi.Length > 1)
             {
-                if (argb[1] == "0")
+                if (bordi[1] == "0")
                     table.setInnerBorder(DW.RtfWriter.BorderStyle.None, 0, tmpcolor);
-                if (argb[1] == "1")
+                if (bordi[1] == "1")
                     table.setInnerBorder(DW.RtfWriter.BorderStyle.Single, 1, tmpcolor);
-                if (argb[1] == "2")
+                if (bordi[1] == "2")
                     table.setInnerBorder(DW.RtfWriter.BorderStyle.Double, 1, tmpcolor);
-                if (argb[1] == "-1")
+                if (bordi[1] == "-1")
                     table.setInnerBorder(DW.RtfWriter.BorderStyle.Dashed, 1, tmpcolor);
-                if (argb[1] == "-1")
+                if (bordi[1] == "-1")
                     table.setInnerBorder(DW.RtfWriter.BorderStyle.Dotted, 1, tmpcolor);
             }
 
