@@ -218,22 +218,22 @@ namespace elraTro
                 colstr = colstr.Replace("(", "").Replace(")", "");
                 string[] sott = colstr.Split(char.Parse(","));
 
-                int xs, xz, xv;
-                xs = 0;
-                xz = 0;
-                xv = 0;
+                int rosso, verde, blu;
+                rosso = 0;
+                verde = 0;
+                blu = 0;
 
                 try
                 {
-                    xs = clFunctionsGen.func_converti_string_to_int(sott[0].Trim());
-                    xz = clFunctionsGen.func_converti_string_to_int(sott[1].Trim());
-                    xv = clFunctionsGen.func_converti_string_to_int(sott[2].Trim());
+                    rosso = clFunctionsGen.func_converti_string_to_int(sott[0].Trim());
+                    verde = clFunctionsGen.func_converti_string_to_int(sott[1].Trim());
+                    blu = clFunctionsGen.func_converti_string_to_int(sott[2].Trim());
                 }
                 catch
                 {
                 }
 
-                color = Color.FromArgb(xs, xz, xv);
+                color = Color.FromArgb(rosso, verde, blu);
 
 
                 var Brush1 = new SolidBrush(color);
@@ -389,22 +389,22 @@ namespace elraTro
                             sott = colstr.Split(char.Parse(","));
 
 
-                            xs = 0;
-                            xz = 0;
-                            xv = 0;
+                            rosso = 0;
+                            verde = 0;
+                            blu = 0;
 
                             try
                             {
-                                xs = clFunctionsGen.func_converti_string_to_int(sott[0].Trim());
-                                xz = clFunctionsGen.func_converti_string_to_int(sott[1].Trim());
-                                xv = clFunctionsGen.func_converti_string_to_int(sott[2].Trim());
+                                rosso = clFunctionsGen.func_converti_string_to_int(sott[0].Trim());
+                                verde = clFunctionsGen.func_converti_string_to_int(sott[1].Trim());
+                                blu = clFunctionsGen.func_converti_string_to_int(sott[2].Trim());
                             }
                             catch
                             {
                             }
 
                             color = default(Color);
-                            color = Color.FromArgb(xs, xz, xv);
+                            color = Color.FromArgb(rosso, verde, blu);
 
 
                             Brush1 = new SolidBrush(color);
@@ -419,15 +419,15 @@ namespace elraTro
                         sott = colstr.Split(char.Parse(","));
 
 
-                        xs = 0;
-                        xz = 0;
-                        xv = 0;
+                        rosso = 0;
+                        verde = 0;
+                        blu = 0;
 
                         try
                         {
-                            xs = clFunctionsGen.func_converti_string_to_int(sott[0].Trim());
-                            xz = clFunctionsGen.func_converti_string_to_int(sott[1].Trim());
-                            xv = clFunctionsGen.func_converti_string_to_int(sott[2].Trim());
+                            rosso = clFunctionsGen.func_converti_string_to_int(sott[0].Trim());
+                            verde = clFunctionsGen.func_converti_string_to_int(sott[1].Trim());
+                            blu = clFunctionsGen.func_converti_string_to_int(sott[2].Trim());
 
                         }
                         catch
@@ -435,7 +435,7 @@ namespace elraTro
                         }
 
                         color = default(Color);
-                        color = Color.FromArgb(xs, xz, xv);
+                        color = Color.FromArgb(rosso, verde, blu);
 
 
                         Brush1 = new SolidBrush(color);
@@ -459,9 +459,8 @@ namespace elraTro
         private void visualizza_risultati_aggregato(string mode, int direction, int SL)
         {
 
-            string blux = "(250,0,0)";
-            string glux = "(0,250,0)";
-            string grix = "(200,200,200)";
+            string verde = "(0,250,0)";
+            string grigio = "(200,200,200)";
 
             string cstr = "";
 
@@ -535,7 +534,7 @@ namespace elraTro
                         if (pp.numero == piano_attivo | piano_attivo <= 0 | tsb_aggregati_view3D_all.Checked == true)
                         {
 
-                            cstr = grix;
+                            cstr = grigio;
                             clVerifica_Aggregati uu = null;
 
 
@@ -544,7 +543,7 @@ namespace elraTro
                                 uu = pp.Verifiche[i_global_max];
                                 if (uu.status >= 1)
                                 {
-                                    cstr = glux;
+                                    cstr = verde;
                                 }
                                 if (uu.status >= 1 & i_global_max > 0 & uu.plasticizzazione_totale == 0)
                                 {
