@@ -169,7 +169,7 @@ public partial class frmMain : System.Windows.Forms.Form
             }
             if (pp_o.s_intonaco > 0)
             {
-                double sigmaa = pp_o.s_intonaco;
+                double s_intonaco = pp_o.s_intonaco;
                 point = new double[2];
                 point[0] = p4[0];
                 point[1] = p4[1];
@@ -181,13 +181,13 @@ public partial class frmMain : System.Windows.Forms.Form
                 {
                     point[0] = point[0] - pp_o.s_intonaco;
                 }
-                rect = blk.AddRect(point, sigmaa, pp_o.h + pp_o.colmo_h);
+                rect = blk.AddRect(point, s_intonaco, pp_o.h + pp_o.colmo_h);
                 rect.FillBkColor.StringValue = VD1.ActiveDocument.Layers.FindName("intonaco").PenColor.StringValue;
                 rect.FillMode = VDProLib5.VdConstFill.VdFillModeHatchFDiagonal;
                 if (pp_o.lato_intonaco == 2)
                 {
                     p_tmp2 = new double[2];
-                    p_tmp2[0] = point[0] - pp_o.s - sigmaa;
+                    p_tmp2[0] = point[0] - pp_o.s - s_intonaco;
                     p_tmp2[1] = point[1];
                     rect = (VDProLib5.vdRect)blk.Last.Copy();
                     blk.AddItem((VDProLib5.vdFigure)rect);
