@@ -388,7 +388,7 @@ namespace elraTro
             double du_count = 0;
             double du_new = 0;
 
-            double pi_fratti_3 = Math.Cos(Math.PI / 3);
+            double cos_60 = Math.Cos(Math.PI / 3);
             double cosa2;
 
             clear_VD1();
@@ -519,7 +519,7 @@ namespace elraTro
                                 {
                                     deltaa = angle_tmp - maschio.alfa;
                                     cosat = Math.Abs(Math.Cos(deltaa * Math.PI / 180));
-                                    if (Math.Abs(cosat) >= pi_fratti_3)
+                                    if (Math.Abs(cosat) >= cos_60)
                                     {
                                         cosa2 = cosat * cosat;
 
@@ -584,7 +584,7 @@ namespace elraTro
                             {
                                 deltaa = angle_tmp - maschio.alfa;
                                 cosat = Math.Abs(Math.Cos(deltaa * Math.PI / 180));
-                                if (Math.Abs(cosat) >= pi_fratti_3)
+                                if (Math.Abs(cosat) >= cos_60)
                                 {
                                     cosa2 = cosat * cosat;
                                     
@@ -647,7 +647,7 @@ namespace elraTro
                                         {
                                             deltaa = angle_tmp - maschio.alfa;
                                             cosat = Math.Abs(Math.Cos(deltaa * Math.PI / 180));
-                                            if (Math.Abs(cosat) >= pi_fratti_3)
+                                            if (Math.Abs(cosat) >= cos_60)
                                             {
                                                 cosa2 = cosat * cosat;
 
@@ -684,7 +684,7 @@ namespace elraTro
                                         {
                                             deltaa = angle_tmp - maschio.alfa;
                                             cosat = Math.Abs(Math.Cos(deltaa * Math.PI / 180));
-                                            if (Math.Abs(cosat) >= pi_fratti_3)
+                                            if (Math.Abs(cosat) >= cos_60)
                                             {
                                                 cosa2 = cosat * cosat;
 
