@@ -48,15 +48,15 @@ namespace elraTro
                 Hpci_rel = flag_h / 2; // in mm
             }
 
-            double Oc = 0, Ystar = 0, Ygd = 0;
-            double Pfh = 0, dym = 0, Ps = 0, yf = 0;
-            double Pi_do = 0, Pi_do2 = 0;
+            double alfa0x = 0, Ystar = 0, SPaidy = 0;
+            double SPnai = 0, dym = 0, Ps = 0, SPidx = 0;
+            double SPaidx = 0, SPidx2 = 0;
             double[] alfa0star_I = new double[2], d_piu = new double[2], d_meno = new double[2];
-            double hg_amm;
+            double Ss_val;
 
-            double Hpci = verifica.Hpci, Yg_max;
+            double Hpci = verifica.Hpci, Yg_h2;
 
-            Yg_max = 0;
+            Yg_h2 = 0;
 
             double Yg_h1 = 0;
 
@@ -104,7 +104,7 @@ namespace elraTro
             double Hpci_test = 0;
             verifica.Hpci = parete.z + Hpci_rif;
 
-            double Yg_t = 0, d;
+            double Yg_t = 0, rh;
             Hpci_test = Hpci_rel;
 
             stringaOutput = "Xci       |" + Math.Round(Xci, 1).ToString();
@@ -131,21 +131,21 @@ namespace elraTro
 
                 G2 = flag_h - Hpci_test;
 
-                d = Hpci_test / G2;
+                rh = Hpci_test / G2;
 
 
                 double Pai_tot = 0;
 
                 double Pnai_tot = 0;
-                double Phys_tot = 0;
+                double SFhdh = 0;
 
-                Pfh = 0;
+                SPnai = 0;
 
-                yf = 0;
+                SPidx = 0;
 
-                Pi_do = 0;
-                Pi_do2 = 0;
-                Ygd = 0;
+                SPaidx = 0;
+                SPidx2 = 0;
+                SPaidy = 0;
 
 
                 dati_passo = "\n passo " + numP.ToString() + " : ";
@@ -183,25 +183,25 @@ namespace elraTro
 
                 Pai_tot += Ps;
 
-                Pi_do += Ps * h1;
+                SPaidx += Ps * h1;
 
-                Ygd += Ps * dym;
+                SPaidy += Ps * dym;
 
-                Pi_do2 += Ps * h1 * h1;
+                SPidx2 += Ps * h1 * h1;
 
-                yf += (Ps) * h1;
+                SPidx += (Ps) * h1;
 
                 dettagliVerifica.datiVerifica.Add(" \n parete inferiore \n");
                 dettagliVerifica.datiVerifica.Add("h1 : " + Hpci_test.ToString() + " | Gy1 : " + Math.Round(Yg_h1, 0));
                 dettagliVerifica.datiVerifica.Add("P1 : " + Math.Round(Ps, 0)
                                                                    + " | dx : " + Math.Round(h1, 2) + " | dy : " + Math.Round(Xci, 2));
 
-                dettagliVerifica.datiVerifica.Add("SPai  : " + Math.Round(Pai_tot, 0) + "   | SPaidx : " + Math.Floor(Pi_do)
-                                                                                                   + "   | SPaidy : " + Math.Round(Ygd, 2)
-                                                                                                   + "  |  SPidx  : " + Math.Floor(yf)
-                                                                                                   + "   | SPidx2 : " + Math.Floor(Pi_do2));
+                dettagliVerifica.datiVerifica.Add("SPai  : " + Math.Round(Pai_tot, 0) + "   | SPaidx : " + Math.Floor(SPaidx)
+                                                                                                   + "   | SPaidy : " + Math.Round(SPaidy, 2)
+                                                                                                   + "  |  SPidx  : " + Math.Floor(SPidx)
+                                                                                                   + "   | SPidx2 : " + Math.Floor(SPidx2));
                 // altre misurazioni Yg
-                dati_passo = numP.ToString() + "|i|" + Math.Round(Hpci_test,0) + "|peso|" + Math.Round(Ps, 0) + "|0|0|" + Math.Round(h1, 3)+ "|" + Math.Round(Xci, 3)+ "|" + Math.Round(Pai_tot, 0) + "|" + Math.Round(Pfh/ n, 2)+ "|" + Math.Round(Pi_do / n, 0) + "|" + Math.Round(Pnai_tot, 0) + "|" + Math.Round(Ygd / n, 2)+ "|" + Math.Round(Phys_tot, 0) + "|" + Math.Round(yf / n, 2) + "|" + Math.Round(Pi_do2 / (n*n), 0) ;
+                dati_passo = numP.ToString() + "|i|" + Math.Round(Hpci_test,0) + "|peso|" + Math.Round(Ps, 0) + "|0|0|" + Math.Round(h1, 3)+ "|" + Math.Round(Xci, 3)+ "|" + Math.Round(Pai_tot, 0) + "|" + Math.Round(SPnai/ n, 2)+ "|" + Math.Round(SPaidx / n, 0) + "|" + Math.Round(Pnai_tot, 0) + "|" + Math.Round(SPaidy / n, 2)+ "|" + Math.Round(SFhdh, 0) + "|" + Math.Round(SPidx / n, 2) + "|" + Math.Round(SPidx2 / (n*n), 0) ;
                 dettagliVerifica.dati_calcolo.Add(dati_passo);
 
                 Peso2 = (Peso1 * parete.s_intonaco *parete.g_intonaco / 1000000);
@@ -213,31 +213,31 @@ namespace elraTro
 
                 Pai_tot = Pai_tot + Peso2;
 
-                Pi_do = Pi_do + Peso2 * h1;
+                SPaidx = SPaidx + Peso2 * h1;
 
-                Ygd = Ygd + Peso2 * dym;
+                SPaidy = SPaidy + Peso2 * dym;
 
-                yf = yf + Peso2 * h1;
+                SPidx = SPidx + Peso2 * h1;
 
-                Pi_do2 = Pi_do2 + Peso2 * h1 * h1;
+                SPidx2 = SPidx2 + Peso2 * h1 * h1;
 
                 if (0 < parete.s_intonaco)
                 {
                     verificaReport.datiVerifica.Add("Pint: " + Math.Round(Peso2, 0) + " | dx : " + Math.Round(h1, 2) + " | dy : " + Math.Round(dym, 2));
 
-                    dettagliVerifica.datiVerifica.Add("SPai  : " + Math.Round(Pai_tot, 0) + "   | SPaidx : " + Math.Floor(Pi_do)
-                                                                                                       + "   | SPaidy : " + Math.Round(Ygd, 2)
-                                                                                                       + "  |  SPidx  : " + Math.Floor(yf)
-                                                                                                       + "   | SPidx2 : " + Math.Floor(Pi_do2));
+                    dettagliVerifica.datiVerifica.Add("SPai  : " + Math.Round(Pai_tot, 0) + "   | SPaidx : " + Math.Floor(SPaidx)
+                                                                                                       + "   | SPaidy : " + Math.Round(SPaidy, 2)
+                                                                                                       + "  |  SPidx  : " + Math.Floor(SPidx)
+                                                                                                       + "   | SPidx2 : " + Math.Floor(SPidx2));
                     // altre misurazioni Yg
                     dati_passo = numP.ToString() 
                         + "|i| ||intonaco|" + Math.Round( Peso2, 0) 
                         + "|0|0" + Math.Round(h1, 3) + "|" + Math.Round(dym, 3)
                         + "|" + Math.Round(Pai_tot, 0) 
-                        + "|" + Math.Round(Pfh / n, 2) + "|" + Math.Round(Pi_do / n, 0) 
+                        + "|" + Math.Round(SPnai / n, 2) + "|" + Math.Round(SPaidx / n, 0) 
                         + "|" + Math.Round(Pnai_tot, 0) 
-                        + "|" + Math.Round(Ygd / n, 2) + "|" + Math.Round(Phys_tot, 0)
-                        + "|" + Math.Round(yf / n, 2) + "|" + Math.Round( Pi_do2 / (n * n), 0);
+                        + "|" + Math.Round(SPaidy / n, 2) + "|" + Math.Round(SFhdh, 0)
+                        + "|" + Math.Round(SPidx / n, 2) + "|" + Math.Round( SPidx2 / (n * n), 0);
                     dettagliVerifica.dati_calcolo.Add(dati_passo);
                 }
                 foreach (clCarico c in parete.carichi)
@@ -252,19 +252,19 @@ namespace elraTro
 
                         Pai_tot += c.Pai;
 
-                        Pi_do += c.Pai * h1;
+                        SPaidx += c.Pai * h1;
 
-                        Pfh += c.Pnai;
+                        SPnai += c.Pnai;
 
                         Pnai_tot += c.Pnai;
 
-                        Ygd += c.Pai * dym;
+                        SPaidy += c.Pai * dym;
 
-                        Phys_tot -= c.Fh * h1;
+                        SFhdh -= c.Fh * h1;
 
-                        yf += (c.Pai + c.Pnai) * h1;
+                        SPidx += (c.Pai + c.Pnai) * h1;
 
-                        Pi_do2 += (c.Pai + c.Pnai) * h1 * h1;
+                        SPidx2 += (c.Pai + c.Pnai) * h1 * h1;
 
                         dettagliVerifica.datiVerifica.Add(c.nome + " Hc :" + Math.Floor(c.Hc)
                                                            + " | eccV : " + Math.Round(c.eccV, 2));
@@ -275,11 +275,11 @@ namespace elraTro
                                                            + " | dy : " + Math.Round(dym, 5));
 
                         dettagliVerifica.datiVerifica.Add("SPai  : " + Math.Round(Pai_tot, 0)
-                                                                                                       + "  | SPaidx : " + Math.Floor(Pi_do)
-                                                                                                       + "  | SPaidy : " + Math.Round(Ygd, 2)
-                                                                                                       + "  | SPidx  : " + Math.Floor(yf)
-                                                                                                       + "  | SPidx2 : " + Math.Floor(Pi_do2)
-                                                                                                       + "  | SFhdh : " + Math.Floor(Phys_tot));
+                                                                                                       + "  | SPaidx : " + Math.Floor(SPaidx)
+                                                                                                       + "  | SPaidy : " + Math.Round(SPaidy, 2)
+                                                                                                       + "  | SPidx  : " + Math.Floor(SPidx)
+                                                                                                       + "  | SPidx2 : " + Math.Floor(SPidx2)
+                                                                                                       + "  | SFhdh : " + Math.Floor(SFhdh));
 
                         // altre misurazioni Yg
                         dati_passo = " |i| |" + c.nome 
@@ -287,8 +287,8 @@ namespace elraTro
                                                        + "|" + Math.Round(c.Pnai, 0)
                                                        + "|" + Math.Round(c.Fh, 0)
                                                        + "|" + Math.Round(h1, 3) + "|" + Math.Round(dym, 3) + "|" + Math.Round(Pai_tot, 0)
-                                                       + "|" + Math.Round(Pfh / n, 2) + "|" + Math.Round(Pi_do / n, 0) + "|" + Math.Round(Pnai_tot, 0)
-                                                       + "|" + Math.Round(Ygd / n, 2) + "|" + Math.Round(Phys_tot, 0) + "|" + Math.Round(yf / n, 2) + "|" + Math.Round(Pi_do2 / (n * n), 0);
+                                                       + "|" + Math.Round(SPnai / n, 2) + "|" + Math.Round(SPaidx / n, 0) + "|" + Math.Round(Pnai_tot, 0)
+                                                       + "|" + Math.Round(SPaidy / n, 2) + "|" + Math.Round(SFhdh, 0) + "|" + Math.Round(SPidx / n, 2) + "|" + Math.Round(SPidx2 / (n * n), 0);
                         dettagliVerifica.dati_calcolo.Add(dati_passo);
                     }
 
@@ -317,82 +317,82 @@ namespace elraTro
                 double Yg_H = parete.b * parete.colmo_h / 2;
                 Yg_t = (flag_h + parete.colmo_h / 3) * Yg_H;
 
-                Yg_max = (parete.b * G2 * (Hpci_test + (G2 / 2)) + Yg_t - Aperture_yg) / Peso2;
+                Yg_h2 = (parete.b * G2 * (Hpci_test + (G2 / 2)) + Yg_t - Aperture_yg) / Peso2;
 
                 if (0 < parete.colmo_h)
                 {
                     Peso2 = baricentri[0, 0];
-                    Yg_max = baricentri[0, 1];
+                    Yg_h2 = baricentri[0, 1];
                     
                 }
                 
-                h1 = ((flag_h + parete.colmo_h) - Yg_max) * d;
+                h1 = ((flag_h + parete.colmo_h) - Yg_h2) * rh;
                 
 
 
                 Ps = Peso2 * parete.s * parete.materiale.gamma / 1000000;
 
-                dym = Xci_sup + (parete.s / 2) * d;
+                dym = Xci_sup + (parete.s / 2) * rh;
 
 
                 Pai_tot += Ps;
 
-                Pi_do += Ps * h1;
+                SPaidx += Ps * h1;
 
-                Ygd += Ps * dym;
+                SPaidy += Ps * dym;
 
-                yf += Ps * h1;
-                Pi_do2 += Ps * h1 * h1;
+                SPidx += Ps * h1;
+                SPidx2 += Ps * h1 * h1;
 
                 verificaReport.datiVerifica.Add(" \n parete superiore \n");
-                dettagliVerifica.datiVerifica.Add("h2 : " + G2 + " | Gy2 : " + Math.Round(Yg_max, 0));
+                dettagliVerifica.datiVerifica.Add("h2 : " + G2 + " | Gy2 : " + Math.Round(Yg_h2, 0));
                 dettagliVerifica.datiVerifica.Add("P2 : " + Math.Round(Ps, 0) + " | dx : " + Math.Round(h1, 2) + " | dy : " + Math.Round(dym, 5));
 
-                dettagliVerifica.datiVerifica.Add("SPai  : " + Math.Round(Pai_tot, 0) + "  | SPaidx : " + Math.Floor(Pi_do)
-                                                                                                   + "  | SPaidy : " + Math.Round(Ygd, 2)
-                                                                                                   + "  | SPidx  : " + Math.Floor(yf)
-                                                                                                   + "  | SPidx2 : " + Math.Floor(Pi_do2));
+                dettagliVerifica.datiVerifica.Add("SPai  : " + Math.Round(Pai_tot, 0) + "  | SPaidx : " + Math.Floor(SPaidx)
+                                                                                                   + "  | SPaidy : " + Math.Round(SPaidy, 2)
+                                                                                                   + "  | SPidx  : " + Math.Floor(SPidx)
+                                                                                                   + "  | SPidx2 : " + Math.Floor(SPidx2));
 
                 // altre misurazioni Yg
                 dati_passo = "|s|" + G2 + "|peso|" + Math.Round(Ps, 0) + "|"
                                                          + "0" + "|"
                                                          + "0" + "|"
                                                          + Math.Round(h1, 3) + "|" + Math.Round(dym, 3) + "|" + Math.Round(Pai_tot, 0) + "|"
-                                                         + Math.Round(Pfh / n, 2) + "|" + Math.Round(Pi_do / n, 0) + "|" + Math.Round(Pnai_tot, 0) + "|"
-                                                         + Math.Round(Ygd / n, 2) + "|" + Math.Round(Phys_tot, 0) + "|" + Math.Round(yf / n, 2) + "|" + Math.Round(Pi_do2 / (n * n), 0);
+                                                         + Math.Round(SPnai / n, 2) + "|" + Math.Round(SPaidx / n, 0) + "|" + Math.Round(Pnai_tot, 0) + "|"
+                                                         + Math.Round(SPaidy / n, 2) + "|" + Math.Round(SFhdh, 0) + "|" + Math.Round(SPidx / n, 2) + "|" + Math.Round(SPidx2 / (n * n), 0);
                 dettagliVerifica.dati_calcolo.Add(dati_passo);
 
                 Peso2 = (Peso2 * parete.s_intonaco * parete.g_intonaco / 1000000);
 
-                dym = Xci_sup + (parete.s / 2) * d;
+                dym = Xci_sup + (parete.s / 2) * rh;
                 if (0 == parete.lato_intonaco)
-                    dym = (parete.s + parete.s_intonaco / 2) * d;
+                    dym = (parete.s + parete.s_intonaco / 2) * rh;
                 if (1 == parete.lato_intonaco)
-                    dym = parete.s_intonaco / 2 * d;
+                    dym = parete.s_intonaco / 2 * rh;
 
                 Pai_tot += Peso2;
 
-                Pi_do += Peso2 * h1;
-                Ygd += Peso2 * dym;
+                SPaidx += Peso2 * h1;
+                SPaidy += Peso2 * dym;
 
-                yf += Peso2 * h1;
-                Pi_do2 += Peso2 * h1 * h1;
+                SPidx += Peso2 * h1;
+                SPidx2 += Peso2 * h1 * h1;
 
                 if (0 < parete.s_intonaco)
                 {
                     verificaReport.datiVerifica.Add("Pint: " + Math.Round(Peso2, 0) + " | dx : " + Math.Round(h1, 2) + " | dx : " + Math.Round(dym, 2));
 
-                    dettagliVerifica.datiVerifica.Add("SPai  : " + Math.Round(Pai_tot, 0) + "   | SPaidx : " + Math.Floor(Pi_do)
-                                                                                                       + "   | SPaidy : " + Math.Floor(Ygd)
-                                                                                                       + "  |  SPidx  : " + Math.Floor(yf)
-                                                                                                       + "   | SPidx2 : " + Math.Floor(Pi_do2));
+                    dettagliVerifica.datiVerifica.Add("SPai  : " + Math.Round(Pai_tot, 0) + "   | SPaidx : " + Math.Floor(SPaidx)
+                                                                                                       + "   | SPaidy : " + Math.Floor(SPaidy)
+                                                                                                       + "  |  SPidx  : " + Math.Floor(SPidx)
+                                                                                                       + "   | SPidx2 : " + Math.Floor(SPidx2));
                     // altre misurazioni Yg
                     dati_passo = " |s| |intonaco|"  + "0" + "|"
                                                          + "0" + "|"
                                                          + "0" + "|"
                                                          + Math.Round(h1, 3) + "|" + Math.Round(dym, 3) + "|" + Math.Round(Pai_tot, 0) + "|"
-                                                         + Math.Round(Pfh / n, 2) + "|" + Math.Round(Pi_do / n, 0) + "|" + Math.Round(Pnai_tot, 0) + "|"
-                                                         + Math.Round(Ygd / n, 2) + "|" + Math.Round(Phys_tot, 0)+ "|" + Math.Round(yf / n, 2)  + "|" + Math.Round(Pi_do2 / (n*n),0);
+                                                         + Math.Round(SPnai / n, 2) + "|" + Math.Round(SPaidx / n, 0) + "|" + Math.Round(Pnai_tot, 0) + "|"
+                                                         + Math.Round(SPaidy / n, 2) + "|" + Math.Round(SFhdh, 0)+ "|" + Math.Round(SPidx / n, 2)  + "|" + Math.Round(SPidx2 / (n*n),0);
                     dettagliVerifica.dati_calcolo.Add(dati_passo);
                 }
 
@@ -403,20 +403,20 @@ namespace elraTro
 
                     if (c.nome != "peso" && c.nome != "intonaco" && Hpci > 0 && c.Hc > Hpci_test)
                     {
-                        h1 = (flag_h - c.Hc) * d;
+                        h1 = (flag_h - c.Hc) * rh;
 
-                        dym = Xci_sup + (parete.s / 2 - c.eccV) * d;
+                        dym = Xci_sup + (parete.s / 2 - c.eccV) * rh;
 
                         Pai_tot += c.Pai;
 
-                        Pi_do += c.Pai * h1;
-                        Pfh += c.Pnai;
+                        SPaidx += c.Pai * h1;
+                        SPnai += c.Pnai;
                         Pnai_tot += c.Pnai;
 
-                        Ygd += c.Pai * dym;
-                        Phys_tot -= c.Fh * h1;
-                        yf += (c.Pai + c.Pnai) * h1;
-                        Pi_do2 += (c.Pai + c.Pnai) * h1 * h1;
+                        SPaidy += c.Pai * dym;
+                        SFhdh -= c.Fh * h1;
+                        SPidx += (c.Pai + c.Pnai) * h1;
+                        SPidx2 += (c.Pai + c.Pnai) * h1 * h1;
 
                         dettagliVerifica.datiVerifica.Add(c.nome + " Hc :" + Math.Floor(c.Hc)
                                                            + " | eccV : " + Math.Round(c.eccV, 2));
@@ -427,11 +427,11 @@ namespace elraTro
                                                            + " | dy : " + Math.Round(dym, 5));
 
                         dettagliVerifica.datiVerifica.Add("SPai  : " + Math.Round(Pai_tot, 0)
-                                                           + "  | SPaidx : " + Math.Floor(Pi_do)
-                                                           + "  | SPaidy : " + Math.Floor(Ygd)
-                                                           + "  | SPidx  : " + Math.Floor(yf)
-                                                           + "  | SPidx2 : " + Math.Floor(Pi_do2)
-                                                           + "  | SFhdh : " + Math.Floor(Phys_tot));
+                                                           + "  | SPaidx : " + Math.Floor(SPaidx)
+                                                           + "  | SPaidy : " + Math.Floor(SPaidy)
+                                                           + "  | SPidx  : " + Math.Floor(SPidx)
+                                                           + "  | SPidx2 : " + Math.Floor(SPidx2)
+                                                           + "  | SFhdh : " + Math.Floor(SFhdh));
 
                         // altre misurazioni Yg
                         dati_passo = " |s| |" + c.nome 
@@ -439,8 +439,8 @@ namespace elraTro
                                                        + "|" + Math.Round(c.Pnai, 0)
                                                        + "|" + Math.Round(c.Fh, 0)
                                                        + "|" + Math.Round(h1, 3) + "|" + Math.Round(dym, 3) + "|" + Math.Round(Pai_tot, 0)
-                                                       + "|" + Math.Round(Pfh / n, 2) + "|" + Math.Round(Pi_do / n, 0) + "|" + Math.Round(Pnai_tot, 0)
-                                                       + "|" + Math.Round(Ygd / n, 2) + "|" + Math.Round(Phys_tot, 0) + "|" + Math.Round(yf / n, 2) + "|" + Math.Round(Pi_do2 / (n * n), 0);
+                                                       + "|" + Math.Round(SPnai / n, 2) + "|" + Math.Round(SPaidx / n, 0) + "|" + Math.Round(Pnai_tot, 0)
+                                                       + "|" + Math.Round(SPaidy / n, 2) + "|" + Math.Round(SFhdh, 0) + "|" + Math.Round(SPidx / n, 2) + "|" + Math.Round(SPidx2 / (n * n), 0);
                         dettagliVerifica.dati_calcolo.Add(dati_passo);
                     }
                 }
@@ -453,20 +453,20 @@ namespace elraTro
                         h1 = h2;
 
                         if (h2 > Hpci_test)
-                            h1 = (flag_h - h2) * d;
+                            h1 = (flag_h - h2) * rh;
 
                         if (h2 > 0)
                         {
                             dettagliVerifica.datiVerifica.Add("Tirante : Ftot  : " + Math.Round(tirante.Fmax * tirante.num_tiranti, 0)
                                                                                                                + "  | dx : " + Math.Floor(h1)
-                                                                                                               + "  | SFhdh : " + Math.Floor(Phys_tot));
+                                                                                                               + "  | SFhdh : " + Math.Floor(SFhdh));
 
                             dati_passo = " |-| |tirante|" + "0" + "|"
                                                               + "0" + "|"
                                                               + "0" + "|" + Math.Round(h1, 3) + "|0|"
                                                               + Math.Round(Pai_tot, 0) + "|"
-                                                              + Math.Round(Pfh / n, 2) + "|" + Math.Round(Pi_do / n, 0) + "|" + Math.Round(Pnai_tot, 0) + "|"
-                                                              + Math.Round(Ygd / n, 2) + "|" + Math.Round(Phys_tot, 0) + "|" + Math.Round(yf / n, 2) + "|" + Math.Round(Pi_do2 / (n * n), 0);
+                                                              + Math.Round(SPnai / n, 2) + "|" + Math.Round(SPaidx / n, 0) + "|" + Math.Round(Pnai_tot, 0) + "|"
+                                                              + Math.Round(SPaidy / n, 2) + "|" + Math.Round(SFhdh, 0) + "|" + Math.Round(SPidx / n, 2) + "|" + Math.Round(SPidx2 / (n * n), 0);
                             dettagliVerifica.dati_calcolo.Add(dati_passo);
                             tirantiDaMoltiplicare.Add(tirante);
                         }
@@ -474,44 +474,44 @@ namespace elraTro
                 }
 
 
-                Phys_tot += Nsup * ((eccNsupX + (parete.s / 2)) * d);
+                SFhdh += Nsup * ((eccNsupX + (parete.s / 2)) * rh);
 
 
-                dati_passo = "scarichi N|" + Math.Round(Nsup, 0) + "||" + "||" + "|" + Math.Round((eccNsupX + (parete.s / 2)) * d, 2) + "||" + "|" + Math.Round(h1, 2) + "|" + Math.Round(Pai_tot, 0) + "|" + Math.Round(Pfh / n, 2) + "|" + Math.Round(Pi_do / n, 0) + "|" + Math.Round(Pnai_tot, 0) + "|" + Math.Round(Ygd / n, 2) + "|" + Math.Round(Phys_tot, 0) + "|" + Math.Round(Ystar, 2) + "|" + Math.Round(Pi_do2 / (n * n), 0);
+                dati_passo = "scarichi N|" + Math.Round(Nsup, 0) + "||" + "||" + "|" + Math.Round((eccNsupX + (parete.s / 2)) * rh, 2) + "||" + "|" + Math.Round(h1, 2) + "|" + Math.Round(Pai_tot, 0) + "|" + Math.Round(SPnai / n, 2) + "|" + Math.Round(SPaidx / n, 0) + "|" + Math.Round(Pnai_tot, 0) + "|" + Math.Round(SPaidy / n, 2) + "|" + Math.Round(SFhdh, 0) + "|" + Math.Round(Ystar, 2) + "|" + Math.Round(SPidx2 / (n * n), 0);
                 dettagliVerifica.datiVerifica.Add(dati_passo);
 
 
                 dettagliVerifica.datiVerifica.Add("N sup : " + Math.Round(Nsup, 0) + "  | eccN +s/2: " + Math.Round((eccNsupX + parete.s / 2), 2)
-                                                   +"  | rh: " + Math.Round(d, 2)
-                                                                                                               + "  | SFhdh : " + Math.Floor(Phys_tot));
+                                                   +"  | rh: " + Math.Round(rh, 2)
+                                                                                                               + "  | SFhdh : " + Math.Floor(SFhdh));
 
-                dettagliVerifica.dati_calcolo.Add("rh:|" + Math.Round(d, 3) + "| |N sup|" + Math.Round(Nsup, 0) + "|" + "||dh|" + Math.Round(eccNsupX + parete.s / 2, 3) + "|" + Math.Round(Pai_tot, 0) + "|" + Math.Round(Pfh / n, 2) + "|" + Math.Round(Pi_do / n, 0) + "|" + Math.Round(Pnai_tot, 0) + "|" + Math.Round(Ygd / n, 2) + "|" + Math.Round(Phys_tot, 0) + "|" + Math.Round(yf / n, 2) + "|" + Math.Round(Pi_do2 / (n * n), 0));
+                dettagliVerifica.dati_calcolo.Add("rh:|" + Math.Round(rh, 3) + "| |N sup|" + Math.Round(Nsup, 0) + "|" + "||dh|" + Math.Round(eccNsupX + parete.s / 2, 3) + "|" + Math.Round(Pai_tot, 0) + "|" + Math.Round(SPnai / n, 2) + "|" + Math.Round(SPaidx / n, 0) + "|" + Math.Round(Pnai_tot, 0) + "|" + Math.Round(SPaidy / n, 2) + "|" + Math.Round(SFhdh, 0) + "|" + Math.Round(SPidx / n, 2) + "|" + Math.Round(SPidx2 / (n * n), 0));
 
-                if (Pnai_tot + Pi_do != 0)
-                    Oc = (Ygd + Phys_tot) / (Pnai_tot + Pi_do);
+                if (Pnai_tot + SPaidx != 0)
+                    alfa0x = (SPaidy + SFhdh) / (Pnai_tot + SPaidx);
 
                 if (Hpci_test == Hpci_rel)
-                        verifica.alfa0 = Oc;
+                        verifica.alfa0 = alfa0x;
 
                      
                  dettagliVerifica.datiVerifica.Add("alfa0 : " + Math.Round(verifica.alfa0,5)
-                           + "  | alfa0X: " + Math.Round(Oc, 5));
+                           + "  | alfa0X: " + Math.Round(alfa0x, 5));
 
 
-                dettagliVerifica.dati_db.Add(Oc);
+                dettagliVerifica.dati_db.Add(alfa0x);
 
-                if (Oc <= verifica.alfa0)
+                if (alfa0x <= verifica.alfa0)
                 {
                     
 
-                    verifica.alfa0 = Oc;
+                    verifica.alfa0 = alfa0x;
 
-                    if (Pi_do2 != 0)
-                        verifica.Mstar = ((Math.Pow(Pi_do + Pnai_tot, 2) / (g * Pi_do2)));
+                    if (SPidx2 != 0)
+                        verifica.Mstar = ((Math.Pow(SPaidx + Pnai_tot, 2) / (g * SPidx2)));
 
-                    verifica.gm = yf / Pi_do2;
+                    verifica.gm = SPidx / SPidx2;
 
-                    verifica.a0star = verifica.alfa0 * (Pai_tot + Pfh) / (verifica.Mstar * Progetto.FC);
+                    verifica.a0star = verifica.alfa0 * (Pai_tot + SPnai) / (verifica.Mstar * Progetto.FC);
 
                     alfa0star_I[0] = -parete.s / 2 + parete.dyf;
                     alfa0star_I[1] = parete.z + Hpci_test;
@@ -560,7 +560,7 @@ namespace elraTro
             verifica.Hpci = Hpci;
 
 
-            if (Pi_do2 == 0)
+            if (SPidx2 == 0)
             {
                 verifica.Mstar = 0;
                 verifica.gm = 0;
@@ -572,16 +572,16 @@ namespace elraTro
                 if (Progetto.q == 0)
                     Progetto.q = 2;
 
-                hg_amm = Progetto.Ss[2];
+                Ss_val = Progetto.Ss[2];
                 if (Progetto.Ss[6] > 0)
-                    hg_amm = Progetto.Ss[6];
-                verifica.agd_SLV = g * Progetto.AgSLV * hg_amm * Progetto.St * (1 + 1.5 * alfa0star_I[1] / Progetto.H) / Progetto.q;
+                    Ss_val = Progetto.Ss[6];
+                verifica.agd_SLV = g * Progetto.AgSLV * Ss_val * Progetto.St * (1 + 1.5 * alfa0star_I[1] / Progetto.H) / Progetto.q;
 
-                hg_amm = Progetto.Ss[1];
+                Ss_val = Progetto.Ss[1];
                 if (Progetto.Ss[5] > 0)
-                    hg_amm = Progetto.Ss[5];
+                    Ss_val = Progetto.Ss[5];
 
-                verifica.agd_SLD = g * Progetto.AgSLD * hg_amm * Progetto.St * (1 + 1.5 * alfa0star_I[1] / Progetto.H);
+                verifica.agd_SLD = g * Progetto.AgSLD * Ss_val * Progetto.St * (1 + 1.5 * alfa0star_I[1] / Progetto.H);
 
                 verifica.agd_SLD = MatrSpettri[1, 0];
                 verifica.agd_SLV = MatrSpettri[2, 0];
