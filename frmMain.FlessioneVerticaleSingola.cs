@@ -59,9 +59,9 @@ namespace elraTro
             double eccV = 0;
 
             double Spnai = 0, Spaidx = 0;
-            double G1y = 0;
+            double rh = 0;
 
-            double dx = 0, dy = 0;
+            double SPaidy = 0, SFhdh = 0;
 
             double[] gm = new double[2];
             double[] xi = new double[2];
@@ -75,7 +75,7 @@ namespace elraTro
             double fgm = 0;
             double val = 0;
 
-            double a = 0;
+            double alfa0x = 0;
             foreach (clTirante t in tiranti)
             {
                 if (t.numero_parete_in == parete.numero || t.numero_parete_fin == parete.numero)
@@ -112,24 +112,24 @@ namespace elraTro
             ((XmlElement)node_dati_ver).SetAttribute("Xci", Math.Round(eccXci, 1).ToString());
             ((XmlElement)node_dati_ver).SetAttribute("passo", passo.ToString());
 
-            double Hpci = parete.s / 2 + eccXci;
+            double Xci_sup = parete.s / 2 + eccXci;
             int passi = 0;
             rt.datiVerifica.Clear(); rt.dati_calcolo.Clear();
             str = "passo|i/f|h1|carico|Pai|Pnai|Fh|dx|dy|Spai|SPnai|SPaidx|SPnaidx|SPaidy|SFhdh|SPidx|SPidx2|";
             str += "alfa0x|M*|a0*|alfaD|alfaV";
             rt.dati_calcolo.Add(str);
             int num_volta = verifica.numero;
-            double d0 = 0, fx = 0, fy = 0;
+            double SPidx2 = 0, fx = 0, SPidx = 0;
             double[,] m_baric = new double[2, 2];
 
             while (h < luce)
             {
                 passi++;
                 h2 = luce - h;
-                G1y = h / h2;
+                rh = h / h2;
                 G2y = luce / h2;
-                Spaidx = 0; dx = 0; dy = 0; fy = 0; Spnai = 0;
-                d0 = 0;
+                Spaidx = 0; SPaidy = 0; SFhdh = 0; SPidx = 0; Spnai = 0;
+                SPidx2 = 0;
                 str = "\n passo " + passi.ToString() + " : ";
                 rt.datiVerifica.Add(str);
                 double B = 0, lung = 0;
@@ -163,22 +163,22 @@ namespace elraTro
                 P = B * parete.s * parete.materiale.gamma / 1e6;
                 eccH1f = eccXci;
                 Pai += P;
-                d0 += P * ar0 * ar0;
-                dx += P * eccH1f;
+                SPidx2 += P * ar0 * ar0;
+                SPaidy += P * eccH1f;
                 Spaidx += P * ar0;
-                fy += P * ar0;
+                SPidx += P * ar0;
 
                 // CARICO A TERRA
                 rt.datiVerifica.Add(" \n parete inferiore \n");
                 rt.datiVerifica.Add("h1 : " + h.ToString() + " | Gy1 : " + Math.Round(H1, 0).ToString());
                 string ss = "";
                 rt.datiVerifica.Add("P1 : " + Math.Round(P, 0).ToString() + " | dx : " + Math.Round(ar0, 2).ToString() + " | dy : " + Math.Round(eccH1f, 2).ToString());
-                rt.datiVerifica.Add("SPai  : " + Math.Round(Pai, 0).ToString() + "   | SPaidx : " + Math.Floor(Spaidx).ToString() + "   | SPaidy : " + Math.Round(dx, 2).ToString() + "  |  SPidx  : " + Math.Floor(fy).ToString() + "   | SPidx2 : " + Math.Floor(d0).ToString());
+                rt.datiVerifica.Add("SPai  : " + Math.Round(Pai, 0).ToString() + "   | SPaidx : " + Math.Floor(Spaidx).ToString() + "   | SPaidy : " + Math.Round(SPaidy, 2).ToString() + "  |  SPidx  : " + Math.Floor(SPidx).ToString() + "   | SPidx2 : " + Math.Floor(SPidx2).ToString());
                 ss = passi.ToString() + "|i|" + Math.Round(h, 0).ToString() + "|" + "peso" + "|" + Math.Round(P, 0).ToString();
                 ss = ss + "|0|0|";
                 str = ss + Math.Round(ar0, 3).ToString() + "|" + Math.Round(eccH1f, 3).ToString() + "|" + Math.Round(Pai, 0).ToString();
                 str = str + "|" + Math.Round(Pnai / diviz_forze, 2).ToString() + "|" + Math.Round(Spaidx / diviz_forze, 0).ToString();
-                str = str + "|" + Math.Round(Spnai, 0).ToString() + "|" + Math.Round(dx / diviz_forze, 2).ToString() + "|" + Math.Round(dy / diviz_forze, 0).ToString() + "|" + Math.Round(fy, 2).ToString() + "|" + Math.Round(d0 / (diviz_forze * diviz_forze), 0).ToString();
+                str = str + "|" + Math.Round(Spnai, 0).ToString() + "|" + Math.Round(SPaidy / diviz_forze, 2).ToString() + "|" + Math.Round(SFhdh / diviz_forze, 0).ToString() + "|" + Math.Round(SPidx, 2).ToString() + "|" + Math.Round(SPidx2 / (diviz_forze * diviz_forze), 0).ToString();
                 rt.dati_calcolo.Add(str);
 
                 double Pint = B * parete.s_intonaco * parete.g_intonaco / 1000000;
@@ -188,20 +188,20 @@ namespace elraTro
                 if (parete.lato_intonaco == 1)
                     eccH1f = parete.s_intonaco / 2 + parete.s / 2 + eccXci;
                 Pai += Pint;
-                d0 += Pint * ar0 * ar0;
-                dx += Pint * eccH1f;
-                fy += Pint * ar0;
+                SPidx2 += Pint * ar0 * ar0;
+                SPaidy += Pint * eccH1f;
+                SPidx += Pint * ar0;
                 Spaidx += Pint * ar0;
                 ss = "";
                 if (parete.s_intonaco > 0)
                 {
                     report.datiVerifica.Add("Pint: " + Math.Round(Pint, 0).ToString() + " | dx : " + Math.Round(ar0, 2).ToString() + " | dy : " + Math.Round(eccH1f, 2).ToString());
-                    rt.datiVerifica.Add("SPai  : " + Math.Round(Pai, 0).ToString() + "   | SPaidx : " + Math.Floor(Spaidx).ToString() + "   | SPaidy : " + Math.Round(dx, 2).ToString() + "  |  SPidx  : " + Math.Floor(fy).ToString() + "   | SPidx2 : " + Math.Floor(d0).ToString());
+                    rt.datiVerifica.Add("SPai  : " + Math.Round(Pai, 0).ToString() + "   | SPaidx : " + Math.Floor(Spaidx).ToString() + "   | SPaidy : " + Math.Round(SPaidy, 2).ToString() + "  |  SPidx  : " + Math.Floor(SPidx).ToString() + "   | SPidx2 : " + Math.Floor(SPidx2).ToString());
                     ss = passi.ToString() + "|i| ||" + "intonaco" + "|" + Math.Round(Pint, 0).ToString();
                     ss = ss + "|0|0";
                     str = ss + Math.Round(ar0, 3).ToString() + "|" + Math.Round(eccH1f, 3).ToString() + "|" + Math.Round(Pai, 0).ToString();
                     str = str + "|" + Math.Round(Pnai / diviz_forze, 2).ToString() + "|" + Math.Round(Spaidx / diviz_forze, 0).ToString();
-                    str = str + "|" + Math.Round(Spnai, 0).ToString() + "|" + Math.Round(dx / diviz_forze, 2).ToString() + "|" + Math.Round(dy / diviz_forze, 0).ToString() + "|" + Math.Round(fy, 2).ToString() + "|" + Math.Round(d0 / (diviz_forze * diviz_forze), 0).ToString();
+                    str = str + "|" + Math.Round(Spnai, 0).ToString() + "|" + Math.Round(SPaidy / diviz_forze, 2).ToString() + "|" + Math.Round(SFhdh / diviz_forze, 0).ToString() + "|" + Math.Round(SPidx, 2).ToString() + "|" + Math.Round(SPidx2 / (diviz_forze * diviz_forze), 0).ToString();
                     rt.dati_calcolo.Add(str);
                 }
                 // STRUT.SUP.
@@ -217,17 +217,17 @@ namespace elraTro
                         Spaidx += c.Pai * ar0;
                         Pnai += c.Pnai;
                         Spnai += c.Pnai;
-                        dx += c.Pai * eccH1f;
-                        dy -= c.Fh * ar0;
-                        fy += (c.Pai + c.Pnai) * ar0;
-                        d0 += (c.Pai + c.Pnai) * ar0 * ar0;
+                        SPaidy += c.Pai * eccH1f;
+                        SFhdh -= c.Fh * ar0;
+                        SPidx += (c.Pai + c.Pnai) * ar0;
+                        SPidx2 += (c.Pai + c.Pnai) * ar0 * ar0;
                         rt.datiVerifica.Add(c.nome + " Hc :" + Math.Floor(c.Hc).ToString() + " | eccV : " + Math.Round(c.eccV, 2).ToString());
                         rt.datiVerifica.Add(" | Pai : " + Math.Round(c.Pai, 0).ToString() + " | Pnai : " + Math.Round(c.Pnai, 0).ToString() + " | Fh : " + Math.Round(c.Fh, 0).ToString() + " | dx : " + Math.Round(ar0, 5).ToString() + " | dy : " + Math.Round(eccH1f, 5).ToString());
-                        rt.datiVerifica.Add("SPai  : " + Math.Round(Pai, 0).ToString() + "  | SPaidx : " + Math.Floor(Spaidx).ToString() + "  | SPaidy : " + Math.Round(dx, 2).ToString() + "  | SPidx  : " + Math.Floor(fy).ToString() + "  | SPidx2 : " + Math.Floor(d0).ToString() + "  | SFhdh : " + Math.Floor(dy).ToString());
+                        rt.datiVerifica.Add("SPai  : " + Math.Round(Pai, 0).ToString() + "  | SPaidx : " + Math.Floor(Spaidx).ToString() + "  | SPaidy : " + Math.Round(SPaidy, 2).ToString() + "  | SPidx  : " + Math.Floor(SPidx).ToString() + "  | SPidx2 : " + Math.Floor(SPidx2).ToString() + "  | SFhdh : " + Math.Floor(SFhdh).ToString());
                         ss = " |i| |" + c.nome + "|" + Math.Round(c.Pai, 0).ToString() + "|" + Math.Round(c.Pnai, 0).ToString() + "|" + Math.Round(c.Fh, 0).ToString() + "|";
                         str = ss + Math.Round(ar0, 3).ToString() + "|" + Math.Round(eccH1f, 3).ToString() + "|" + Math.Round(Pai, 0).ToString();
                         str = str + "|" + Math.Round(Pnai / diviz_forze, 2).ToString() + "|" + Math.Round(Spaidx / diviz_forze, 0).ToString();
-                        str = str + "|" + Math.Round(Spnai, 0).ToString() + "|" + Math.Round(dx / diviz_forze, 2).ToString() + "|" + Math.Round(dy / diviz_forze, 0).ToString() + "|" + Math.Round(fy, 2).ToString() + "|" + Math.Round(d0 / (diviz_forze * diviz_forze), 0).ToString();
+                        str = str + "|" + Math.Round(Spnai, 0).ToString() + "|" + Math.Round(SPaidy / diviz_forze, 2).ToString() + "|" + Math.Round(SFhdh / diviz_forze, 0).ToString() + "|" + Math.Round(SPidx, 2).ToString() + "|" + Math.Round(SPidx2 / (diviz_forze * diviz_forze), 0).ToString();
                         rt.dati_calcolo.Add(str);
                     }
                 }
@@ -265,49 +265,49 @@ namespace elraTro
                     B2 = m_baric[0, 0];
                     val = m_baric[0, 1];
                 }
-                ar2 = (luce + parete.colmo_h - val) * G1y;
+                ar2 = (luce + parete.colmo_h - val) * rh;
 
                 P2 = B2 * parete.s * parete.materiale.gamma / 1e6;
-                eccH2f = Hpci + parete.s / 2 * G1y;
+                eccH2f = Xci_sup + parete.s / 2 * rh;
                 Pai += P2;
-                dx += P2 * eccH2f;
+                SPaidy += P2 * eccH2f;
                 Spaidx += P2 * ar2;
-                fy += P2 * ar2;
-                d0 += P2 * ar2 * ar2;
+                SPidx += P2 * ar2;
+                SPidx2 += P2 * ar2 * ar2;
 
                 report.datiVerifica.Add(" \n parete superiore \n");
                 rt.datiVerifica.Add("h2 : " + h2.ToString() + " | Gy2 : " + Math.Round(val, 0).ToString());
                 rt.datiVerifica.Add("P2 : " + Math.Round(P2, 0).ToString() + " | dx : " + Math.Round(ar2, 2).ToString() + " | dy : " + Math.Round(eccH2f, 5).ToString());
 
-                rt.datiVerifica.Add("SPai  : " + Math.Round(Pai, 0).ToString() + "  | SPaidx : " + Math.Floor(Spaidx).ToString() + "  | SPaidy : " + Math.Round(dx, 2).ToString() + "  | SPidx  : " + Math.Floor(fy).ToString() + "  | SPidx2 : " + Math.Floor(d0).ToString());
+                rt.datiVerifica.Add("SPai  : " + Math.Round(Pai, 0).ToString() + "  | SPaidx : " + Math.Floor(Spaidx).ToString() + "  | SPaidy : " + Math.Round(SPaidy, 2).ToString() + "  | SPidx  : " + Math.Floor(SPidx).ToString() + "  | SPidx2 : " + Math.Floor(SPidx2).ToString());
                 ss = "|s|" + h2.ToString() + "|" + "peso" + "|" + Math.Round(P2, 0).ToString() + "|";
                 ss = ss + "0|";
                 ss = ss + "0|";
                 str = ss + Math.Round(ar2, 3).ToString() + "|" + Math.Round(eccH2f, 3).ToString() + "|" + Math.Round(Pai, 0).ToString();
                 str = str + "|" + Math.Round(Pnai / diviz_forze, 2).ToString() + "|" + Math.Round(Spaidx / diviz_forze, 0).ToString();
-                str = str + "|" + Math.Round(Spnai, 0).ToString() + "|" + Math.Round(dx / diviz_forze, 2).ToString() + "|" + Math.Round(dy / diviz_forze, 0).ToString() + "|" + Math.Round(fy, 2).ToString() + "|" + Math.Round(d0 / (diviz_forze * diviz_forze), 0).ToString();
+                str = str + "|" + Math.Round(Spnai, 0).ToString() + "|" + Math.Round(SPaidy / diviz_forze, 2).ToString() + "|" + Math.Round(SFhdh / diviz_forze, 0).ToString() + "|" + Math.Round(SPidx, 2).ToString() + "|" + Math.Round(SPidx2 / (diviz_forze * diviz_forze), 0).ToString();
                 rt.dati_calcolo.Add(str);
 
                 double Pint2 = B2 * parete.s_intonaco * parete.g_intonaco / 1000000;
-                double eccP2 = Hpci + parete.s / 2 * G1y;
+                double eccP2 = Xci_sup + parete.s / 2 * rh;
                 if (parete.lato_intonaco == 0)
-                    eccP2 = (parete.s + parete.s_intonaco / 2) * G1y;
+                    eccP2 = (parete.s + parete.s_intonaco / 2) * rh;
                 if (parete.lato_intonaco == 1)
-                    eccP2 = parete.s_intonaco / 2 * G1y;
+                    eccP2 = parete.s_intonaco / 2 * rh;
                 Pai += Pint2;
-                dx += Pint2 * eccP2;
-                fy += Pint2 * ar2;
+                SPaidy += Pint2 * eccP2;
+                SPidx += Pint2 * ar2;
                 Spaidx += Pint2 * ar2;
-                d0 += Pint2 * ar2 * ar2;
+                SPidx2 += Pint2 * ar2 * ar2;
                 if (parete.s_intonaco > 0)
                 {
                     report.datiVerifica.Add("Pint: " + Math.Round(Pint2, 0).ToString() + " | dx : " + Math.Round(ar2, 2).ToString() + " | dx : " + Math.Round(eccP2, 2).ToString());
-                    rt.datiVerifica.Add("SPai  : " + Math.Round(Pai, 0).ToString() + "   | SPaidx : " + Math.Floor(Spaidx).ToString() + "   | SPaidy : " + Math.Floor(dx).ToString() + "  |  SPidx  : " + Math.Floor(fy).ToString() + "   | SPidx2 : " + Math.Floor(d0).ToString());
+                    rt.datiVerifica.Add("SPai  : " + Math.Round(Pai, 0).ToString() + "   | SPaidx : " + Math.Floor(Spaidx).ToString() + "   | SPaidy : " + Math.Floor(SPaidy).ToString() + "  |  SPidx  : " + Math.Floor(SPidx).ToString() + "   | SPidx2 : " + Math.Floor(SPidx2).ToString());
                     ss = " |s| " + "|intonaco" + "|";
                     ss = ss + "0|0|0|";
                     str = ss + Math.Round(ar2, 3).ToString() + "|" + Math.Round(eccP2, 3).ToString() + "|" + Math.Round(Pai, 0).ToString();
                     str = str + "|" + Math.Round(Pnai / diviz_forze, 2).ToString() + "|" + Math.Round(Spaidx / diviz_forze, 0).ToString();
-                    str = str + "|" + Math.Round(Spnai, 0).ToString() + "|" + Math.Round(dx / diviz_forze, 2).ToString() + "|" + Math.Round(dy / diviz_forze, 0).ToString() + "|" + Math.Round(fy, 2).ToString() + "|" + Math.Round(d0 / (diviz_forze * diviz_forze), 0).ToString();
+                    str = str + "|" + Math.Round(Spnai, 0).ToString() + "|" + Math.Round(SPaidy / diviz_forze, 2).ToString() + "|" + Math.Round(SFhdh / diviz_forze, 0).ToString() + "|" + Math.Round(SPidx, 2).ToString() + "|" + Math.Round(SPidx2 / (diviz_forze * diviz_forze), 0).ToString();
                     rt.dati_calcolo.Add(str);
                 }
                 // STRUT.SUP.
@@ -317,23 +317,23 @@ namespace elraTro
                     val = h + h2 - val;
                     if (c.nome != "peso" && c.nome != "intonaco" && val > 0 && c.Hc > h)
                     {
-                        ar2 = (luce - c.Hc) * G1y;
-                        eccH1f = Hpci + (parete.s / 2 - c.eccV) * G1y;
+                        ar2 = (luce - c.Hc) * rh;
+                        eccH1f = Xci_sup + (parete.s / 2 - c.eccV) * rh;
                         Pai += c.Pai;
                         Spaidx += c.Pai * ar2;
                         Pnai += c.Pnai;
                         Spnai += c.Pnai;
-                        dx += c.Pai * eccH1f;
-                        dy -= c.Fh * ar2;
-                        fy += (c.Pai + c.Pnai) * ar2;
-                        d0 += (c.Pai + c.Pnai) * ar2 * ar2;
+                        SPaidy += c.Pai * eccH1f;
+                        SFhdh -= c.Fh * ar2;
+                        SPidx += (c.Pai + c.Pnai) * ar2;
+                        SPidx2 += (c.Pai + c.Pnai) * ar2 * ar2;
                         rt.datiVerifica.Add(c.nome + " Hc :" + Math.Floor(c.Hc).ToString() + " | eccV : " + Math.Round(c.eccV, 2).ToString());
                         rt.datiVerifica.Add(" | Pai : " + Math.Round(c.Pai, 0).ToString() + " | Pnai : " + Math.Round(c.Pnai, 0).ToString() + " | Fh : " + Math.Round(c.Fh, 0).ToString() + " | dx : " + Math.Round(ar2, 5).ToString() + " | dy : " + Math.Round(eccH1f, 5).ToString());
-                        rt.datiVerifica.Add("SPai  : " + Math.Round(Pai, 0).ToString() + "  | SPaidx : " + Math.Floor(Spaidx).ToString() + "  | SPaidy : " + Math.Floor(dx).ToString() + "  | SPidx  : " + Math.Floor(fy).ToString() + "  | SPidx2 : " + Math.Floor(d0).ToString() + "  | SFhdh : " + Math.Floor(dy).ToString());
+                        rt.datiVerifica.Add("SPai  : " + Math.Round(Pai, 0).ToString() + "  | SPaidx : " + Math.Floor(Spaidx).ToString() + "  | SPaidy : " + Math.Floor(SPaidy).ToString() + "  | SPidx  : " + Math.Floor(SPidx).ToString() + "  | SPidx2 : " + Math.Floor(SPidx2).ToString() + "  | SFhdh : " + Math.Floor(SFhdh).ToString());
                         ss = " |s| |" + c.nome + "|" + Math.Round(c.Pai, 0).ToString() + "|" + Math.Round(c.Pnai, 0).ToString() + "|" + Math.Round(c.Fh, 0).ToString() + "|";
                         str = ss + Math.Round(ar2, 3).ToString() + "|" + Math.Round(eccH1f, 3).ToString() + "|" + Math.Round(Pai, 0).ToString();
                         str = str + "|" + Math.Round(Pnai / diviz_forze, 2).ToString() + "|" + Math.Round(Spaidx / diviz_forze, 0).ToString();
-                        str = str + "|" + Math.Round(Spnai, 0).ToString() + "|" + Math.Round(dx / diviz_forze, 2).ToString() + "|" + Math.Round(dy / diviz_forze, 0).ToString() + "|" + Math.Round(fy, 2).ToString() + "|" + Math.Round(d0 / (diviz_forze * diviz_forze), 0).ToString();
+                        str = str + "|" + Math.Round(Spnai, 0).ToString() + "|" + Math.Round(SPaidy / diviz_forze, 2).ToString() + "|" + Math.Round(SFhdh / diviz_forze, 0).ToString() + "|" + Math.Round(SPidx, 2).ToString() + "|" + Math.Round(SPidx2 / (diviz_forze * diviz_forze), 0).ToString();
                         rt.dati_calcolo.Add(str);
                     }
                 }
@@ -346,48 +346,48 @@ namespace elraTro
                         val = t.Pos[1];
                         ar2 = val;
                         if (val > h)
-                            ar2 = (luce - val) * G1y;
+                            ar2 = (luce - val) * rh;
                         if (val > 0)
                         {
-                            rt.datiVerifica.Add("Tirante : Ftot  : " + Math.Round(t.Fmax * t.num_tiranti, 0).ToString() + "  | dx : " + Math.Floor(ar2).ToString() + "  | SFhdh : " + Math.Floor(dy).ToString());
+                            rt.datiVerifica.Add("Tirante : Ftot  : " + Math.Round(t.Fmax * t.num_tiranti, 0).ToString() + "  | dx : " + Math.Floor(ar2).ToString() + "  | SFhdh : " + Math.Floor(SFhdh).ToString());
                             ss = " |-| |tirante|" + "0|" + "0|" + "0|";
                             str = ss + Math.Round(ar2, 3).ToString() + "|0|" + Math.Round(Pai, 0).ToString();
                             str = str + "|" + Math.Round(Pnai / diviz_forze, 2).ToString() + "|" + Math.Round(Spaidx / diviz_forze, 0).ToString();
-                            str = str + "|" + Math.Round(Spnai, 0).ToString() + "|" + Math.Round(dx / diviz_forze, 2).ToString() + "|" + Math.Round(dy / diviz_forze, 0).ToString() + "|" + Math.Round(fy, 2).ToString() + "|" + Math.Round(d0 / (diviz_forze * diviz_forze), 0).ToString();
+                            str = str + "|" + Math.Round(Spnai, 0).ToString() + "|" + Math.Round(SPaidy / diviz_forze, 2).ToString() + "|" + Math.Round(SFhdh / diviz_forze, 0).ToString() + "|" + Math.Round(SPidx, 2).ToString() + "|" + Math.Round(SPidx2 / (diviz_forze * diviz_forze), 0).ToString();
                             rt.dati_calcolo.Add(str);
                             tiranti_calcolo.Add(t);
                         }
                     }
                 }
-                dy += N * (eccN + parete.s / 2) * G1y;
+                SFhdh += N * (eccN + parete.s / 2) * rh;
                 str = "scarichi N|" + Math.Round(N, 0).ToString() + "||";
                 str += "||";
-                str = str + "|" + Math.Round((eccN + parete.s / 2) * G1y, 2).ToString() + "||";
+                str = str + "|" + Math.Round((eccN + parete.s / 2) * rh, 2).ToString() + "||";
                 str = str + "|" + Math.Round(ar2, 2).ToString() + "|" + Math.Round(Pai, 0).ToString();
                 str = str + "|" + Math.Round(Pnai / diviz_forze, 2).ToString() + "|" + Math.Round(Spaidx / diviz_forze, 0).ToString();
-                str = str + "|" + Math.Round(Spnai, 0).ToString() + "|" + Math.Round(dx / diviz_forze, 2).ToString() + "|" + Math.Round(dy / diviz_forze, 0).ToString() + "|" + Math.Round(fx, 2).ToString() + "|" + Math.Round(d0 / (diviz_forze * diviz_forze), 0).ToString();
+                str = str + "|" + Math.Round(Spnai, 0).ToString() + "|" + Math.Round(SPaidy / diviz_forze, 2).ToString() + "|" + Math.Round(SFhdh / diviz_forze, 0).ToString() + "|" + Math.Round(fx, 2).ToString() + "|" + Math.Round(SPidx2 / (diviz_forze * diviz_forze), 0).ToString();
                 rt.datiVerifica.Add(str);
-                rt.datiVerifica.Add("N sup : " + Math.Round(N, 0).ToString() + "  | eccN +s/2: " + Math.Round((eccN + parete.s / 2), 2).ToString() + "  | rh: " + Math.Round(G1y, 2).ToString() + "  | SFhdh : " + Math.Floor(dy).ToString());
-                str = "rh:|" + Math.Round(G1y, 3).ToString() + "| |N sup|" + Math.Round(N, 0).ToString();
+                rt.datiVerifica.Add("N sup : " + Math.Round(N, 0).ToString() + "  | eccN +s/2: " + Math.Round((eccN + parete.s / 2), 2).ToString() + "  | rh: " + Math.Round(rh, 2).ToString() + "  | SFhdh : " + Math.Floor(SFhdh).ToString());
+                str = "rh:|" + Math.Round(rh, 3).ToString() + "| |N sup|" + Math.Round(N, 0).ToString();
                 str += "|";
                 str += "|";
                 str = str + "|dh|" + Math.Round((eccN + parete.s / 2), 3).ToString() + "|" + Math.Round(Pai, 0).ToString();
                 str = str + "|" + Math.Round(Pnai / diviz_forze, 2).ToString() + "|" + Math.Round(Spaidx / diviz_forze, 0).ToString();
-                str = str + "|" + Math.Round(Spnai, 0).ToString() + "|" + Math.Round(dx / diviz_forze, 2).ToString() + "|" + Math.Round(dy / diviz_forze, 0).ToString() + "|" + Math.Round(fy, 2).ToString() + "|" + Math.Round(d0 / (diviz_forze * diviz_forze), 0).ToString();
+                str = str + "|" + Math.Round(Spnai, 0).ToString() + "|" + Math.Round(SPaidy / diviz_forze, 2).ToString() + "|" + Math.Round(SFhdh / diviz_forze, 0).ToString() + "|" + Math.Round(SPidx, 2).ToString() + "|" + Math.Round(SPidx2 / (diviz_forze * diviz_forze), 0).ToString();
                 rt.dati_calcolo.Add(str);
 
                 if (Spnai + Spaidx != 0)
-                    a = (dx + dy) / (Spnai + Spaidx);
+                    alfa0x = (SPaidy + SFhdh) / (Spnai + Spaidx);
                 if (h == passo)
-                    verifica.alfa0 = a;
-                rt.datiVerifica.Add("alfa0 : " + Math.Round(verifica.alfa0, 5).ToString() + "  | alfa0X: " + Math.Round(a, 5).ToString());
-                rt.dati_db.Add(a);
-                if (a <= verifica.alfa0)
+                    verifica.alfa0 = alfa0x;
+                rt.datiVerifica.Add("alfa0 : " + Math.Round(verifica.alfa0, 5).ToString() + "  | alfa0X: " + Math.Round(alfa0x, 5).ToString());
+                rt.dati_db.Add(alfa0x);
+                if (alfa0x <= verifica.alfa0)
                 {
-                    verifica.alfa0 = a;
-                    if (d0 != 0)
-                        verifica.Mstar = Math.Pow(Spaidx + Spnai, 2) / (g * d0);
-                    verifica.gm = fy / d0;
+                    verifica.alfa0 = alfa0x;
+                    if (SPidx2 != 0)
+                        verifica.Mstar = Math.Pow(Spaidx + Spnai, 2) / (g * SPidx2);
+                    verifica.gm = SPidx / SPidx2;
                     verifica.a0star = verifica.alfa0 * (Pai + Pnai) / (verifica.Mstar * Progetto.FC);
                     gm[0] = -parete.s / 2 + parete.dyf;
                     gm[1] = parete.z + h;
@@ -426,7 +426,7 @@ namespace elraTro
             xf[1] = parete.z;
             fgm = gm[1];
             verifica.Hpci = fgm;
-            if (d0 == 0)
+            if (SPidx2 == 0)
             {
                 verifica.Mstar = 0;
                 verifica.gm = 0;
