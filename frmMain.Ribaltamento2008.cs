@@ -23,7 +23,7 @@ namespace elraTro
             if (Progetto.Norma == 1) { verifica_ribaltamento(verifica); return; }
 
             double Xci = 0;
-            double eP = verifica.Hpci;
+            double Hpci = verifica.Hpci;
             List<clTirante> lstTiranti = new List<clTirante>();
 
             clParete par = pareti.Find(p => p.numero == verifica.paretiN[verifica.paretiN.GetLength(0) - 1]);//l'ultima parete verificata per il momento con ribaltamento composto no
@@ -32,14 +32,14 @@ namespace elraTro
             Xci = par.eccXci + par.dyf;
             verifica.Xci = Xci;
             verifica.Hpci = par.z;
-            eP = verifica.Hpci;
+            Hpci = verifica.Hpci;
             // PARETE
-            double SPai = 0, SPnai = 0, SPaidx = 0, SPaidh = 0, SPnaidy = 0, dh = 0, dx = 0;
+            double SPai = 0, SPnai = 0, SPnaidx = 0, SPaidx = 0, SPnaidy = 0, dh = 0, dx = 0;
             double SFhdh = 0;
             double SRvidh = 0;
             double Fh = 0;
             double M0 = 0;
-            double Md = 0;
+            double SPidx2 = 0;
             double hp = 0;
             double Mee = 0;
             verifica.gm = 0;
@@ -52,7 +52,7 @@ namespace elraTro
 
             SPai = 0;
             SPnai = 0;
-            SPaidh = 0;
+            SPaidx = 0;
             SPnaidy = 0;
             SFhdh = 0;
 
@@ -97,28 +97,28 @@ namespace elraTro
 
                         SPai += Pai;
                         SPnai += Pnai;
-                        SPaidh += Pai * dx;
+                        SPaidx += Pai * dx;
                         SPnaidy += Pai * eccXci;
                         SFhdh += Fh * dx;
-                        SPaidx += Pnai * dx;
-                        Md += (Pnai + Pai) * dx * dx;
+                        SPnaidx += Pnai * dx;
+                        SPidx2 += (Pnai + Pai) * dx * dx;
                         report.Add("dx   : " + dx.ToString() + " " + kNg + " \n");
                         report.Add("SPai   : " + SPai.ToString() + " " + kNg + " \n");
                         report.Add("SPnai   : " + SPnai.ToString() + " " + kNg + " \n");
-                        report.Add("SPaidx   : " + SPaidh.ToString() + " " + kNg + " \n");
+                        report.Add("SPaidx   : " + SPaidx.ToString() + " " + kNg + " \n");
                         report.Add("SPnaidy   : " + SPnaidy.ToString() + " " + kNg + " \n");
                         report.Add("SFhdh   : " + SFhdh.ToString() + " " + kNg + " \n");
                         report.Add("eccXci   : " + eccXci.ToString() + " " + kNg + " \n");
-                        report.Add("SPidx2   : " + Md.ToString() + " " + kNg + " \n");
+                        report.Add("SPidx2   : " + SPidx2.ToString() + " " + kNg + " \n");
 
                         //salvataggio per report
                         string c = carico.descrizione + "|" + (Math.Round(carico.Pai, 0)).ToString() + "|" + (Math.Round(carico.Pnai, 0)).ToString() +
                             "|" + (Math.Round(carico.Hc, 0)).ToString() + "|" + (Math.Round(carico.eccV, 2)).ToString() + "|" + (Math.Round(carico.Fh, 0)).ToString() +
                             "|" + (Math.Round(dx, 2)).ToString() + "|" + (Math.Round(SPai, 0)).ToString() +
-                            "|" + (Math.Round(SPnai / 100, 2)).ToString() + "|" + (Math.Round(SPaidh / 100.0, 0)).ToString() +
-                            "|" + (Math.Round(SPaidx, 0)).ToString() +
+                            "|" + (Math.Round(SPnai / 100, 2)).ToString() + "|" + (Math.Round(SPaidx / 100.0, 0)).ToString() +
+                            "|" + (Math.Round(SPnaidx, 0)).ToString() +
                             "|" + (Math.Round(SPnaidy / 100, 2)).ToString() + "|" + (Math.Round(SFhdh / 100, 0)).ToString() +
-                            "|" + (Math.Round(eccXci, 2)).ToString() + "|" + (Math.Round(Md / 10000, 0)).ToString();
+                            "|" + (Math.Round(eccXci, 2)).ToString() + "|" + (Math.Round(SPidx2 / 10000, 0)).ToString();
                         verifica.report.datiVerifica.Add(c);
                     }
                     //per il momento parete macroelementi solo primaria
@@ -152,27 +152,27 @@ namespace elraTro
 
                                         SPai += Pai;
                                         SPnai += Pnai;
-                                        SPaidh += Pai * dx;
+                                        SPaidx += Pai * dx;
                                         SPnaidy += Pai * eccXci;
                                         SFhdh += Fh * dx;
-                                        SPaidx += Pnai * dx;
-                                        Md += (Pnai + Pai) * dx * dx;
+                                        SPnaidx += Pnai * dx;
+                                        SPidx2 += (Pnai + Pai) * dx * dx;
                                         report.Add("dx   : " + dx.ToString() + " " + kNg + " \n");
                                         report.Add("SPai   : " + SPai.ToString() + " " + kNg + " \n");
                                         report.Add("SPnai   : " + SPnai.ToString() + " " + kNg + " \n");
-                                        report.Add("SPaidx   : " + SPaidh.ToString() + " " + kNg + " \n");
+                                        report.Add("SPaidx   : " + SPaidx.ToString() + " " + kNg + " \n");
                                         report.Add("SPnaidy   : " + SPnaidy.ToString() + " " + kNg + " \n");
                                         report.Add("SFhdh   : " + SFhdh.ToString() + " " + kNg + " \n");
                                         report.Add("eccXci   : " + eccXci.ToString() + " " + kNg + " \n");
-                                        report.Add("SPidx2   : " + Md.ToString() + " " + kNg + " \n");
+                                        report.Add("SPidx2   : " + SPidx2.ToString() + " " + kNg + " \n");
 
                                         string c = "cantonale" + "|" + (Math.Round(m.peso, 0)).ToString() + "|0" +
                                             "|" + (Math.Round(m.Pg[1], 0)).ToString() + "|" + (Math.Round(eccV, 2)).ToString() + "|0" +
                                             "|" + (Math.Round(dx, 2)).ToString() + "|" + (Math.Round(SPai, 0)).ToString() +
-                                            "|" + (Math.Round(SPnai / 100, 2)).ToString() + "|" + (Math.Round(SPaidh / 100.0, 0)).ToString() +
-                                            "|" + (Math.Round(SPaidx, 0)).ToString() +
+                                            "|" + (Math.Round(SPnai / 100, 2)).ToString() + "|" + (Math.Round(SPaidx / 100.0, 0)).ToString() +
+                                            "|" + (Math.Round(SPnaidx, 0)).ToString() +
                                             "|" + (Math.Round(SPnaidy / 100, 2)).ToString() + "|" + (Math.Round(SFhdh / 100, 0)).ToString() +
-                                            "|" + (Math.Round(eccXci, 2)).ToString() + "|" + (Math.Round(Md / 10000, 0)).ToString();
+                                            "|" + (Math.Round(eccXci, 2)).ToString() + "|" + (Math.Round(SPidx2 / 10000, 0)).ToString();
                                         verifica.report.datiVerifica.Add(c);
                                     }
                                 }
@@ -186,7 +186,7 @@ namespace elraTro
                     {
                         if ((tir.numero_parete_in == p.numero) || (tir.numero_parete_fin == p.numero))
                         {
-                            hp = p.z + tir.Pos[1] - eP;
+                            hp = p.z + tir.Pos[1] - Hpci;
                             if (hp > 0)
                             {
                                 SFhdh -= tir.Fmax * hp * tir.num_tiranti;
@@ -200,27 +200,27 @@ namespace elraTro
             }
             double csic = 1;
             {
+                SPnaidx = SPnaidx * csic;
                 SPaidx = SPaidx * csic;
-                SPaidh = SPaidh * csic;
                 SPnaidy = SPnaidy * csic;
                 SFhdh = SFhdh * csic;
-                Md = Md * csic;
+                SPidx2 = SPidx2 * csic;
                 verifica.alfa0 = 0;
-                if ((SPaidx + SPaidh) != 0) verifica.alfa0 = (SPnaidy - SFhdh) / (SPaidx + SPaidh);
-                if (Md == 0) { verifica.Mstar = 0; verifica.gm = 0; }
+                if ((SPnaidx + SPaidx) != 0) verifica.alfa0 = (SPnaidy - SFhdh) / (SPnaidx + SPaidx);
+                if (SPidx2 == 0) { verifica.Mstar = 0; verifica.gm = 0; }
                 else
                 {
-                    if (Md != 0) verifica.Mstar = Math.Pow((SPaidh + SPaidx), 2) / (g * Md);
+                    if (SPidx2 != 0) verifica.Mstar = Math.Pow((SPaidx + SPnaidx), 2) / (g * SPidx2);
                     verifica.gm = verifica.gm / M0;
-                    verifica.gm = Mee / Md;
+                    verifica.gm = Mee / SPidx2;
                     verifica.a0star = verifica.alfa0 * (SPai + SPnai) / (verifica.Mstar * Progetto.FC);
 
                     if (Progetto.q == 0) Progetto.q = 2;
                     csic = Progetto.Ss[2]; if (Progetto.Ss[6] > 0) csic = Progetto.Ss[6];
 
-                    verifica.agd_SLV = g * Progetto.AgSLV * csic * Progetto.St * (1 + 1.5 * eP / Progetto.H) / Progetto.q;
+                    verifica.agd_SLV = g * Progetto.AgSLV * csic * Progetto.St * (1 + 1.5 * Hpci / Progetto.H) / Progetto.q;
                     csic = Progetto.Ss[1]; if (Progetto.Ss[5] > 0) csic = Progetto.Ss[5];
-                    verifica.agd_SLD = g * Progetto.AgSLD * csic * Progetto.St * (1 + 1.5 * eP / Progetto.H);
+                    verifica.agd_SLD = g * Progetto.AgSLD * csic * Progetto.St * (1 + 1.5 * Hpci / Progetto.H);
                     verifica.agd_SLD = MatrSpettri[1, 0];
                     verifica.agd_SLV = MatrSpettri[2, 0];
                     if (Progetto.SLV_ver_opt_q > 0 && Progetto.Norma == 1)
@@ -229,7 +229,7 @@ namespace elraTro
                     }
 
                 }
-                verifica_calcola_Agd_csic(verifica, eP);
+                verifica_calcola_Agd_csic(verifica, Hpci);
 
                 foreach (clTirante tir in lstTiranti)
                 {
