@@ -22,9 +22,9 @@ namespace elraTro
 
             double t;
 
-            double State_out;
+            double F_soglia;
             double dustar, Rt;
-            double area_cf = 0;
+            double somma_mh = 0;
 
             bool calcolo_angoli_da_pareti = false; //calcolo per una direzione pari a quella di ogni parete
 
@@ -282,7 +282,7 @@ namespace elraTro
 
                     pp_old = pp_piano;
 
-                    area_cf += piano.massa_sismica * piano.h;
+                    somma_mh += piano.massa_sismica * piano.h;
                 }
             }
 
@@ -371,7 +371,7 @@ namespace elraTro
                 piano.Ruj = new Double[ndir + j];
                 piano.Rt = new Double[ndir + j];
 
-                piano.Psi = piano.h * piano.massa_sismica / area_cf;
+                piano.Psi = piano.h * piano.massa_sismica / somma_mh;
             }
             #endregion
 
@@ -383,10 +383,10 @@ namespace elraTro
             double deltaa = 0;
             double angolo_calcolato = 0;
 
-            double dustar_count = ProgettoAggregati.ParametriCalcolo.calcolo_aggregato_passo;
-            double dustar_count_max = ProgettoAggregati.ParametriCalcolo.calcolo_aggregato_max_d;
-            double du_count = 0;
-            double du_new = 0;
+            double d_corr = ProgettoAggregati.ParametriCalcolo.calcolo_aggregato_passo;
+            double d_max = ProgettoAggregati.ParametriCalcolo.calcolo_aggregato_max_d;
+            double somma_Fu_rotti = 0;
+            double F_curva = 0;
 
             double cos_60 = Math.Cos(Math.PI / 3);
             double cosa2;
@@ -410,9 +410,9 @@ namespace elraTro
 
             foreach (clPiano piano in piani)
             {
-                double Am_tmp = 0; 
-                double Am_tmpx = 0;
-                double Am_tmpy = 0;
+                double Am_X = 0; 
+                double Am_Y = 0;
+                double Am_tot = 0;
                 double R_Am = 0;
 
                 double Ap_tot = 0;
@@ -431,40 +431,40 @@ namespace elraTro
                     if (maschio.piano == piano.numero)
                     {
                         R_Am = Math.Abs(Math.Cos(maschio.alfa * Math.PI / 180));
-                        Am_tmp += maschio.s * maschio.b * R_Am;
-                        Am_tmpx += maschio.s * maschio.b * Math.Abs(Math.Sin(maschio.alfa * Math.PI / 180));
-                        Am_tmpy += maschio.s * maschio.b;
+                        Am_X += maschio.s * maschio.b * R_Am;
+                        Am_Y += maschio.s * maschio.b * Math.Abs(Math.Sin(maschio.alfa * Math.PI / 180));
+                        Am_tot += maschio.s * maschio.b;
                     }
                 }
 
-                Am_tmp = Math.Round(Am_tmp / 10000, 2);
-                Am_tmpx = Math.Round(Am_tmpx / 10000, 2);
-                Am_tmpy = Math.Round(Am_tmpy / 10000, 2);
+                Am_X = Math.Round(Am_X / 10000, 2);
+                Am_Y = Math.Round(Am_Y / 10000, 2);
+                Am_tot = Math.Round(Am_tot / 10000, 2);
                   
                 xNode = xNode_Piani.SelectSingleNode("piano[@numero='" + piano.numero.ToString() + "']");
                 if (xNode != null)
                 {
-                    ((XmlElement)xNode).SetAttribute("Am_tot", Am_tmpy.ToString()); 
-                    ((XmlElement)xNode).SetAttribute("Am_X", Am_tmp.ToString());
-                    ((XmlElement)xNode).SetAttribute("Am_Y", Am_tmpx.ToString());
+                    ((XmlElement)xNode).SetAttribute("Am_tot", Am_tot.ToString()); 
+                    ((XmlElement)xNode).SetAttribute("Am_X", Am_X.ToString());
+                    ((XmlElement)xNode).SetAttribute("Am_Y", Am_Y.ToString());
                 }
 
                 if (Ap_tot == 0)
                 {
-                    Am_tmp = 0;
-                    Am_tmpx = 0;
+                    Am_X = 0;
+                    Am_Y = 0;
                 }
                 else
                 {
-                    Am_tmp = Math.Round(100 * Am_tmp / Ap_tot, 1);
-                    Am_tmpx = Math.Round(100 * Am_tmpx / Ap_tot, 1);
+                    Am_X = Math.Round(100 * Am_X / Ap_tot, 1);
+                    Am_Y = Math.Round(100 * Am_Y / Ap_tot, 1);
                 }
 
                 if (xNode != null)
                 {
                     ((XmlElement)xNode).SetAttribute("Ap", Math.Round(Ap_tot,2).ToString());
-                    ((XmlElement)xNode).SetAttribute("R_Ap_Am_X", Am_tmp.ToString());
-                    ((XmlElement)xNode).SetAttribute("R_Ap_Am_Y", Am_tmpx.ToString());  
+                    ((XmlElement)xNode).SetAttribute("R_Ap_Am_X", Am_X.ToString());
+                    ((XmlElement)xNode).SetAttribute("R_Ap_Am_Y", Am_Y.ToString());  
                 }
                 #endregion
             }
@@ -608,8 +608,8 @@ namespace elraTro
                             piano_var.plasticizzazione_totale[ndir_current] = 1;
                         }
 
-                        dustar_count = 0;
-                        du_new = 0;
+                        d_corr = 0;
+                        F_curva = 0;
 
                         List<double[]> pts = ver.Curva_SFDR;
                         double[] v = new double[2];
@@ -620,27 +620,27 @@ namespace elraTro
 
                         pts.Add(v);
 
-                        dustar_count = ver.dymin;
-                        while (dustar_count < dustar_count_max)
+                        d_corr = ver.dymin;
+                        while (d_corr < d_max)
                         {
-                            du_new = 0;
+                            F_curva = 0;
                             if (piano_var.plasticizzazione_totale[ndir_current] == 1)
                             {
-                                if (dustar_count <= ver.dymin)
+                                if (d_corr <= ver.dymin)
                                 {
-                                    du_new = ver.Kmax * dustar_count; ;
+                                    F_curva = ver.Kmax * d_corr; ;
                                 }
-                                if (dustar_count > ver.dymin && dustar_count <= ver.dymax)
+                                if (d_corr > ver.dymin && d_corr <= ver.dymax)
                                 {
-                                    du_new = ver.Kmax * ver.dymin + ver.Kmina * (dustar_count - ver.dymin);
+                                    F_curva = ver.Kmax * ver.dymin + ver.Kmina * (d_corr - ver.dymin);
                                 }
-                                if (dustar_count > ver.dymax && dustar_count <= ver.dumin)
+                                if (d_corr > ver.dymax && d_corr <= ver.dumin)
                                 {
-                                    du_new = ver.Rt;
+                                    F_curva = ver.Rt;
                                 }
-                                if (dustar_count > ver.dumin && dustar_count <= ver.dumax)
+                                if (d_corr > ver.dumin && d_corr <= ver.dumax)
                                 {
-                                    du_count = 0;
+                                    somma_Fu_rotti = 0;
                                     foreach (clMascioMurario maschio in maschi)
                                     {
                                         if (maschio.piano == piano_var.numero && maschio.k != 0)
@@ -651,33 +651,33 @@ namespace elraTro
                                             {
                                                 cosa2 = cosat * cosat;
 
-                                                if (maschio.du < dustar_count)
+                                                if (maschio.du < d_corr)
                                                 {
-                                                    du_count += maschio.Fu * cosa2;
+                                                    somma_Fu_rotti += maschio.Fu * cosa2;
                                                 }
                                             }
                                         }
                                     }
-                                    du_new = ver.Rt - du_count;
+                                    F_curva = ver.Rt - somma_Fu_rotti;
                                 }
                             }
                             else
                             {
-                                if (dustar_count <= ver.dymin)
+                                if (d_corr <= ver.dymin)
                                 {
-                                    du_new = ver.Kmax * ver.dymin; ;
+                                    F_curva = ver.Kmax * ver.dymin; ;
                                 }
-                                if (dustar_count > ver.dymin && dustar_count <= ver.dymax)
+                                if (d_corr > ver.dymin && d_corr <= ver.dymax)
                                 {
-                                    du_new = ver.Kmax * ver.dymin + ver.Kmina * (dustar_count - ver.dymin);
+                                    F_curva = ver.Kmax * ver.dymin + ver.Kmina * (d_corr - ver.dymin);
                                 }
-                                if (dustar_count > ver.dymax && dustar_count <= ver.dumin)
+                                if (d_corr > ver.dymax && d_corr <= ver.dumin)
                                 {
-                                    du_new = ver.Rt;
+                                    F_curva = ver.Rt;
                                 }
-                                if (dustar_count > ver.dumin && dustar_count <= ver.dumax)
+                                if (d_corr > ver.dumin && d_corr <= ver.dumax)
                                 {
-                                    du_count = 0;
+                                    somma_Fu_rotti = 0;
                                     foreach (clMascioMurario maschio in maschi)
                                     {
                                         if (maschio.piano == piano_var.numero && maschio.k != 0)
@@ -688,32 +688,32 @@ namespace elraTro
                                             {
                                                 cosa2 = cosat * cosat;
 
-                                                if (maschio.du < dustar_count)
+                                                if (maschio.du < d_corr)
                                                 {
-                                                    du_count += maschio.Fu * cosa2;
+                                                    somma_Fu_rotti += maschio.Fu * cosa2;
                                                 }
                                             }
                                         }
                                     }
-                                    du_new = ver.Rt - du_count;
+                                    F_curva = ver.Rt - somma_Fu_rotti;
                                 }
                             }
 
-                            if (dustar_count > ver.dumax || (dustar_count > ver.dumin && (du_new == 0)))
+                            if (d_corr > ver.dumax || (d_corr > ver.dumin && (F_curva == 0)))
                             {
                                 break;
                             }
 
-                            if (dustar_count >= ver.dymin - ProgettoAggregati.ParametriCalcolo.calcolo_aggregato_passo || dustar_count == 0)
+                            if (d_corr >= ver.dymin - ProgettoAggregati.ParametriCalcolo.calcolo_aggregato_passo || d_corr == 0)
                             {
                                 pts = ver.Curva_SFDR;
                                 v = new double[2];
-                                v[0] = dustar_count;
-                                v[1] = du_new/1000;
+                                v[0] = d_corr;
+                                v[1] = F_curva/1000;
                                 pts.Add(v);
                             }
 
-                            dustar_count += ProgettoAggregati.ParametriCalcolo.calcolo_aggregato_passo;
+                            d_corr += ProgettoAggregati.ParametriCalcolo.calcolo_aggregato_passo;
 
                             if (ProgettoAggregati.ParametriCalcolo.calcolo_aggregato_passo == 0)
                             {
@@ -721,10 +721,10 @@ namespace elraTro
                             }
                         }
 
-                        State_out = 0.6 * ver.Rt / 1000;
+                        F_soglia = 0.6 * ver.Rt / 1000;
                         if (ver.plasticizzazione_totale == 1)
                         {
-                            State_out = 0.6 * ver.Rt / 1000;
+                            F_soglia = 0.6 * ver.Rt / 1000;
                         }
                         ver.dustar = ver.dumax;
                         
@@ -734,24 +734,24 @@ namespace elraTro
                             double[] ptmp1 = ver.Curva_SFDR[jj];
                             double[] ptmp2 = ver.Curva_SFDR[jj + 1];
 
-                            if (ptmp1[1] <= State_out && ptmp2[1] >= State_out && ver.Kstar == 0)
+                            if (ptmp1[1] <= F_soglia && ptmp2[1] >= F_soglia && ver.Kstar == 0)
                             {
-                                t = State_out * (ptmp1[0] - ptmp2[0]) + ptmp1[1] * ptmp2[0] - ptmp2[1] * ptmp1[0];
-                                angolo_calcolato = State_out * (ptmp1[1] - ptmp2[1]);
+                                t = F_soglia * (ptmp1[0] - ptmp2[0]) + ptmp1[1] * ptmp2[0] - ptmp2[1] * ptmp1[0];
+                                angolo_calcolato = F_soglia * (ptmp1[1] - ptmp2[1]);
                                 ver.Kstar = angolo_calcolato / t;
 
                                 if (ptmp1[1] == ptmp2[1])
                                 {
-                                    t = State_out * ptmp1[0] + ptmp1[1] * ptmp1[0];
-                                    angolo_calcolato = State_out * ptmp1[1];
+                                    t = F_soglia * ptmp1[0] + ptmp1[1] * ptmp1[0];
+                                    angolo_calcolato = F_soglia * ptmp1[1];
                                     ver.Kstar = angolo_calcolato / t;
 
                                 }
                                 if (ver.Kstar < 0)
                                 {
                                     //interpolazione esterna
-                                    t = State_out * (ptmp2[0] - ptmp1[0]) + ptmp2[1] * ptmp2[0] - ptmp1[1] * ptmp1[0];
-                                    angolo_calcolato = State_out * (ptmp2[1] - ptmp1[1]);
+                                    t = F_soglia * (ptmp2[0] - ptmp1[0]) + ptmp2[1] * ptmp2[0] - ptmp1[1] * ptmp1[0];
+                                    angolo_calcolato = F_soglia * (ptmp2[1] - ptmp1[1]);
                                     ver.Kstar = angolo_calcolato / t;
                                 }
                             }
@@ -813,7 +813,7 @@ namespace elraTro
                                 ver1.fik = 0;
 
                                 t = 0;
-                                State_out = 0;
+                                F_soglia = 0;
                                 for (j = 1; j <= i; j++)
                                 {
                                     t = 0;
@@ -940,9 +940,9 @@ namespace elraTro
 
 
             area_edificio = 0;
-            double area_edificio_tot = 0;
+            double massa_tot = 0;
             foreach (clPiano piano_new in piani)
-            { area_edificio_tot += piano_new.massa_sismica; }
+            { massa_tot += piano_new.massa_sismica; }
 
 
             try
@@ -958,9 +958,9 @@ namespace elraTro
 
 
                         ver.Mus = Math.Pow(gamma1, 2.0);
-                        ver.Mtot = area_edificio_tot;
+                        ver.Mtot = massa_tot;
 
-                        ver.epsilon1 = ver.Mus / area_edificio_tot; 	
+                        ver.epsilon1 = ver.Mus / massa_tot; 	
 
                         area_edificio = 0;
                         for (j = 1; j < piani_old.Count; j++)
