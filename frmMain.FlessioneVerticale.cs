@@ -33,13 +33,13 @@ namespace elraTro
                 return;
             }
             int i;
-            double r1, r2, b, den;
+            double r1, r2, b, scala;
             double[] C0, C2, C1;
-            double X1, Y1, Hcc, dx, dy, T, Tr, Fh;
+            double X1, Y1, Hcc, dx, dy, Pai, Pnai, Fh;
             double SPai, SPnai, SPaidx, SPnaidx, SPaidy, SFhdh, SPidx2;
             double peso_prop, peso_prop2, Pa, eccPa, Nt2, eccNt2, Mgm;
             b = 0.0;
-            den = 1;
+            scala = 1;
             C0 = new double[2];
             C1 = new double[2];
             C2 = new double[2];
@@ -130,27 +130,27 @@ namespace elraTro
                 verifica.report.datiVerifica.Add(Report);
                 foreach (clCarico c in p0.carichi)
                 {
-                    T = c.Pai;
-                    Tr = c.Pnai;
+                    Pai = c.Pai;
+                    Pnai = c.Pnai;
                     Y1 = X1 - c.eccV;
                     Fh = c.Fh;
                     dx = c.Hc + p0.z - C2[1];
                     dy = Y1;
-                    SPai += T;
-                    SPnai += Tr;
-                    SPaidx += T * dx;
-                    SPnaidx += Tr * dx;
+                    SPai += Pai;
+                    SPnai += Pnai;
+                    SPaidx += Pai * dx;
+                    SPnaidx += Pnai * dx;
                     SFhdh += Fh * dx;
-                    SPaidy += T * dy;
-                    SPidx2 += (Tr + T) * dx * dx;
+                    SPaidy += Pai * dy;
+                    SPidx2 += (Pnai + Pai) * dx * dx;
                     Report = c.descrizione + "|Pai=" + Math.Round(c.Pai, 0).ToString() + "|Pnai=" + Math.Round(c.Pnai, 0).ToString()
                         + "|Hc=" + Math.Round(c.Hc, 0).ToString() + "|eccV=" + Math.Round(c.eccV, 2).ToString() + "|Fh=" + Math.Round(c.Fh, 0).ToString()
                         + "|dx=" + Math.Round(dx, 2).ToString() + "|Spai=" + Math.Round(SPai, 0).ToString()
-                        + "|Spai/scala=" + Math.Round(SPnai / den, 2).ToString() + "|SPaidx / scala=" + Math.Round(SPaidx / den, 0).ToString()
+                        + "|Spai/scala=" + Math.Round(SPnai / scala, 2).ToString() + "|SPaidx / scala=" + Math.Round(SPaidx / scala, 0).ToString()
                         + "|SPnaidx=" + Math.Round(SPnaidx, 0)
-                        + "|SPaidy / scala=" + Math.Round(SPaidy / den, 2).ToString() + "|SFhdh / scala=" + Math.Round(SFhdh / den, 0).ToString()
-                        + "|eccXci=" + Math.Round(Y1, 2).ToString() + "|SPidx2 / (scala * scala)=" + Math.Round(SPidx2 / (den * den), 0).ToString()
-                        + "|scala=" + den.ToString();
+                        + "|SPaidy / scala=" + Math.Round(SPaidy / scala, 2).ToString() + "|SFhdh / scala=" + Math.Round(SFhdh / scala, 0).ToString()
+                        + "|eccXci=" + Math.Round(Y1, 2).ToString() + "|SPidx2 / (scala * scala)=" + Math.Round(SPidx2 / (scala * scala), 0).ToString()
+                        + "|scala=" + scala.ToString();
                     verifica.report.datiVerifica.Add(Report);
                 }
                 listt = tiranti.FindAll(tr => tr.numero_parete_in == p0.numero || tr.numero_parete_fin == p0.numero);
@@ -172,27 +172,27 @@ namespace elraTro
                 verifica.report.datiVerifica.Add(Report);
                 foreach (clCarico c in p0.carichi)
                 {
-                    T = c.Pai;
-                    Tr = c.Pnai;
+                    Pai = c.Pai;
+                    Pnai = c.Pnai;
                     Y1 = X1 - c.eccV;
                     Fh = c.Fh;
                     dx = C1[1] - p0.z - c.Hc;
                     dy = Y1;
-                    SPai += T;
-                    SPnai += Tr;
-                    SPaidx += T * dx;
-                    SPnaidx += Tr * dx;
+                    SPai += Pai;
+                    SPnai += Pnai;
+                    SPaidx += Pai * dx;
+                    SPnaidx += Pnai * dx;
                     SFhdh += Fh * dx;
-                    SPaidy += T * dy;
-                    SPidx2 += (Tr + T) * dx * dx;
+                    SPaidy += Pai * dy;
+                    SPidx2 += (Pnai + Pai) * dx * dx;
                     Report = c.descrizione + "|Pai=" + Math.Round(c.Pai, 0).ToString() + "|Pnai=" + Math.Round(c.Pnai, 0).ToString()
                         + "|Hc=" + Math.Round(c.Hc, 0).ToString() + "|eccV=" + Math.Round(c.eccV, 2).ToString() + "|Fh=" + Math.Round(c.Fh, 0).ToString()
                         + "|dx=" + Math.Round(dx, 2).ToString() + "|Spai=" + Math.Round(SPai, 0).ToString()
-                        + "|Spai/scala=" + Math.Round(SPnai / den, 2).ToString() + "|SPaidx / scala=" + Math.Round(SPaidx / den, 0).ToString()
+                        + "|Spai/scala=" + Math.Round(SPnai / scala, 2).ToString() + "|SPaidx / scala=" + Math.Round(SPaidx / scala, 0).ToString()
                         + "|SPnaidx=" + Math.Round(SPnaidx, 0)
-                        + "|SPaidy / scala=" + Math.Round(SPaidy / den, 2).ToString() + "|SFhdh / scala=" + Math.Round(SFhdh / den, 0).ToString()
-                        + "|eccXci=" + Math.Round(Y1, 2).ToString() + "|SPidx2 / (scala * scala)=" + Math.Round(SPidx2 / (den * den), 0).ToString()
-                        + "|scala=" + den.ToString();
+                        + "|SPaidy / scala=" + Math.Round(SPaidy / scala, 2).ToString() + "|SFhdh / scala=" + Math.Round(SFhdh / scala, 0).ToString()
+                        + "|eccXci=" + Math.Round(Y1, 2).ToString() + "|SPidx2 / (scala * scala)=" + Math.Round(SPidx2 / (scala * scala), 0).ToString()
+                        + "|scala=" + scala.ToString();
                     verifica.report.datiVerifica.Add(Report);
                 }
                 if (p0.z != ps.z)
