@@ -93,16 +93,16 @@ namespace elraTro
 			//Acquisizione dettagli carichi pareti inferiori e superiori e calcolo cerniere
 			List<string> ss;
 			double ecc_aiV0;
-			foreach (clCarico cp_sup in p_inf.carichi)
+			foreach (clCarico c_inf in p_inf.carichi)
 			{
-				Pai = cp_sup.Pai;
-				Pnai = cp_sup.Pnai;
-				ecc_aiH = cp_sup.Hc;
-				ecc_aiV = cp_sup.eccV;
-				Fh = cp_sup.Fh;
+				Pai = c_inf.Pai;
+				Pnai = c_inf.Pnai;
+				ecc_aiH = c_inf.Hc;
+				ecc_aiV = c_inf.eccV;
+				Fh = c_inf.Fh;
 
-				ecc_aiH = cp_sup.Hc;
-				ecc_aiV0 = cp_sup.eccV + ecc_V_super;
+				ecc_aiH = c_inf.Hc;
+				ecc_aiV0 = c_inf.eccV + ecc_V_super;
 
 				sum_Pai += Pai;
 				sum_Pnai += Pnai;
@@ -113,17 +113,17 @@ namespace elraTro
 				sum_Pan += Pai * ecc_aiV0;
 				sum_PHH += (Pnai + Pai) * ecc_aiH * ecc_aiH;
 				ss = new List<string>();
-				ss.Add(cp_sup.descrizione);
+				ss.Add(c_inf.descrizione);
 				ss.Add("|");
-				ss.Add(Math.Round(cp_sup.Pai, 0).ToString());
+				ss.Add(Math.Round(c_inf.Pai, 0).ToString());
 				ss.Add("|");
-				ss.Add(Math.Round(cp_sup.Pnai, 0).ToString());
+				ss.Add(Math.Round(c_inf.Pnai, 0).ToString());
 				ss.Add("|");
-				ss.Add(Math.Round(cp_sup.Hc, 0).ToString());
+				ss.Add(Math.Round(c_inf.Hc, 0).ToString());
 				ss.Add("|");
-				ss.Add(Math.Round(cp_sup.eccV, 2).ToString());
+				ss.Add(Math.Round(c_inf.eccV, 2).ToString());
 				ss.Add("|");
-				ss.Add(Math.Round(cp_sup.Fh, 0).ToString());
+				ss.Add(Math.Round(c_inf.Fh, 0).ToString());
 				ss.Add("|");
 				ss.Add(Math.Round(ecc_aiH, 2).ToString());
 				ss.Add("|");
@@ -167,17 +167,17 @@ namespace elraTro
 
 			eccN2 = 0;
 			//Acquisizione dettagli carichi pareti inferiori e superiori
-			foreach (clCarico cp_inf in p_sup.carichi)
+			foreach (clCarico c_sup in p_sup.carichi)
 			{
-				Pai = cp_inf.Pai;
-				Pnai = cp_inf.Pnai;
-				ecc_aiH = cp_inf.Hc;
-				ecc_aiV = cp_inf.eccV;
-				Fh = cp_inf.Fh;
+				Pai = c_sup.Pai;
+				Pnai = c_sup.Pnai;
+				ecc_aiH = c_sup.Hc;
+				ecc_aiV = c_sup.eccV;
+				Fh = c_sup.Fh;
 
-				ecc_aiH = p_sup.h - cp_inf.Hc;
+				ecc_aiH = p_sup.h - c_sup.Hc;
 				ecc_aiH = ecc_aiH * p_inf.h / p_sup.h;
-				ecc_aiV0 = cp_inf.eccV + Pci;
+				ecc_aiV0 = c_sup.eccV + Pci;
 
 				sum_Pai += Pai;
 				sum_Pnai += Pnai;
@@ -189,17 +189,17 @@ namespace elraTro
 				sum_PHH += (Pnai + Pai) * ecc_aiH * ecc_aiH;
 
 				ss2 = new List<string>();
-				ss2.Add(cp_inf.descrizione);
+				ss2.Add(c_sup.descrizione);
 				ss2.Add("|");
-				ss2.Add(Math.Round(cp_inf.Pai, 0).ToString());
+				ss2.Add(Math.Round(c_sup.Pai, 0).ToString());
 				ss2.Add("|");
-				ss2.Add(Math.Round(cp_inf.Pnai, 0).ToString());
+				ss2.Add(Math.Round(c_sup.Pnai, 0).ToString());
 				ss2.Add("|");
-				ss2.Add(Math.Round(cp_inf.Hc, 0).ToString());
+				ss2.Add(Math.Round(c_sup.Hc, 0).ToString());
 				ss2.Add("|");
-				ss2.Add(Math.Round(cp_inf.eccV, 2).ToString());
+				ss2.Add(Math.Round(c_sup.eccV, 2).ToString());
 				ss2.Add("|");
-				ss2.Add(Math.Round(cp_inf.Fh, 0).ToString());
+				ss2.Add(Math.Round(c_sup.Fh, 0).ToString());
 				ss2.Add("|");
 				ss2.Add(Math.Round(ecc_aiH, 2).ToString());
 				ss2.Add("|");
