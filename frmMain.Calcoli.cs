@@ -730,18 +730,18 @@ namespace elraTro
 			clParete p = func_find_parete(np);
 			if (p == null) return;
 
-			double w, s, Sx, z, g, r1, r2, qtg, fi, fi1, xx, F, T, z1;
+			double sigma_v, s, Sx, z, N_vert, r1, r2, qtg, fi, fi1, xx, F, T, z1;
 			double fatt = tirante.vfatt;
 			s = p.s;
 			tirante.vsmuro = s;
 			Sx = p.b * p.s;
 			z = p.h - tirante.Pos[1];
-			g = 0;
-			if (p.h > 0) g = p.SRvi - p.Peso * z / p.h;
+			N_vert = 0;
+			if (p.h > 0) N_vert = p.SRvi - p.Peso * z / p.h;
 
-			w = 0;
-			if (Sx > 0) w = 1000 * g / Sx;
-			tirante.vsigma = w;
+			sigma_v = 0;
+			if (Sx > 0) sigma_v = 1000 * N_vert / Sx;
+			tirante.vsigma = sigma_v;
 
 			string tp = "q";
 			if (tirante.testa < 0) tp = "c";
@@ -859,7 +859,7 @@ namespace elraTro
 				tirante.vAtiro = 2 * s * (2 * testa + s);
 
 
-				nc = tirante.vAtiro * fatt * w / 1000;
+				nc = tirante.vAtiro * fatt * sigma_v / 1000;
 				tirante.vFtiro = nc;
 
 			}
@@ -875,7 +875,7 @@ namespace elraTro
 				tirante.vAtiro = 2 * s * (testa + s);
 
 
-				nc = tirante.vAtiro * fatt * w / 1000;
+				nc = tirante.vAtiro * fatt * sigma_v / 1000;
 				tirante.vFtiro = nc;
 			}
 			tirante.VFcomprm = tirante.Achiave * p.materiale.fm / (1000 * p.materiale.gm);
