@@ -197,12 +197,12 @@ namespace elraTro
 
                 if (results == "pn")
                 {
-                    string ok2 = "n";
-                    string ok1 = "d";
-                    if (this.efficace_trasv) { ok2 = "e"; }
-                    if (this.rigido) { ok1 = "r"; }
+                    string sigla_trasv = "n";
+                    string sigla_rigid = "d";
+                    if (this.efficace_trasv) { sigla_trasv = "e"; }
+                    if (this.rigido) { sigla_rigid = "r"; }
 
-                    results = results + ok2 + ok1;
+                    results = results + sigla_trasv + sigla_rigid;
                 }
                 return results;
             }

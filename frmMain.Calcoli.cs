@@ -625,19 +625,19 @@ namespace elraTro
 
 		private void Parametri_sismici_update_da_mappe()
 		{
-			string Fold = Path.Combine(DirTmp, "ParaSism_data.xml");
+			string file_para_sism = Path.Combine(DirTmp, "ParaSism_data.xml");
 			try
 			{
-				if (File.Exists(Fold))
+				if (File.Exists(file_para_sism))
 				{
-					int res = Progetto.parametri_sismici_INGV_da_file(Fold);
+					int res = Progetto.parametri_sismici_INGV_da_file(file_para_sism);
 					string msg = "Parametri sismici aggiornati";
 					if (res == 0)
 					{
 						msg = "Impossibile aggiornare i parametri sismici nel progetto:\n\ncontattare il servizio di assistenza allo 01 23 456 7890";
 						MessageBox.Show(msg, "parametri sismici", MessageBoxButtons.OK, MessageBoxIcon.Error); ;
 					}
-					File.Delete(Fold);
+					File.Delete(file_para_sism);
 				}
 			}
 			catch (Exception e)

@@ -769,7 +769,7 @@ namespace elraTro
 
             double FT, _x, _y, _t, app;
 
-            double rstr;
+            double carico_vert;
 
             //*******************************************
 
@@ -964,8 +964,8 @@ namespace elraTro
 
                     double _n = c.Tot_neve * FT;
                     dSurchSism = _x + _y + _t * c.psi + _n * c.psi_neve;
-                    rstr = _x + _y + _t * c.psi + _n * c.psi_neve;
-                    _x = rstr + c.Fv * FT;
+                    carico_vert = _x + _y + _t * c.psi + _n * c.psi_neve;
+                    _x = carico_vert + c.Fv * FT;
                     c.Pai = 0;
                     c.Pnai = _x;
                     if (c.diretto == true)

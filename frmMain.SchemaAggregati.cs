@@ -1042,14 +1042,14 @@ public partial class frmMain : System.Windows.Forms.Form
                 } 	// for md
             } // if solo per pareti primarie
         } //for pp
-        double massimoP = 1;
+        double scala_forze = 1;
         if (massimoF > 0)
         {
-            massimoP = (double)Progetto.H / (3 * massimoF);
+            scala_forze = (double)Progetto.H / (3 * massimoF);
         }
         if (Settings.Schema_scala_forze > 0)
         {
-            massimoP = Settings.Schema_scala_forze;
+            scala_forze = Settings.Schema_scala_forze;
         }
 
         foreach (var ppp in pareti)
@@ -1075,7 +1075,7 @@ public partial class frmMain : System.Windows.Forms.Form
                             descrizione = descrizione + "/m";
                         }
                         descrizione = descrizione + "]";
-                        v = v * massimoP;
+                        v = v * scala_forze;
                         if (v != 0) disegna_forza(p4, v, -90, blk_carichi.Name, descrizione);
                         p4[0] = ppp.dyi + mc.eccV;
                         p4[1] = mc.Hc + ppp.z;
@@ -1092,7 +1092,7 @@ public partial class frmMain : System.Windows.Forms.Form
                         {
                             ls = 180;
                         }
-                        if (v != 0) disegna_forza(p4, v * massimoP, ls, blk_carichi.Name, descrizione);
+                        if (v != 0) disegna_forza(p4, v * scala_forze, ls, blk_carichi.Name, descrizione);
                     }	// if non md.nome=...
                 } 	// for md
             } // if solo per pareti primarie
