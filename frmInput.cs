@@ -7,7 +7,7 @@ namespace elraTro
 {
     /// <summary>
     /// input automatico di un edificio: altezze interpiano dei piani, una parete per lato con le sue aperture.
-    /// "genera" passa i dati a frmMain (ComminicateFrm) con action "input_automatico" e
+    /// "genera" passa i dati a frmMain (CommunicateFrm) con action "input_automatico" e
     /// tag = "h1;h2;...|lato:b:s:n_aperture:b_ap:h_ap:quota_ap|..." (cm, separatore decimale '.')
     /// </summary>
     public class frmInput : Form

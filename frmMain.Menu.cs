@@ -23,7 +23,7 @@ namespace elraTro
         private void automaticoToolStripMenuItem_Click(object sender, EventArgs e)
         {
             frmInput frm = new frmInput();
-            frm.CommunicateEvent += new frmInput.Communicate(ComminicateFrm);
+            frm.CommunicateEvent += new frmInput.Communicate(CommunicateFrm);
             frm.Show();
         }
 
@@ -162,7 +162,7 @@ namespace elraTro
 
             //mappe 2017
             frmMappaINGV frm = new frmMappaINGV();
-            frm.CommunicateEvent += new frmMappaINGV.Communicate(ComminicateFrm);
+            frm.CommunicateEvent += new frmMappaINGV.Communicate(CommunicateFrm);
             frm.Show();
         }
 
@@ -272,12 +272,12 @@ namespace elraTro
         {
             frmMappaINGV frm = new frmMappaINGV();
             frm.Text = frmMain.SwTitle;
-            frm.CommunicateEvent += new frmMappaINGV.Communicate(ComminicateFrm);
+            frm.CommunicateEvent += new frmMappaINGV.Communicate(CommunicateFrm);
             frm.Show();
             frm.Close();
         }
 
-        private void ComminicateFrm(string action, string tag)
+        private void CommunicateFrm(string action, string tag)
         {
             if (action == "PG1_parametrisismici")
             {
