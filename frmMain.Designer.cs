@@ -1259,7 +1259,7 @@ namespace elraTro
             this.sendcommtsB.Name = "sendcommtsB";
             this.sendcommtsB.Size = new System.Drawing.Size(268, 22);
             this.sendcommtsB.Text = "invia un commento";
-            this.sendcommtsB.Click += new System.EventHandler(this.toolStripMenuItem4_Click);
+            this.sendcommtsB.Click += new System.EventHandler(this.sendcommtsB_Click);
             // 
             // wishlistToolStripMenuItem
             // 
@@ -1484,7 +1484,7 @@ namespace elraTro
             this.tsbL_rend_HIDE.Size = new System.Drawing.Size(60, 20);
             this.tsbL_rend_HIDE.Tag = "View3D";
             this.tsbL_rend_HIDE.Text = "HIDE";
-            this.tsbL_rend_HIDE.Click += new System.EventHandler(this.toolStripButton2_Click);
+            this.tsbL_rend_HIDE.Click += new System.EventHandler(this.tsbL_rend_HIDE_Click);
             // 
             // tsbL_rend_SHADEON
             // 
@@ -1532,7 +1532,7 @@ namespace elraTro
             this.tsbL_rend_RENDER.Name = "tsbL_rend_RENDER";
             this.tsbL_rend_RENDER.Size = new System.Drawing.Size(60, 4);
             this.tsbL_rend_RENDER.Text = "RENDER";
-            this.tsbL_rend_RENDER.Click += new System.EventHandler(this.toolStripButton1_Click_1);
+            this.tsbL_rend_RENDER.Click += new System.EventHandler(this.tsbL_rend_RENDER_Click);
             // 
             // tsbLRENDER
             // 
@@ -1541,7 +1541,7 @@ namespace elraTro
             this.tsbLRENDER.Name = "tsbLRENDER";
             this.tsbLRENDER.Size = new System.Drawing.Size(60, 4);
             this.tsbLRENDER.Text = "RENDER";
-            this.tsbLRENDER.Click += new System.EventHandler(this.toolStripButton1_Click_1);
+            this.tsbLRENDER.Click += new System.EventHandler(this.tsbL_rend_RENDER_Click);
             // 
             // tsbVD2_showAxis
             // 
@@ -1555,7 +1555,7 @@ namespace elraTro
             this.tsbVD2_showAxis.Size = new System.Drawing.Size(60, 20);
             this.tsbVD2_showAxis.Tag = "tsb_show_axis";
             this.tsbVD2_showAxis.Text = "mostra/nascondi assi sistema di riferimento";
-            this.tsbVD2_showAxis.Click += new System.EventHandler(this.toolStripButton1_Click_3);
+            this.tsbVD2_showAxis.Click += new System.EventHandler(this.tsbVD2_showAxis_Click);
             // 
             // toolStripSeparator2
             // 
@@ -1573,7 +1573,7 @@ namespace elraTro
             this.tsbLeft_Schema.Size = new System.Drawing.Size(60, 28);
             this.tsbLeft_Schema.Text = "schema";
             this.tsbLeft_Schema.ToolTipText = "prospettiva 3D / schema sezione 2D";
-            this.tsbLeft_Schema.Click += new System.EventHandler(this.toolStripButton1_Click);
+            this.tsbLeft_Schema.Click += new System.EventHandler(this.tsbLeft_Schema_Click);
             // 
             // tbs_soletta
             // 
@@ -1655,7 +1655,7 @@ namespace elraTro
             this.tsbDisLineeFrattura.Size = new System.Drawing.Size(60, 20);
             this.tsbDisLineeFrattura.Text = "toolStripButton1";
             this.tsbDisLineeFrattura.Visible = false;
-            this.tsbDisLineeFrattura.Click += new System.EventHandler(this.toolStripButton1_Click_2);
+            this.tsbDisLineeFrattura.Click += new System.EventHandler(this.tsbDisLineeFrattura_Click);
             // 
             // toolStripContainer1
             // 

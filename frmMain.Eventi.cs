@@ -710,7 +710,7 @@ namespace elraTro
             if (entLabel.Length > 0) { System.Windows.Forms.MessageBox.Show(entLabel); }
         }
 
-        private void toolStripButton1_Click(object sender, EventArgs e)
+        private void tsbLeft_Schema_Click(object sender, EventArgs e)
         {
             disegna_struttura();
         }

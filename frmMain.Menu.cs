@@ -367,7 +367,7 @@ namespace elraTro
 
 
 
-        private void toolStripButton1_Click_2(object sender, EventArgs e)
+        private void tsbDisLineeFrattura_Click(object sender, EventArgs e)
         {
             leggi_archivio_sezioni_acciaio();
         }
@@ -382,7 +382,7 @@ namespace elraTro
 
 
 
-        private void toolStripMenuItem4_Click(object sender, EventArgs e)
+        private void sendcommtsB_Click(object sender, EventArgs e)
         {
             this.apri_frmWeb("sendcomm");
         }
@@ -524,7 +524,7 @@ namespace elraTro
             PG1_compila("progetto_parcalcolo");
         }
 
-        private void toolStripButton1_Click_3(object sender, EventArgs e)
+        private void tsbVD2_showAxis_Click(object sender, EventArgs e)
         {
             check_axis();
             

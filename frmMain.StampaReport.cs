@@ -664,7 +664,7 @@ namespace elraTro
             set_render("SHADE");
         }
 
-        private void toolStripButton1_Click_1(object sender, EventArgs e)
+        private void tsbL_rend_RENDER_Click(object sender, EventArgs e)
         {
             set_render("RENDER");
         }

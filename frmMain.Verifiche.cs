@@ -78,7 +78,7 @@ namespace elraTro
             else disegna_schema(false, 0);
         }
 
-        private void toolStripButton2_Click(object sender, EventArgs e)
+        private void tsbL_rend_HIDE_Click(object sender, EventArgs e)
         {
             set_render("HIDE");
         }
