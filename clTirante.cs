@@ -240,10 +240,9 @@ namespace elraTro
             numero_parete_fin = clFunctionsGen.func_converti_string_to_int(p.SelectSingleNode("numero_parete_fin").InnerText);
             num_tiranti = clFunctionsGen.func_converti_string_to_int(p.SelectSingleNode("num_tiranti").InnerText);
             passo = clFunctionsGen.func_converti_string_to_int(p.SelectSingleNode("passo").InnerText);
-            string sPos = p.SelectSingleNode("Pos").InnerText;
-            int iSep = pos_sep(sPos);
-            Pos[0] = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number( sPos.Substring(0, iSep)));
-            Pos[1] = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number( sPos.Substring(iSep + 1)));
+            string[] sPos = System.Text.RegularExpressions.Regex.Split(p.SelectSingleNode("Pos").InnerText, "(?<=[^-Ee])-");
+            Pos[0] = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number( sPos[0]));
+            Pos[1] = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number( sPos[1]));
             d = clFunctionsGen.func_converti_string_to_int(p.SelectSingleNode("d").InnerText);
             lunghezza = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number( p.SelectSingleNode("lunghezza").InnerText ));
             verso = clFunctionsGen.func_converti_string_to_int(p.SelectSingleNode("verso").InnerText);
@@ -334,13 +333,6 @@ namespace elraTro
                 vfvk = clFunctionsGen.func_converti_string_to_db(frmMain.kf_format_str_number(p.SelectSingleNode("vfvk").InnerText));
             }
 
-        }
-
-        private static int pos_sep(string s) {
-            for (int i = 1; i < s.Length; i++) {
-                if (s[i] == '-' && s[i - 1] != 'E' && s[i - 1] != 'e') return i;
-            }
-            return -1;
         }
 
 
