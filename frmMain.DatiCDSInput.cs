@@ -2507,11 +2507,11 @@ namespace elraTro
 
                                     try
                                     {
-                                        Progetto.latitudine = func_converti_string_to_db(s1);
+                                        Progetto.longitudine = func_converti_string_to_db(s1);
                                     }
                                     catch (Exception)
                                     {
-                                        MessageBox.Show("Impossibile leggere il valore della latitudine.\n Inserire manualmente il dato successivamente");
+                                        MessageBox.Show("Impossibile leggere il valore della longitudine.\n Inserire manualmente il dato successivamente");
                                     }
 
                                     nd = SchedaCDS.CreateElement("Coord_latN");
@@ -2525,11 +2525,11 @@ namespace elraTro
 
                                     try
                                     {
-                                        Progetto.longitudine = func_converti_string_to_db(s1);
+                                        Progetto.latitudine = func_converti_string_to_db(s1);
                                     }
                                     catch (Exception)
                                     {
-                                        MessageBox.Show("Impossibile leggere il valore della longitudine.\n Inserire manualmente il dato successivamente");
+                                        MessageBox.Show("Impossibile leggere il valore della latitudine.\n Inserire manualmente il dato successivamente");
                                     }
 
                                     line = reader.ReadLine();
@@ -5221,7 +5221,7 @@ namespace elraTro
 
                         sLine1 = line.Split('\t');
                         i0 = 0;
-                        if (sLine2[0].Trim() == "")
+                        if (sLine1[0].Trim() == "")
                         {
                             i0 = 1;
                         }
@@ -5341,7 +5341,7 @@ namespace elraTro
 
                         sLine1 = line.Split('\t');
                         i0 = 0;
-                        if (sLine2[0].Trim() == "")
+                        if (sLine1[0].Trim() == "")
                         {
                             i0 = 1;
                         }
@@ -5451,7 +5451,7 @@ namespace elraTro
             }
 
 
-            TipoSezione = input.SelectSingleNode("COEFFICIENTI_SICUREZZA_PARZIALI_MATERIALI");
+            TipoSezione = input.SelectSingleNode("COEFFICIENTI_SICUREZZA_PARZIALI_MATERIALI/*[contains(translate(@descrizione, 'CONOSZ', 'conosz'), 'conoscenza')]");
             if (TipoSezione != null)
             {
                 s1 = TipoSezione.InnerText.Trim();

@@ -29,12 +29,12 @@ public class CDSTests : Dialoghi
     }
 
     // Stampa1 (quote dei piani, murature) e Stampa6 (geometria dei maschi e sforzi normali) di due piani, nella cartella del progetto CDS
-    static void stampe(string dir)
+    static void stampe(string dir, params string[] altre)
     {
-        File.WriteAllText(frmMain.Progetto.CDS_Stampe_Input = Path.Combine(dir, "Stampa1.rtf"), rtf(
+        File.WriteAllText(frmMain.Progetto.CDS_Stampe_Input = Path.Combine(dir, "Stampa1.rtf"), rtf(new[] {
             "QUOTE PIANI SISMICI ED INTERPIANI", "", "", "1\t3.00\tP\t\t2\t6.00\tP", "",
             "DATI MASCHI MURARI 1/2", "", "Mat\tDescrizione Estesa\tTipo\tPeso", "\t\t\tkg/mc", "1\tPietrame\tE\t1900", "",
-            "DATI MASCHI MURARI 2/2", "", "Mat\tGamma\tfk\tfkv\tMod.E\tMod.G", "\t\tN/mmq\tN/mmq\tN/mmq\tN/mmq", "1\t2\t1.00\t0.018\t870\t290", ""));
+            "DATI MASCHI MURARI 2/2", "", "Mat\tGamma\tfk\tfkv\tMod.E\tMod.G", "\t\tN/mmq\tN/mmq\tN/mmq\tN/mmq", "1\t2\t1.00\t0.018\t870\t290", "" }.Concat(altre).ToArray()));
         File.WriteAllText(frmMain.Progetto.CDS_Stampe_VerMurature = Path.Combine(dir, "Stampa6.rtf"), rtf(
             "GEOMETRIA MASCHI MURARI ALLA QUOTA 1", "Muro\tAsta\tXin\tYin\tXfin\tYfin\tHinf\tHmur\tSpess\tMat",
             "1\t11\t0.00\t0.00\t6.00\t0.00\t0.00\t300\t40\t1", "2\t12\t6.00\t0.00\t6.00\t4.00\t0.00\t300\t40\t1",
@@ -48,10 +48,20 @@ public class CDSTests : Dialoghi
     {
         string dir = Path.Combine(Path.GetTempPath(), "prova_CDS");
         frmMain f = finestra(dir);
-        stampe(dir);
+        // dati generali: sito (prima la longitudine est), livello di conoscenza tra i coefficienti parziali; combinazioni dei carichi
+        stampe(dir, "DATI GENERALI DI STRUTTURA", "P A R A M E T R I    S I S M I C I", "Vita Nominale\t50\tClasse d'Uso\tII",
+            "Longitudine Est\t12.49\tLatitudine Nord\t41.89", "Categoria Suolo\tB\tCoeff. Topografico\t1.00", "Sistema X\tM\tSistema Y\tM",
+            "Regolarita' Altezza\tNO\tRegolarita' Pianta\tNO", "Direzione Sisma\t0\tSisma Verticale\tNO",
+            "\tCOEFFICIENTI DI SICUREZZA PARZIALI DEI MATERIALI", "Gamma M muratura\t3.00\tLivello di Conoscenza\tLC2", "Fatt. Confidenza\t1.20\tGamma M acciaio\t1.05", "",
+            "\tCOMBINAZIONI CARICHI SLU", "Cmb\tG1\tQ1\tQ2", "1\t1.30\t1.50\t0", "");
         esegui(f, "rileggiDatiDiInputToolStripMenuItem_Click");
         esegui(f, "caricaDatiVerificheMuraturaToolStripMenuItem_Click");
 
+        Assert.Equal(new[] { 41.89, 12.49 }, new[] { frmMain.Progetto.latitudine, frmMain.Progetto.longitudine });
+        Assert.Equal(2, frmMain.Progetto.LC);
+        System.Xml.XmlDocument cds = new System.Xml.XmlDocument();
+        cds.Load(Path.Combine(dir, "datiCDS.xml"));
+        Assert.Equal(new[] { "1", "1.30" }, new[] { "numero", "G1" }.Select(a => cds.SelectSingleNode("//COMBINAZIONI_CARICHI/carico/@" + a)?.Value));
         Assert.Equal(new double[] { 300, 600 }, frmMain.piani.Select(p => p.h_fond));
         Assert.Equal(4, frmMain.pareti.Count);
         clParete p2 = frmMain.pareti[1];
