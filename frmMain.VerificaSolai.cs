@@ -512,7 +512,7 @@ namespace elraTro
 
 
                 esito = "Verifica";
-                if (wel > wel_lim)
+                if (L_w_el > 0.0 && wel > wel_lim)
                 {
                     esito = "NON Ver.";
                     s_ritorno += " freccia, ";

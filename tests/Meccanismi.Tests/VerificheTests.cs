@@ -198,6 +198,22 @@ public class VerificheTests : Dialoghi
     }
 
     [Fact]
+    public void Verifica_solaio_in_acciaio_senza_rapporto_luce_freccia()
+    {
+        frmMain f = new frmMain(new string[0]);
+        // l'archivio dei profili che il programma legge da files/ accanto all'exe
+        string csv = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "files", "ArchivioProfiliAcciaio.csv");
+        imposta(f, "archivioProfiliHE", File.ReadAllLines(csv).Where(r => r.Trim() != "").Select(r => r.Split(';')).ToList());
+        frmMain.solai.Clear();
+        clSolaio s = new clSolaio { numero = 1, tipo = 2, sezioneAcciaio = "HEB200", l = 400, travi_passo = 100, pp = 2, L_w_el = 0 };
+        frmMain.solai.Add(s);
+        campo<ToolStripMenuItem>(f, "solaiToolStripMenuItem1").PerformClick(); // Verifica > solai
+        // senza L/w la freccia non ha limite: si salta, come nei solai in legno
+        Assert.StartsWith("status verifica:Verifica|", s.verifica_freccia);
+        f.Dispose();
+    }
+
+    [Fact]
     public void Carico_neve_del_sito()
     {
         frmMain f = new frmMain(new string[0]);
