@@ -830,8 +830,8 @@ namespace elraTro
             z0 = z0_arr[vento_categoria_esposizione];
             zmin = zmin_arr[vento_categoria_esposizione];
 
-            double z = vento_z_slm;
-            if (vento_z_slm < zmin) { z = zmin; }
+            double z = H / 100;
+            if (z < zmin) { z = zmin; }
 
             double ct = vento_ct;
 
