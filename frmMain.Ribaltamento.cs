@@ -232,7 +232,7 @@ namespace elraTro
                         solaio.attrito < 1 &&
                         solaio.attrito_opt != 0 && solaio.ortogonale)
                     {
-                        attritoBase = PaiL * solaio.attrito;
+                        attritoBase = solaio.Area * solaio.pi * solaio.attrito;
                         forzaAttrito += attritoBase * (pareteT.h + pareteT.z - pareteM.z);
                     }
                 }
