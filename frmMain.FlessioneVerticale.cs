@@ -37,7 +37,7 @@ namespace elraTro
             double[] C0, C2, C1;
             double X1, Y1, Hcc, dx, dy, Pai, Pnai, Fh;
             double SPai, SPnai, SPaidx, SPnaidx, SPaidy, SFhdh, SPidx2;
-            double peso_prop, peso_prop2, Pa, eccPa, Nt2, eccNt2, Mgm;
+            double peso_prop, peso_prop2, Pa, Pna = 0, eccPa, Nt2, eccNt2, Mgm;
             b = 0.0;
             scala = 1;
             C0 = new double[2];
@@ -143,6 +143,9 @@ namespace elraTro
                     SFhdh += Fh * dx;
                     SPaidy += Pai * dy;
                     SPidx2 += (Pnai + Pai) * dx * dx;
+                    Mgm += (Pnai + Pai) * dx;
+                    if (c.nome == "peso" || c.nome == "intonaco") peso_prop += Pai;
+                    if (c.nome == "solai") { Pa = Pai; Pna = Pnai; eccPa = c.eccV; }
                     Report = c.descrizione + "|Pai=" + Math.Round(c.Pai, 0).ToString() + "|Pnai=" + Math.Round(c.Pnai, 0).ToString()
                         + "|Hc=" + Math.Round(c.Hc, 0).ToString() + "|eccV=" + Math.Round(c.eccV, 2).ToString() + "|Fh=" + Math.Round(c.Fh, 0).ToString()
                         + "|dx=" + Math.Round(dx, 2).ToString() + "|Spai=" + Math.Round(SPai, 0).ToString()
@@ -185,6 +188,9 @@ namespace elraTro
                     SFhdh += Fh * dx;
                     SPaidy += Pai * dy;
                     SPidx2 += (Pnai + Pai) * dx * dx;
+                    Mgm += (Pnai + Pai) * dx;
+                    if (c.nome == "peso" || c.nome == "intonaco") peso_prop2 += Pai;
+                    else if (Pai != 0) { eccNt2 = (eccNt2 * Nt2 + c.eccV * Pai) / (Nt2 + Pai); Nt2 += Pai; }
                     Report = c.descrizione + "|Pai=" + Math.Round(c.Pai, 0).ToString() + "|Pnai=" + Math.Round(c.Pnai, 0).ToString()
                         + "|Hc=" + Math.Round(c.Hc, 0).ToString() + "|eccV=" + Math.Round(c.eccV, 2).ToString() + "|Fh=" + Math.Round(c.Fh, 0).ToString()
                         + "|dx=" + Math.Round(dx, 2).ToString() + "|Spai=" + Math.Round(SPai, 0).ToString()
@@ -311,7 +317,7 @@ namespace elraTro
             rpt.datiInput.Add("eccP1 : " + pi.ecc_solaio.ToString() + " cm (eccentricità peso)");
             rpt.datiInput.Add("Pa : " + Pa.ToString() + " KN (peso solaio direttamente poggiato sulla parete)");
             rpt.datiInput.Add("eccPa : " + eccPa.ToString() + " cm (eccentricità carico solaio)");
-            rpt.datiInput.Add("Pna : " + Pa.ToString() + " KN (peso solaio non direttamente poggiato sulla parete)");
+            rpt.datiInput.Add("Pna : " + Pna.ToString() + " KN (peso solaio non direttamente poggiato sulla parete)");
             rpt.datiInput.Add("eccPna : " + eccPa.ToString() + " cm (eccentricità carico solaio)");
             rpt.datiInput.Add("peso P2: " + peso_prop2.ToString() + " KN (peso parete + intonaco)");
             rpt.datiInput.Add("eccP2 : " + pa.ecc_solaio.ToString() + " cm (eccentricità peso)");

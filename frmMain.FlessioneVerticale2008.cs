@@ -20,7 +20,7 @@ namespace elraTro
             double sFt = 0;
             double eccN = 0;
             double P1 = 0, P2 = 0, Nt2 = 0, Nt = 0;
-            double Pp1 = 0, Pa = 0, eccPa = 0;
+            double Pp1 = 0, Pa = 0, Pna = 0, eccPa = 0;
             string Datavp;
             string Dataval;
 
@@ -180,6 +180,9 @@ namespace elraTro
                     sFt = sFt + Nt * ltot;
                     sPaixL = sPaixL + P1 * dmm;
                     sPiixL2 = sPiixL2 + (Pl1 + P1) * ltot * ltot;
+                    sPiixH2 = sPiixH2 + (Pl1 + P1) * ltot;
+                    if (pc.nome == "peso" || pc.nome == "intonaco") Pp1 += P1;
+                    if (pc.nome == "solai") { Pa = P1; Pna = Pl1; eccPa = eccN; }
 
                     Datavp = pc.descrizione + "|Pai=" + System.Math.Round(pc.Pai, 0).ToString() + "|Pnai=" + Math.Round(pc.Pnai, 0).ToString() + "|Hc=" + Math.Round(pc.Hc, 0).ToString() + "|eccV=" + Math.Round(pc.eccV, 2).ToString() + "|Fh=" + Math.Round(pc.Fh, 0).ToString();
                     Datavp = Datavp + "|dx=" + Math.Round(ltot, 2).ToString() + "|Spai=" + Math.Round(sPai, 0).ToString() + "|Spai/scala=" + Math.Round(sPnai / scala, 2).ToString() + "|SPaidx / scala=" + Math.Round(sPaixH / scala, 0).ToString() + "|SPnaidx=" + Math.Round(sPnaixH, 0).ToString() + "|SPaidy / scala=" + Math.Round(sPaixL / scala, 2).ToString() + "|SFhdh / scala=" + Math.Round(sFt / scala, 0).ToString() + "|eccXci=" + Math.Round(X0, 2).ToString() + "|SPidx2 / (scala * scala)=" + Math.Round(sPiixL2 / (scala * scala), 0).ToString() + "|scala=" + scala.ToString();
@@ -234,6 +237,9 @@ namespace elraTro
                             sFt = sFt + Nt * ltot;
                             sPaixL = sPaixL + P1 * dmm;
                             sPiixL2 = sPiixL2 + (Pl1 + P1) * ltot * ltot;
+                            sPiixH2 = sPiixH2 + (Pl1 + P1) * ltot;
+                            if (pc.nome == "peso" || pc.nome == "intonaco") P2 += P1;
+                            else if (P1 != 0) { eccNt2 = (eccNt2 * Nt2 + eccN * P1) / (Nt2 + P1); Nt2 += P1; }
 
                             Datavp = pc.descrizione + "|Pai=" + System.Math.Round(pc.Pai, 0).ToString() + "|Pnai=" + Math.Round(pc.Pnai, 0).ToString() + "|Hc=" + Math.Round(pc.Hc, 0).ToString() + "|eccV=" + Math.Round(pc.eccV, 2).ToString() + "|Fh=" + Math.Round(pc.Fh, 0).ToString();
                             Datavp = Datavp + "|dx=" + Math.Round(ltot, 2).ToString() + "|Spai=" + Math.Round(sPai, 0).ToString() + "|Spai/scala=" + Math.Round(sPnai / scala, 2).ToString() + "|SPaidx / scala=" + Math.Round(sPaixH / scala, 0).ToString() + "|SPnaidx=" + Math.Round(sPnaixH, 0).ToString() + "|SPaidy / scala=" + Math.Round(sPaixL / scala, 2).ToString() + "|SFhdh / scala=" + Math.Round(sFt / scala, 0).ToString() + "|eccXci=" + Math.Round(X0, 2).ToString() + "|SPidx2 / (scala * scala)=" + Math.Round(sPiixL2 / (scala * scala), 0).ToString() + "|scala=" + scala.ToString();
@@ -407,7 +413,7 @@ namespace elraTro
                     rep.datiInput.Add(Dataval);
                     Dataval = "eccPa : " + eccPa + " cm (eccentricità carico solaio)";
                     rep.datiInput.Add(Dataval);
-                    Dataval = "Pna : " + Pa + " KN (peso solaio non direttamente poggiato sulla parete)";
+                    Dataval = "Pna : " + Pna + " KN (peso solaio non direttamente poggiato sulla parete)";
                     rep.datiInput.Add(Dataval);
                     Dataval = "eccPna : " + eccPa + " cm (eccentricità carico solaio)";
                     rep.datiInput.Add(Dataval);

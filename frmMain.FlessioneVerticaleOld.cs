@@ -42,6 +42,7 @@ namespace elraTro
 			double Ns2 = 0;
 			double P1d2 = 0; // peso parete inf + intonaco
 			double eccN2 = 0;
+			double Nns2 = 0;
 			double eccNt2 = 0;
 
 
@@ -166,6 +167,11 @@ namespace elraTro
 			P1d2 = 0;
 
 			eccN2 = 0;
+			foreach (clCarico c_inf in p_inf.carichi)
+			{
+				if (c_inf.nome == "peso" || c_inf.nome == "intonaco") P1d2 += c_inf.Pai;
+				if (c_inf.nome == "solai") { Ns2 = c_inf.Pai; Nns2 = c_inf.Pnai; eccN2 = c_inf.eccV; }
+			}
 			//Acquisizione dettagli carichi pareti inferiori e superiori
 			foreach (clCarico c_sup in p_sup.carichi)
 			{
@@ -187,6 +193,8 @@ namespace elraTro
 				sum_PVH += Fh * ecc_aiH;
 				sum_Pan += Pai * ecc_aiV0;
 				sum_PHH += (Pnai + Pai) * ecc_aiH * ecc_aiH;
+				if (c_sup.nome == "peso" || c_sup.nome == "intonaco") P1d1 += Pai;
+				else if (Pai != 0) { eccNt2 = (eccNt2 * Nd1 + ecc_aiV * Pai) / (Nd1 + Pai); Nd1 += Pai; }
 
 				ss2 = new List<string>();
 				ss2.Add(c_sup.descrizione);
@@ -334,7 +342,7 @@ namespace elraTro
 			rp.datiInput.Add(lz);
 			lz = "eccPa : " + eccN2.ToString() + " cm (eccentricità carico solaio)";
 			rp.datiInput.Add(lz);
-			lz = "Pna : " + Ns2.ToString() + " KN (peso solaio non direttamente poggiato sulla parete)";
+			lz = "Pna : " + Nns2.ToString() + " KN (peso solaio non direttamente poggiato sulla parete)";
 			rp.datiInput.Add(lz);
 			lz = "eccPna : " + eccN2.ToString() + " cm (eccentricità carico solaio)";
 			rp.datiInput.Add(lz);

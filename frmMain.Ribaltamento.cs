@@ -112,6 +112,7 @@ namespace elraTro
                     SPFhdh += FhL * dx;
                     SPnaidy += PaiL * deltaX;
                     SPaidx2 += (PnaiL + PaiL) * dx * dx;
+                    fi += (PnaiL + PaiL) * dx;
 
                     report.Add("dx   : " + dx.ToString() + " " + kNg + " \n");
                     report.Add("SPai   : " + SPai.ToString() + " " + kNg + " \n");
@@ -175,6 +176,7 @@ namespace elraTro
                                     SPFhdh += FhL * dx;
                                     SPnaidy += PaiL * deltaX;
                                     SPaidx2 += (PnaiL + PaiL) * dx * dx;
+                                    fi += (PnaiL + PaiL) * dx;
 
 
                                     report.Add("dx   : " + dx.ToString() + " " + kNg + " \n");

@@ -102,6 +102,7 @@ namespace elraTro
                         SFhdh += Fh * dx;
                         SPnaidx += Pnai * dx;
                         SPidx2 += (Pnai + Pai) * dx * dx;
+                        Mee += (Pnai + Pai) * dx;
                         report.Add("dx   : " + dx.ToString() + " " + kNg + " \n");
                         report.Add("SPai   : " + SPai.ToString() + " " + kNg + " \n");
                         report.Add("SPnai   : " + SPnai.ToString() + " " + kNg + " \n");
@@ -157,6 +158,7 @@ namespace elraTro
                                         SFhdh += Fh * dx;
                                         SPnaidx += Pnai * dx;
                                         SPidx2 += (Pnai + Pai) * dx * dx;
+                                        Mee += (Pnai + Pai) * dx;
                                         report.Add("dx   : " + dx.ToString() + " " + kNg + " \n");
                                         report.Add("SPai   : " + SPai.ToString() + " " + kNg + " \n");
                                         report.Add("SPnai   : " + SPnai.ToString() + " " + kNg + " \n");

@@ -35,7 +35,12 @@ public class VerificheTests : Dialoghi
         // alfa0 = P (s/2) / (P h/2) = 40 / 320; M* = (P h/2)^2 / (g P (h/2)^2) = P / g
         Assert.Equal(0.125, v.alfa0, 6);
         Assert.Equal(121.6 / 9.81, v.Mstar, 4);
+        Assert.Equal(1 / 160.0, v.gm, 6); // somma P dx / somma P dx2
         Assert.True(File.Exists(Path.Combine(campo<string>(f, "DirTmp"), "dati_verifica_1.txt")));
+        // solaio ortogonale in testa con attrito 0.4: il suo carico sulla parete, 10 m2 x (3 + 2) kN/m2 / 2 = 25 kN, da' F = 10 kN a 320 cm
+        frmMain.solai.Add(new clSolaio { numero = 1, pareteIn = 1, attrito_opt = 1, Area = 10, pp = 3, pperm = 2, pvar = 0, pneve = 0 });
+        f.verifica_ribaltamento(v);
+        Assert.Equal((121.6 * 20 + 10 * 320) / (121.6 * 160), v.alfa0, 6);
         f.Dispose();
     }
 
@@ -120,6 +125,27 @@ public class VerificheTests : Dialoghi
         Assert.Equal(0.5, v.alfa0, 6);
         Assert.Equal(121.6 / 9.81, v.Mstar, 4);
         f.Dispose();
+    }
+
+    // flessione verticale tra le pareti di due piani (tirante in testa), con le NTC 2018 e le NTC 2008
+    [Fact]
+    public void Flessione_verticale_tra_due_piani_carichi_del_report_e_massa_partecipante()
+    {
+        foreach (int norma in new[] { 1, 0 })
+        {
+            frmMain f = new frmMain(new string[0]);
+            frmMain.Progetto.Norma = norma;
+            f.nuovo_piano();
+            f.nuovo_piano();
+            frmMain.tiranti.Add(new clTirante { numero = 1, numero_parete_in = 2, numero_parete_fin = 2, Pos = new double[] { 0, 320 } });
+            f.verifiche_esegui_tutte("noaskver");
+            clVerifica v = frmMain.verifiche.Single(x => x.meccanismo == "flessione verticale");
+            Assert.All(frmMain.verifiche, x => Assert.True(x.gm > 0)); // anche i ribaltamenti
+            var dati = frmMain.reports.Single(r => r.numero == v.numero).datiInput;
+            Assert.Contains("peso P1: " + frmMain.pareti[0].Peso + " KN (peso parete + intonaco)", dati);
+            Assert.Contains("peso P2: " + frmMain.pareti[1].Peso + " KN (peso parete + intonaco)", dati);
+            f.Dispose();
+        }
     }
 
     [Fact]
