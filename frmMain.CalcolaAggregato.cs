@@ -947,11 +947,13 @@ namespace elraTro
 
             try
             {
-                for (i = 1; i < ProgettoAggregati.Verifiche.Count; i++)
+                for (int nv = 1; nv < ProgettoAggregati.Verifiche.Count; nv++)
                 {
                     try
                     {
-                        ver = ProgettoAggregati.Verifiche[i];
+                        ver = ProgettoAggregati.Verifiche[nv];
+                        if (ver.numero == 0) continue; // inviluppo di un altro stato limite
+                        i = ver.direzione + 1; // le verifiche dei piani: inviluppo e una per direzione
 
                         double gamma1 = piano_base.Verifiche[i].gamma1;
                         ver.gamma1 = gamma1;
@@ -1021,7 +1023,7 @@ namespace elraTro
                                     foreach (clMascioMurario maschio in parete.Maschi_murari)
                                     {
                                         t = maschio.du / piani_old[j].Verifiche[i].drift_d;
-                                        maschio.Ver_csic[i] = Math.Min(999, Math.Round(t, 3));
+                                        maschio.Ver_csic[nv] = Math.Min(999, Math.Round(t, 3));
                                         piani_old[j].Verifiche[i].csic_min = Math.Round(piani_old[j].Verifiche[i].csic_min < 0 ? t : Math.Min(piani_old[j].Verifiche[i].csic_min, t), 3);
                                         piani_old[j].Verifiche[i].csic_max = Math.Round(Math.Min(999, Math.Max(piani_old[j].Verifiche[i].csic_max, t)), 3);
                                     }

@@ -134,6 +134,7 @@ public class VerificheTests : Dialoghi
         foreach (int norma in new[] { 1, 0 })
         {
             frmMain f = new frmMain(new string[0]);
+            frmMain.reports.Clear();
             frmMain.Progetto.Norma = norma;
             f.nuovo_piano();
             f.nuovo_piano();
@@ -202,6 +203,13 @@ public class VerificheTests : Dialoghi
         var pv = frmMain.piani.Find(p => p.numero == 1).Verifiche;
         Assert.Equal(pv.Skip(1).Min(x => x.status), pv[0].status);
         Assert.True(campo<ToolStripMenuItem>(f, "risultatiToolStripMenuItem").Enabled);
+        // con SLD e SLV attivi ogni verifica del progetto prende quella del piano nella sua direzione
+        double status = v.status;
+        frmMain.ProgettoAggregati.ParametriCalcolo.Stati_limite_attiva = new[] { 0, 1, 1, 0 };
+        Testi.Clear();
+        esegui(f, "calcola_aggregato");
+        Assert.Equal(new[] { "Calcolo aggregato terminato" }, Testi);
+        Assert.Equal(status, frmMain.piani.Find(p => p.numero == 1).Verifiche[1].status);
         f.Dispose();
     }
 
